@@ -1,0 +1,4 @@
+/// <summary>
+/// Called when an animation ends.
+/// </summary>
+public delegate void AnimationEndFunction();

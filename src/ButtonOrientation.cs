@@ -1,0 +1,9 @@
+/// <summary>
+/// Side on which a button is placed.
+/// </summary>
+public enum ButtonOrientation
+{
+    Top,
+    Left,
+    Right,
+}

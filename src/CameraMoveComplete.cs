@@ -1,0 +1,4 @@
+/// <summary>
+/// Called when a camera move finishes.
+/// </summary>
+public delegate void CameraMoveComplete();

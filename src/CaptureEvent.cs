@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[AddComponentMenu("Tile/Tile Event/Capture")]
+public class CaptureEvent : TileEvent
+{
+
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Conditions that end a level in defeat.
+/// </summary>
+public enum DefeatConditionEnum
+{
+    EnemyPercent,
+    DefendTarget,
+    OutOfItems,
+    Scripted,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// The game mode in play.
+/// </summary>
+public enum GameModeType
+{
+    Campaign,
+    SurvivorBase
+}

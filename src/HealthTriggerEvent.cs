@@ -1,0 +1,80 @@
+using System;
+using UnityEngine;
+using System.Collections;
+
+[AddComponentMenu("Tile/Tile Event/Health Trigger ROOT")]
+public class HealthTriggerEvent : TileEvent
+{
+	public float PercentChance;
+	public int HealthTriggerMax;
+	public int HealthTriggerMin;
+	
+    override public string ToString()
+    {
+		return string.Format("HealthTriggerEvent: ObjectName={0}]", name);
+    }
+	
+	protected override void StartBody ()
+	{
+        base.StartBody();
+	}
+	
+    public bool TestEvent( float damage )
+    {
+        float targetHealth = TileObject.GetCurrentHealth();
+
+		// This fires only when the current health is within the range from Min to Max inclusive.
+		if( targetHealth > HealthTriggerMax || targetHealth < HealthTriggerMin )
+		{
+			return false;
+		}
+		
+		// The damage must also not take health below HealthTriggerMax. For example, with Max 50,
+		// health 50 and damage 5 gives 45, so it returns false.
+		if( targetHealth - damage < HealthTriggerMax )
+		{
+			return false;
+		}
+		
+		// A chance of 1 or more always passes. For example, 0.3 passes about 30% of the time.
+		if( PercentChance < 1.0f )
+		{
+			if( UnityEngine.Random.value > PercentChance )
+			{
+				return false;	
+			}
+		}
+        return true;
+    }
+
+    protected virtual void DoHealthTriggerEvent()
+    {
+        if (TileObject.ActiveEvent != this) { return; }
+
+        TileObject.ClearTileEvent(this);
+        EndEvent();
+    }
+
+    protected override void DoEventBody()
+    {
+        base.DoEventBody();
+
+        if (EventAnimations.Length == 0)
+        {
+            DoHealthTriggerEvent();
+        }
+        else
+        {
+            StartCoroutine(CheckHealthTriggerEvent());
+        }
+    }
+
+    IEnumerator CheckHealthTriggerEvent()
+    {
+        while (animation.isPlaying)
+        {
+            yield return new WaitForEndOfFrame();
+        }
+        DoHealthTriggerEvent();
+    }
+}

@@ -1,0 +1,13 @@
+/// <summary>
+/// Actions that an invader control event can perform.
+/// </summary>
+public enum InvaderControlType
+{
+    ObjectEnable,
+    ObjectDisable,
+
+    AnimationPlay,
+    AnimationStop,
+
+    Script,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Which level-complete menu is shown.
+/// </summary>
+public enum LevelCompleteMenuType
+{
+    ChapterComplete,
+    ActComplete,
+    SurvivalComplete,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Kinds of level.
+/// </summary>
+public enum LevelTypeEnum
+{
+    Campaign,
+    Skirmish,
+    Tutorial,
+}

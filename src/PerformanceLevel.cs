@@ -1,0 +1,8 @@
+/// <summary>
+/// Graphics quality levels.
+/// </summary>
+public enum PerformanceLevel
+{
+    Default,
+    LowQuality,
+}

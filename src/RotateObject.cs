@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[AddComponentMenu("Mesh Tools/Rotate Mesh")]
+public class RotateObject : MonoBehaviour
+{	
+	public float RotationSpeed;
+	public Vector3 RotationAxis;
+	
+	void Update(){
+		// Degrees per second about RotationAxis, independent of frame rate.
+		transform.RotateAround(RotationAxis, RotationSpeed * Time.deltaTime);
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// This holds the item named as the reward.
+/// </summary>
+public class TileSurroundReward : MonoBehaviour {
+
+    public string ItemReward;
+
+}
