@@ -23,4 +23,8 @@ public enum AchievementType
     InfectionTotal,
 
     SurvivorKillsTotal,
+
+    KillZombie,
+    KillSurvivor,
+    UseItem,
 }

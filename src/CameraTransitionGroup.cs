@@ -103,7 +103,7 @@ public class CameraTransitionGroup : MonoBehaviour
 			CampaignBlock block;
 			// Campaign stops carry the block directly; other modes may nest it under the stop, so
 			// children are searched.
-			if(GridManager.Singleton.GameModeType == eGameModeType.Campaign)
+			if(GridManager.Singleton.GameModeType == GameModeType.Campaign)
 			{
 				block = Transitions[mTransitionIndex - 1].gameObject.GetComponent<CampaignBlock>();
 			}

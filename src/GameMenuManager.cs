@@ -184,7 +184,7 @@ public class GameMenuManager : MonoBehaviour
 	/// </summary>
 	public void PauseMenuEnter()
 	{
-		if(GridManager.Singleton.GameModeType != eGameModeType.Campaign)
+		if(GridManager.Singleton.GameModeType != GameModeType.Campaign)
 		{
 			foreach(GameObject disable in SurvivalDisables)
 			{
@@ -326,7 +326,7 @@ public class GameMenuManager : MonoBehaviour
 	/// </summary>
 	public void ActCompleteEnter()
 	{
-		if(GridManager.Singleton.GameModeType != eGameModeType.Campaign)
+		if(GridManager.Singleton.GameModeType != GameModeType.Campaign)
 		{
 			foreach(GameObject disable in SurvivalDisables)
 			{
@@ -380,7 +380,7 @@ public class GameMenuManager : MonoBehaviour
 	
 	public void ChapterCompleteEnter()
 	{
-		if(GridManager.Singleton.GameModeType != eGameModeType.Campaign)
+		if(GridManager.Singleton.GameModeType != GameModeType.Campaign)
 		{
 			foreach(GameObject disable in SurvivalDisables)
 			{
@@ -449,7 +449,7 @@ public class GameMenuManager : MonoBehaviour
 	
 	public void FailureEnter()
 	{
-		if(GridManager.Singleton.GameModeType != eGameModeType.Campaign)
+		if(GridManager.Singleton.GameModeType != GameModeType.Campaign)
 		{
 			foreach(GameObject disable in SurvivalDisables)
 			{

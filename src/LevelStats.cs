@@ -685,7 +685,7 @@ public class LevelStats : MonoBehaviour
 
         BlockStats stats = null;
 
-        if ( mode != GameModeType.Survival )
+        if ( mode != GameModeType.SurvivorBase )
         {
             //save/upload high score
             stats = LevelStats.Singleton.UploadCurrentScores(GlobalStats.CurrentBlockIndex);

@@ -1,14 +1,42 @@
 using UnityEngine;
+using System.Xml.Serialization;
 
-public delegate void TileCallback ();
-public delegate void TileDamageCallback ( Tile sender, float amount, string type );
+/// <summary>
+/// Tile states; the N, S, E and W suffixes give the direction of a struggle.
+/// </summary>
+public enum TileState
+{
+    Idle,
+    StruggleAttackN,
+    StruggleAttackS,
+    StruggleAttackE,
+    StruggleAttackW,
+    StruggleResistN,
+    StruggleResistS,
+    StruggleResistE,
+    StruggleResistW,
+    Cower,
+    TileEvent,      //A tile event is initiated which will destroy or spawn a new tile and remove this one
+    Death,
+    None,           //Not set
+}
 
+/// <summary>
+/// The source of a tile move, used for the callbacks that follow it.
+/// </summary>
 public enum TileMoveType
 {
-	PlayerMove,
-	StandardDrop,
-	FastDrop
-};
+    None,
+    PlayerMove,     //Done by player in the beginning
+    ItemExplode,    //Explosive type items
+    MatchExplode,   //Victory condition explode
+    EventMove,      //For script move destroyed tiles
+    GridUpdate,     //Callback for moves after a move from the above types
+    Outbreak,
+    GridStart,
+    TileAttack,
+    Infection,      //Pattern of events is now random
+}
 
 // Tile class - object to represent individual grid tiles
 [AddComponentMenu("Tile/Tile")]
@@ -272,6 +300,11 @@ public class Tile : MonoBehaviour
 				TileState = TileState.TileEvent;
 			}
 		}
+	}
+	
+	public void ClearTileEvent()
+	{
+		ClearTileEvent( mActiveEvent );
 	}
 	
 	public void ClearTileEvent( TileEvent ev )
@@ -716,6 +749,16 @@ public class Tile : MonoBehaviour
 	}
 		
 	// Animation Functions
+	public bool PlayAnimation( AnimationClip clip )
+	{
+		return PlayAnimation( clip, false, null );
+	}
+	
+	public bool PlayAnimation( AnimationClip clip, bool forceRandomFrame )
+	{
+		return PlayAnimation( clip, forceRandomFrame, null );
+	}
+	
 	public bool PlayAnimation( AnimationClip clip, AnimationEndFunction callback )
 	{
 		return PlayAnimation( clip, false, callback );
@@ -1064,7 +1107,7 @@ public class Tile : MonoBehaviour
 		{
 			foreach ( SurroundEvent ev in mSurroundEvents )
 			{
-				if ( ev.SurroundDirection == InfectDirection.Any )
+				if ( ev.SurroundDirection == InfectDirection.All )
 				{
 					ev.DoEvent();
 					found = true;

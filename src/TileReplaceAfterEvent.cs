@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays its clip and then replaces the tile by TileReplaceId, as the item would have done at
+/// once. The item sets both fields; events run by name alone keep the inspector values.
+/// </summary>
+[AddComponentMenu("Tile/Tile Event/Tile Replace After Event")]
+public class TileReplaceAfterEvent : TileEvent
+{
+	public string TileReplaceDamageType;
+	public string TileReplaceId;
+	
+	protected override void EndEventBody()
+	{
+		base.EndEventBody();
+		
+		TileObject.GameGrid.ReplaceTile( TileReplaceId, TileObject.GridIndex, TileObject, string.Empty, TileReplaceDamageType );
+	}
+}

@@ -1,0 +1,53 @@
+// Stand-in for the Unity engine (3.x API): Random.
+namespace UnityEngine
+{
+	/// <summary>
+	/// The engine's shared random number generator.
+	/// </summary>
+	public static class Random
+	{
+		static System.Random mRandom = new System.Random();
+
+		/// <summary>
+		/// Restarts the sequence from this seed (reading gives the last seed set).
+		/// </summary>
+		static int mSeed;
+		public static int seed
+		{
+			get { return mSeed; }
+			set
+			{
+				mSeed = value;
+				mRandom = new System.Random(value);
+			}
+		}
+
+		/// <summary>
+		/// A float in [0, 1].
+		/// </summary>
+		public static float value
+		{
+			get { return (float)mRandom.NextDouble(); }
+		}
+
+		/// <summary>
+		/// A float in [min, max].
+		/// </summary>
+		public static float Range(float min, float max)
+		{
+			return min + (max - min) * (float)mRandom.NextDouble();
+		}
+
+		/// <summary>
+		/// An int in [min, max); min when max &lt;= min.
+		/// </summary>
+		public static int Range(int min, int max)
+		{
+			if (max <= min)
+			{
+				return min;
+			}
+			return mRandom.Next(min, max);
+		}
+	}
+}
