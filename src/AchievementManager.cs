@@ -11,6 +11,8 @@ public class AchievementManager : MonoBehaviour
 
 	private Achievement[] mAchievements;
 
+	private OpenFeintController mOpenFeintController;
+
     /// <summary>
     /// On first access, finds the manager in the scene or creates one on a new GameObject.
     /// </summary>
@@ -43,13 +45,13 @@ public class AchievementManager : MonoBehaviour
 				if(AchievementInfo[i] == null) continue;
 				mAchievements[i] = new Achievement();
 				mAchievements[i].AchievementData = AchievementInfo[i];
-				// Achievements whose AchievementName appears in the saved GainedAchievements start
+				// Achievements whose AchievementId appears in the saved GainedAchievements start
 				// out completed.
 				if(SaveLoad.Singleton != null && SaveLoad.Singleton.GainedAchievements != null)
 				{
 					foreach(string ais in SaveLoad.Singleton.GainedAchievements)
 					{
-						if(ais == mAchievements[i].AchievementData.AchievementName)
+						if(ais == mAchievements[i].AchievementData.AchievementId)
 						{
 							mAchievements[i].SetCompleteAtLoad();
 						}
@@ -108,23 +110,85 @@ public class AchievementManager : MonoBehaviour
         }
     }
 
+	/// <summary>
+	/// True once the id is recorded in the save's GainedAchievements.
+	/// </summary>
 	public bool IsUnlocked(string achieveId)
 	{
-		return false;
+		return SaveLoad.Singleton.GainedAchievements != null && System.Array.IndexOf(SaveLoad.Singleton.GainedAchievements, achieveId) >= 0;
 	}
 
 
+    /// <summary>
+    /// Takes the scene's OpenFeintController, which maps the game's ids to the service's.
+    /// </summary>
     private void AwakeBody()
     {
-
+		mOpenFeintController = FindObjectOfType(typeof(OpenFeintController)) as OpenFeintController;
     }
 
+    /// <summary>
+    /// A partial unlock keeps its level in SaveLoad.AchievementStatus; at 100 percent the
+    /// achievement unlocks.
+    /// </summary>
     public void UnlockAchievement(string achieveId, float percent)
     {
-
+		if(SaveLoad.Singleton.AchievementStatus == null)
+			SaveLoad.Singleton.AchievementStatus = new AchievementStatus[0];
+		AchievementStatus status = null;
+		foreach(AchievementStatus s in SaveLoad.Singleton.AchievementStatus)
+		{
+			if(s.AchievementId == achieveId) status = s;
+		}
+		if(status == null)
+		{
+			status = new AchievementStatus();
+			status.AchievementId = achieveId;
+			System.Array.Resize(ref SaveLoad.Singleton.AchievementStatus, SaveLoad.Singleton.AchievementStatus.Length+1);
+			SaveLoad.Singleton.AchievementStatus[SaveLoad.Singleton.AchievementStatus.Length-1] = status;
+		}
+		status.StatusLevel = (int)percent;
+		if(percent >= 100f) UnlockOnetimeAchievement(achieveId);
     }
 
+    /// <summary>
+    /// The first unlock of an id completes its Achievement, records the id in the save and tells
+    /// the achievement service; later unlocks of the same id do nothing.
+    /// </summary>
     public void UnlockOnetimeAchievement(string achieveId)
     {
+		if(IsUnlocked(achieveId)) return;
+		Achievement achieve = FindAchievement(achieveId);
+		if(achieve != null) achieve.CompleteAchievement();
+		SaveLoad.Singleton.AchievementGained(achieveId);
+		AchievementService.UnlockAchievement(ServiceId(achieveId, achieve));
     }
+
+	private Achievement FindAchievement(string achieveId)
+	{
+		if(mAchievements == null) return null;
+		foreach(Achievement achieve in mAchievements)
+		{
+			if(achieve != null && achieve.AchievementData.AchievementId == achieveId) return achieve;
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// The service's id: the AchievementData's OpenFeintId, else the OpenFeintController's pairing,
+	/// else the game's id itself.
+	/// </summary>
+	private string ServiceId(string achieveId, Achievement achieve)
+	{
+		if(achieve != null && !string.IsNullOrEmpty(achieve.AchievementData.OpenFeintId))
+			return achieve.AchievementData.OpenFeintId;
+		if(mOpenFeintController != null && mOpenFeintController.AchievementDictionary != null)
+		{
+			foreach(OpenFeintAchievementData d in mOpenFeintController.AchievementDictionary)
+			{
+				if(d.AchievementId == achieveId) return d.OpenFeintId;
+			}
+		}
+		return achieveId;
+	}
 }

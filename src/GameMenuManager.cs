@@ -169,12 +169,12 @@ public class GameMenuManager : MonoBehaviour
 
 	void OpenAchievements()
 	{
-		
+		AchievementService.OpenAchievements();
 	}
 	
 	void OpenLeaderboard()
 	{
-		
+		AchievementService.OpenLeaderboard(GridManager.Singleton.LeaderboardName);
 	}
 	
 	

@@ -36,12 +36,9 @@ public class InfectOtherEvent : TileEvent
 			TileObject.TileInfection.InfectionDamageTypeOverride = InfectDamageTypeOverride;
 		}
 		
-		// The target may have left the slot while the clip played.
+		// The cell may have emptied while the clip played; -1 then lets the grid drop the attempt.
 		Tile target = TileObject.GameGrid.GetTileAtDirectionIndex( TileObject.GridIndex, direction );
-		if ( target != null )
-		{
-			TileObject.GameGrid.InfectNeighbor( TileObject.TileInfection, direction, target.GridIndex );
-		}
+		TileObject.GameGrid.InfectNeighbor( TileObject.TileInfection, direction, target != null ? target.GridIndex : -1 );
 		
 		TileObject.TileInfection.InfectionDamageTypeOverride = damageTypeOverride;
 	}

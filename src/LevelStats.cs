@@ -363,7 +363,7 @@ public class LevelStats : MonoBehaviour
         SaveLoad.Singleton.TotalCascades += s.NumCascades;
 		
 		// The level is flagged as complete in PlayerPrefs as well as in SaveLoad.CompletedLevels,
-		// and only the PlayerPrefs flag is flushed here.
+		// which the save file written at the end keeps.
 		PlayerPrefs.SetInt(Application.loadedLevelName,1);
 		PlayerPrefs.Save();
 		
@@ -387,6 +387,8 @@ public class LevelStats : MonoBehaviour
 			
 			SaveLoad.Singleton.CompletedLevels[SaveLoad.Singleton.CompletedLevels.Length-1] = Application.loadedLevelName;
 		}
+
+		SaveLoad.Singleton.Save(GlobalData.SavePath);
     }
 
 	/// <summary>

@@ -64,6 +64,7 @@ public class SaveLoad
 	public void Save(string path)
 	{
 		XmlSerializer x = new XmlSerializer(typeof(SaveLoad));
+		Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
 		// FileMode.Create truncates the existing file before writing. If serialization fails
 		// partway through, the old save is lost and a partial file is left behind.
 		using (FileStream fs = new FileStream(path, FileMode.Create))

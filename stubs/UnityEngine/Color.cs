@@ -30,8 +30,15 @@ namespace UnityEngine
 			this.a = 1f;
 		}
 
-		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
+		public static Color white
+		{
+			get { return new Color(1f, 1f, 1f, 1f); }
+		}
+
+		public static Color black
+		{
+			get { return new Color(0f, 0f, 0f, 1f); }
+		}
 
 		public override string ToString()
 		{

@@ -22,7 +22,10 @@ namespace UnityEngine
 			this.w = w;
 		}
 
-		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
+		public static Quaternion identity
+		{
+			get { return new Quaternion(0f, 0f, 0f, 1f); }
+		}
 
 		#region Euler angles
 		public static Quaternion Euler(float x, float y, float z)

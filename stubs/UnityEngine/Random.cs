@@ -7,11 +7,11 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random mRandom = new System.Random();
+		static int mSeed;
 
 		/// <summary>
 		/// Restarts the sequence from this seed (reading gives the last seed set).
 		/// </summary>
-		static int mSeed;
 		public static int seed
 		{
 			get { return mSeed; }
@@ -23,7 +23,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// A float in [0, 1].
+		/// A float from 0 to 1.
 		/// </summary>
 		public static float value
 		{
@@ -31,7 +31,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// A float in [min, max].
+		/// A float from min to max.
 		/// </summary>
 		public static float Range(float min, float max)
 		{

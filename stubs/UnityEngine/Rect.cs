@@ -22,10 +22,25 @@ namespace UnityEngine
 			this.height = height;
 		}
 
-		public float xMin { get { return x; } }
-		public float yMin { get { return y; } }
-		public float xMax { get { return x + width; } }
-		public float yMax { get { return y + height; } }
+		public float xMin
+		{
+			get { return x; }
+		}
+
+		public float yMin
+		{
+			get { return y; }
+		}
+
+		public float xMax
+		{
+			get { return x + width; }
+		}
+
+		public float yMax
+		{
+			get { return y + height; }
+		}
 
 		public bool Contains(Vector2 point)
 		{

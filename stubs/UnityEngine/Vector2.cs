@@ -18,7 +18,10 @@ namespace UnityEngine
 			this.y = y;
 		}
 
-		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
+		public static Vector2 zero
+		{
+			get { return new Vector2(0f, 0f); }
+		}
 
 		public float magnitude
 		{
