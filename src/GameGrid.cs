@@ -1,25 +1,13 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/******************************************
- * 
- * GameGrid
- * 
- * The board of one city block: NumRows x NumColumns cells, indexed row by row
- * (row * NumberOfColumns + column, row 0 at the far edge, tiles fall towards the last row),
- * the off-map attackers around it and the block objects on it. GridManager creates one per
- * block and ticks it by hand.
- * 
- * Rules: a connected group of zombie tiles whose every side inside the board is held by the
- * other side's tiles (wildcards and the board edge count as held) is surrounded. Surrounded
- * tiles are damaged, scored and reported; dead tiles leave their cells, the tiles above fall
- * and new tiles drawn by weight fill the column from the top.
- * 
- *****************************************/
-
 /// <summary>
-/// The board model of one city block: tiles, surrounds, kills and refills, infection, off-map
-/// attackers, captures and rewards.
+/// The board of one city block: NumRows x NumColumns cells indexed row by row (row *
+/// NumberOfColumns + column; row 0 is the far edge, tiles fall towards the last row and new ones
+/// come in above row 0), with its off-map attackers, block objects and rules. A connected group
+/// of zombie tiles is surrounded when every cell around it on the board holds a living
+/// survivor-side tile or a wildcard (the board edge counts as held). GridManager creates one per
+/// block and ticks it by hand.
 /// </summary>
 public class GameGrid
 {
@@ -35,42 +23,38 @@ public class GameGrid
 	private DefeatConditionEnum mDefeatCondition;
 	private List<TileWeight> mDefaultTileWeights;
 
-	/// <summary>
-	/// Above zero, drops are held (death and damage events freeze the board while they play).
-	/// </summary>
 	private int mDropFreezes;
 	private bool mDropRequest;
 	private bool mDropNeeded;
 
 	/// <summary>
-	/// Type of the last move this grid started (swap or drop). GridManager resets its own copy
-	/// right after TileMoveEnd, so a drop started there is known only here.
+	/// Type of the last swap or drop this grid started. GridManager resets its own copy right
+	/// after TileMoveEnd, so a drop started there is known only here.
 	/// </summary>
 	private TileMoveType mMoveType = TileMoveType.None;
 
 	/// <summary>
-	/// Type of the next drop: MatchExplode after surround kills (a cascade), GridUpdate otherwise.
+	/// Type of the next drop: MatchExplode after surround kills (a cascade), else GridUpdate.
 	/// </summary>
 	private TileMoveType mDropMoveType = TileMoveType.GridUpdate;
 
 	/// <summary>
-	/// Set when tiles were replaced, infected or respawned outside a move, so the board is checked
-	/// for surrounds (traps) on the next free update.
+	/// Tiles were replaced, infected or respawned outside a move: the board is checked for
+	/// surrounds (traps) on the next free update.
 	/// </summary>
 	private bool mBoardChanged;
 	private bool mStarted;
 	private bool mCompleted;
 
 	/// <summary>
-	/// Tiles to remove on the next update. Kills are queued, because they come from inside tile
-	/// events and from callers that iterate the tiles.
+	/// Tiles to remove on the next update; kills come from inside tile events and loops.
 	/// </summary>
 	private List<Tile> mKillQueue = new List<Tile>(16);
 	private Dictionary<int, string> mRespawns = new Dictionary<int, string>();
 	private List<int> mReservedIndexes = new List<int>(8);
 
 	/// <summary>
-	/// Infectors that have chosen a target (their InfectIndex is set). Counted for MaxInfectors.
+	/// Infectors holding a target (InfectIndex set), counted against MaxInfectors.
 	/// </summary>
 	private List<TileInfection> mInfectors = new List<TileInfection>(16);
 
@@ -78,7 +62,7 @@ public class GameGrid
 	private List<Tile> mOffmapAttackers = new List<Tile>(8);
 
 	/// <summary>
-	/// Target index to the attacker that holds it; one attacker per target.
+	/// Target index to the attacker holding it.
 	/// </summary>
 	private Dictionary<int, Tile> mOffmapClaims = new Dictionary<int, Tile>();
 
@@ -96,7 +80,7 @@ public class GameGrid
 	private List<BlockObject> mBlockObjects = new List<BlockObject>(8);
 
 	/// <summary>
-	/// Reward crates still closed on the board, and the ones already opened.
+	/// Reward crates still closed on the board, and those already opened.
 	/// </summary>
 	private List<BlockObject> mRewardObjects = new List<BlockObject>(4);
 	private List<BlockObject> mOpenedRewards = new List<BlockObject>(4);
@@ -110,33 +94,23 @@ public class GameGrid
 
 	#region Public Properties
 
-	/// <summary>
-	/// The block this board belongs to.
-	/// </summary>
 	public CampaignBlock CampaignBlock
 	{
 		get { return mCampaignBlock; }
 	}
 
-	/// <summary>
-	/// The blueprint the board was loaded from.
-	/// </summary>
 	public BlockBlueprint Blueprint
 	{
 		get { return mBlueprint; }
 	}
 
-	/// <summary>
-	/// The block's level scripts.
-	/// </summary>
 	public BlockScript[] BlockScripts
 	{
 		get { return mCampaignBlock.BlockScripts; }
 	}
 
 	/// <summary>
-	/// Cell to tile, null when the cell is empty. A tile killed this move stays until the next
-	/// update.
+	/// Cell to tile, null when empty. A tile killed this move stays until the next update.
 	/// </summary>
 	public Tile[] GridTiles
 	{
@@ -171,8 +145,7 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Weights of the new random tiles. Starts as the blueprint's, or the global survivor weights
-	/// when the blueprint has none.
+	/// Weights of new random tiles: the blueprint's, or the global survivor weights.
 	/// </summary>
 	public List<TileWeight> DefaultTileWeights
 	{
@@ -180,6 +153,9 @@ public class GameGrid
 		set { mDefaultTileWeights = value; }
 	}
 
+	/// <summary>
+	/// Above zero, drops are held (death and damage events freeze the board while they play).
+	/// </summary>
 	public int DropFreezes
 	{
 		get { return mDropFreezes; }
@@ -187,7 +163,7 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Asks for a drop (and the surround check after it) on the next free update.
+	/// Asks for a drop, and the surround check after it, on the next free update.
 	/// </summary>
 	public bool DropRequest
 	{
@@ -195,7 +171,7 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Surrounders needed for the cheapest zombie group, Int32.MaxValue when there is none.
+	/// Surrounders the cheapest zombie group needs, Int32.MaxValue when none can be surrounded.
 	/// </summary>
 	public int MinSurroundersNeeded
 	{
@@ -211,7 +187,7 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Off-map attacks are allowed. While false no attacker spawns and the attackers are blocked.
+	/// While false no attacker spawns and the attackers are blocked.
 	/// </summary>
 	public bool OffmapEnabled
 	{
@@ -220,7 +196,7 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// The active off-map attackers. Dead ones leave the list on the next update.
+	/// The active off-map attackers; dead ones leave on the next update.
 	/// </summary>
 	public List<Tile> OffmapAttackers
 	{
@@ -238,9 +214,7 @@ public class GameGrid
 			for (int i = 0; i < mOffmapSpawnTimes.Length; i++)
 			{
 				if (mOffmapSpawnTimes[i] >= 0f || mOffmapSpawnMoves[i] > 0)
-				{
 					count++;
-				}
 			}
 			return count;
 		}
@@ -255,33 +229,25 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Builds the board of a block: InitialTiles first, then the StartingTiles counts in random
-	/// cells, the rest drawn by weight. Then the block objects, the off-map timers, the grid
-	/// actions due at start and the victory and defeat setup. Positions come from the block's
-	/// transform, which is where pos is.
+	/// Builds the board (InitialTiles, then the StartingTiles counts in random cells, the rest by
+	/// weight), wakes the block objects, sets the off-map timers, runs the grid actions due at
+	/// start and sets up victory and defeat. Positions come from the block's transform (pos).
 	/// </summary>
 	public void LoadCityBlock(GameObject block, BlockBlueprint bp, Vector3 pos)
 	{
 		LoadBoard(block, bp, false);
 
 		if (mCampaignBlock.BlockObjects != null)
-		{
 			mBlockObjects.AddRange(mCampaignBlock.BlockObjects);
-		}
 		if (mCampaignBlock.ManualAddBlockObjects != null)
-		{
 			mBlockObjects.AddRange(mCampaignBlock.ManualAddBlockObjects);
-		}
 		foreach (BlockObject obj in mBlockObjects)
-		{
 			obj.ResetObject(this);
-		}
 
-		// Each off-map attacker first comes after a random time between MinTime and MaxTime.
-		int numInfectors = bp.OffmapInfectors.Count;
-		mOffmapSpawnTimes = new float[numInfectors];
-		mOffmapSpawnMoves = new int[numInfectors];
-		for (int i = 0; i < numInfectors; i++)
+		// Each attacker first comes after a random time between its MinTime and MaxTime.
+		mOffmapSpawnTimes = new float[bp.OffmapInfectors.Count];
+		mOffmapSpawnMoves = new int[bp.OffmapInfectors.Count];
+		for (int i = 0; i < mOffmapSpawnTimes.Length; i++)
 		{
 			mOffmapSpawnTimes[i] = Random.Range(bp.OffmapInfectors[i].MinTime, bp.OffmapInfectors[i].MaxTime);
 			mOffmapSpawnMoves[i] = -1;
@@ -295,8 +261,8 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// The outgoing board shown when a level resumes mid-way: the blueprint's hidden cells, every
-	/// other cell a random survivor, and nothing that plays.
+	/// The outgoing board shown when a level resumes mid-way: the blueprint's hidden cells, a
+	/// random survivor in every other cell, and nothing that plays.
 	/// </summary>
 	public void LoadCityBlockAllSurvivors(GameObject block, BlockBlueprint bp, Vector3 pos)
 	{
@@ -304,16 +270,13 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Per-frame tick from GridManager, after its pause and start-delay gates: tiles that left,
-	/// pending kills, score, game time, then (when the grid may update) the drop or the surround
-	/// check, and the off-map timers.
+	/// Per-frame tick: tiles that left, pending kills, score and game time; then, when the grid
+	/// may update, the drop or the surround check, and the off-map timers.
 	/// </summary>
 	public void Update()
 	{
 		if (mCompleted)
-		{
 			return;
-		}
 
 		SyncLeavingTiles();
 		ProcessKills();
@@ -328,25 +291,18 @@ public class GameGrid
 		}
 
 		if (!GridManager.Singleton.CanGridUpdate())
-		{
 			return;
-		}
 
 		if (mDropNeeded || mDropRequest)
-		{
 			DropTiles();
-		}
 		else if (mBoardChanged)
-		{
 			ResolveBoard(TileMoveType.GridUpdate);
-		}
 
 		UpdateOffmapSpawns(Time.deltaTime);
 	}
 
 	/// <summary>
-	/// The block is won: infections and attackers stop, the score is booked and achievements are
-	/// tested.
+	/// The block is won: infections and attackers stop, the score is booked, achievements tested.
 	/// </summary>
 	public void BlockCompleted()
 	{
@@ -356,41 +312,31 @@ public class GameGrid
 		foreach (Tile t in mTiles)
 		{
 			if (t != null && t.TileInfection != null)
-			{
 				t.TileInfection.InfectionPaused = true;
-			}
 		}
-
 		foreach (Tile t in mOffmapAttackers)
-		{
 			t.TileOffmapAggression.ForceStop();
-		}
 
 		AchievementManager.Singleton.TestAchievements(GlobalStats.BlockStats[GlobalStats.CurrentBlockIndex]);
 		AchievementManager.Singleton.TestAchievements();
 	}
 
 	/// <summary>
-	/// Releases every tile, attacker and reward crate and stops the block objects.
+	/// Releases every tile, attacker and reward crate, and stops the block objects.
 	/// </summary>
 	public void ClearGrid()
 	{
 		AnimationManager.Singleton.GridDeactivated(this);
 
 		foreach (BlockObject obj in mBlockObjects)
-		{
 			obj.StopObject();
-		}
-
 		foreach (BlockObject obj in mRewardObjects)
 		{
 			BlockObjectManager.Singleton.SetBlockObjectUnused(obj);
 			PlayerStatus.Singleton.ReleaseItemReservation();
 		}
 		foreach (BlockObject obj in mOpenedRewards)
-		{
 			BlockObjectManager.Singleton.SetBlockObjectUnused(obj);
-		}
 		mRewardObjects.Clear();
 		mOpenedRewards.Clear();
 
@@ -401,18 +347,12 @@ public class GameGrid
 		for (int i = 0; i < mTiles.Length; i++)
 		{
 			Tile t = mTiles[i];
-			if (t == null)
-			{
-				continue;
-			}
 			mTiles[i] = null;
-			TileManager.Singleton.SetTileUnused(t);
+			if (t != null)
+				TileManager.Singleton.SetTileUnused(t);
 		}
-
 		foreach (Tile t in mOffmapAttackers.ToArray())
-		{
 			TileManager.Singleton.SetTileUnused(t);
-		}
 
 		mOffmapAttackers.Clear();
 		mOffmapClaims.Clear();
@@ -426,7 +366,7 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Survivors cheer and zombies despair.
+	/// Survivors cheer, zombies despair.
 	/// </summary>
 	public void VictoryCheer()
 	{
@@ -434,7 +374,7 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Zombies cheer and survivors despair.
+	/// Zombies cheer, survivors despair.
 	/// </summary>
 	public void DefeatCheer()
 	{
@@ -442,9 +382,8 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Forwards player actions (the count since the last call) to the tiles, the off-map
-	/// attackers and the block scripts, runs the grid actions that became due and counts down the
-	/// off-map respawns that wait for moves.
+	/// n player actions since the last call: the tiles, attackers and block scripts hear of them,
+	/// due grid actions run and move-timed respawns count down.
 	/// </summary>
 	public void PlayerActionCount(int n)
 	{
@@ -455,29 +394,19 @@ public class GameGrid
 		foreach (Tile t in (Tile[])mTiles.Clone())
 		{
 			if (t != null && t.GameGrid == this && t.GridIndex >= 0)
-			{
 				t.UpdatePlayerActions(n);
-			}
 		}
-
 		foreach (Tile t in mOffmapAttackers.ToArray())
-		{
 			t.UpdatePlayerActions(n);
-		}
-
 		foreach (BlockScript bs in BlockScripts)
-		{
 			bs.PlayerAction(start, n);
-		}
 
 		RunGridActions(start, mPlayerActions);
 
 		for (int i = 0; i < mOffmapSpawnMoves.Length; i++)
 		{
 			if (mOffmapSpawnMoves[i] <= 0)
-			{
 				continue;
-			}
 
 			mOffmapSpawnMoves[i] -= n;
 			if (mOffmapSpawnMoves[i] <= 0)
@@ -503,7 +432,7 @@ public class GameGrid
 		mDefeatCondition = bp.DefeatCondition;
 		mDefaultTileWeights = bp.TileWeights.Count > 0 ? bp.TileWeights : new List<TileWeight>(GlobalData.TileWeights);
 
-		// Rows and columns of InitialTiles count from 1; unset cells read "Random".
+		// InitialTiles rows and columns count from 1; unset cells read "Random".
 		string[] types = new string[mTiles.Length];
 		List<int> open = new List<int>(mTiles.Length);
 		for (int row = 1; row <= mRows; row++)
@@ -513,13 +442,9 @@ public class GameGrid
 				int index = mCampaignBlock.GetGridIndexFromRowColumns(row, col);
 				string type = mCampaignBlock.GetTileFromGrid(row, col);
 				if (type == "Random" || (allSurvivors && !GlobalData.TileSkipTypes.Contains(type)))
-				{
 					open.Add(index);
-				}
 				else
-				{
 					types[index] = type;
-				}
 			}
 		}
 
@@ -538,40 +463,30 @@ public class GameGrid
 
 		List<TileWeight> weights = allSurvivors ? new List<TileWeight>(GlobalData.TileWeights) : mDefaultTileWeights;
 		foreach (int index in open)
-		{
 			types[index] = PickTileType(weights);
-		}
 
 		for (int i = 0; i < mTiles.Length; i++)
 		{
-			Tile t = CreateTile(types[i]);
-			if (t == null)
-			{
-				continue;
-			}
-			mTiles[i] = t;
-			t.SetPosition(GetPositionFromIndex(i), i);
+			mTiles[i] = CreateTile(types[i]);
+			if (mTiles[i] != null)
+				mTiles[i].SetPosition(GetPositionFromIndex(i), i);
 		}
 
 		AnimationManager.Singleton.AddGrid(this);
 	}
 
 	/// <summary>
-	/// Runs the block's grid actions whose StartMoves fall in (after, upTo].
+	/// Runs the block's grid actions whose StartMoves lie in (after, upTo].
 	/// </summary>
 	private void RunGridActions(int after, int upTo)
 	{
 		if (mCampaignBlock.GridActions == null)
-		{
 			return;
-		}
 
 		foreach (GridActionData action in mCampaignBlock.GridActions)
 		{
 			if (action.StartMoves > after && action.StartMoves <= upTo)
-			{
 				DoGridAction(action.GridActionObject);
-			}
 		}
 	}
 
@@ -579,19 +494,10 @@ public class GameGrid
 	{
 		foreach (Tile t in mTiles)
 		{
-			if (t == null)
-			{
-				continue;
-			}
-
-			if (t.Blueprint.IsZombie != survivorsWon)
-			{
+			if (t != null && t.Blueprint.IsZombie != survivorsWon)
 				t.PlaySuccess();
-			}
-			else
-			{
+			else if (t != null)
 				t.PlayFailure();
-			}
 		}
 	}
 
@@ -600,14 +506,12 @@ public class GameGrid
 	#region Shape and Lookup
 
 	/// <summary>
-	/// The tile in a cell, null when the cell is empty or off the board (-1 included).
+	/// Null when the cell is empty or off the board (-1 included).
 	/// </summary>
 	public Tile GetTileAtIndex(int index)
 	{
 		if (index < 0 || index >= mTiles.Length)
-		{
 			return null;
-		}
 		return mTiles[index];
 	}
 
@@ -617,21 +521,17 @@ public class GameGrid
 	public Tile GetTileFromOffset(Tile origin, int x, int y)
 	{
 		if (origin == null || origin.GridIndex < 0 || origin.GridIndex >= mTiles.Length)
-		{
 			return null;
-		}
 
 		int row = origin.GridIndex / mColumns + y;
 		int col = origin.GridIndex % mColumns + x;
 		if (row < 0 || row >= mRows || col < 0 || col >= mColumns)
-		{
 			return null;
-		}
 		return mTiles[row * mColumns + col];
 	}
 
 	/// <summary>
-	/// The neighbour of a cell (Up is the row before), null at an edge.
+	/// The neighbour of a cell (Up is the row before); null at an edge.
 	/// </summary>
 	public Tile GetTileAtDirectionIndex(int index, InfectDirection direction)
 	{
@@ -655,15 +555,11 @@ public class GameGrid
 	{
 		List<int> found = new List<int>(mTiles.Length);
 		FindTiles(ref found, types);
-		if (found.Count == 0)
-		{
-			return -1;
-		}
-		return found[Random.Range(0, found.Count)];
+		return found.Count > 0 ? found[Random.Range(0, found.Count)] : -1;
 	}
 
 	/// <summary>
-	/// Every cell holding one of the types. The list is cleared first.
+	/// Every cell holding one of the types; the list is cleared first.
 	/// </summary>
 	public void FindTiles(ref List<int> indexes, string[] types)
 	{
@@ -676,9 +572,7 @@ public class GameGrid
 		for (int i = 0; i < mTiles.Length; i++)
 		{
 			if (mTiles[i] != null && types.Contains(mTiles[i].TileType))
-			{
 				indexes.Add(i);
-			}
 		}
 	}
 
@@ -709,9 +603,7 @@ public class GameGrid
 		for (int i = 0; i < mTiles.Length; i++)
 		{
 			if (mTiles[i] != null && !types.Contains(mTiles[i].TileType))
-			{
 				indexes.Add(i);
-			}
 		}
 	}
 
@@ -723,37 +615,16 @@ public class GameGrid
 		}
 	}
 
+	/// <summary>
+	/// The cell on that side (Up is the row before), -1 off the board or for None and All.
+	/// </summary>
 	private int GetIndexAtDirection(int index, InfectDirection direction)
 	{
-		if (index < 0 || index >= mTiles.Length)
-		{
+		int row = index / mColumns + (direction == InfectDirection.Down ? 1 : direction == InfectDirection.Up ? -1 : 0);
+		int col = index % mColumns + (direction == InfectDirection.Right ? 1 : direction == InfectDirection.Left ? -1 : 0);
+		if (index < 0 || index >= mTiles.Length || direction == InfectDirection.None || direction == InfectDirection.All
+			|| row < 0 || row >= mRows || col < 0 || col >= mColumns)
 			return -1;
-		}
-
-		int row = index / mColumns;
-		int col = index % mColumns;
-		switch (direction)
-		{
-			case InfectDirection.Up:
-				row--;
-				break;
-			case InfectDirection.Down:
-				row++;
-				break;
-			case InfectDirection.Left:
-				col--;
-				break;
-			case InfectDirection.Right:
-				col++;
-				break;
-			default:
-				return -1;
-		}
-
-		if (row < 0 || row >= mRows || col < 0 || col >= mColumns)
-		{
-			return -1;
-		}
 		return row * mColumns + col;
 	}
 
@@ -763,9 +634,7 @@ public class GameGrid
 		{
 			Tile n = GetTileAtDirectionIndex(index, dir);
 			if (n != null)
-			{
 				n.NewNeighbor(mTiles[index]);
-			}
 		}
 	}
 
@@ -774,8 +643,8 @@ public class GameGrid
 	#region Moves
 
 	/// <summary>
-	/// Swaps two cells. The tiles slide (GridManager counts them) and the board is checked when
-	/// they have all stopped. A defended tile takes its defend mark along.
+	/// Swaps two cells. The tiles slide (GridManager counts them) and TileMoveEnd checks the board
+	/// once all have stopped. A defended tile takes its defend mark along.
 	/// </summary>
 	public void SwapTiles(int a, int b, TileMoveType moveType)
 	{
@@ -791,30 +660,22 @@ public class GameGrid
 		MoveDefendIndex(mTiles.Length, b);
 
 		if (ta != null)
-		{
 			ta.SlideToPosition(GetPositionFromIndex(b), b, moveType);
-		}
 		if (tb != null)
-		{
 			tb.SlideToPosition(GetPositionFromIndex(a), a, moveType);
-		}
 	}
 
 	/// <summary>
-	/// One tile has arrived: its new neighbours look again at who is next to them.
+	/// A tile has arrived: its new neighbours look again at who is next to them.
 	/// </summary>
 	public void TileStoppedMoving(Tile t)
 	{
-		if (t.GameGrid != this || t.GridIndex < 0)
-		{
-			return;
-		}
-
-		NotifyNeighbors(t.GridIndex);
+		if (t.GameGrid == this && t.GridIndex >= 0)
+			NotifyNeighbors(t.GridIndex);
 	}
 
 	/// <summary>
-	/// All moving tiles have stopped: tiles that died or left during the move leave their cells.
+	/// All tiles have stopped: tiles that died or left during the move leave their cells.
 	/// </summary>
 	public void TileDropFinish()
 	{
@@ -823,32 +684,26 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Resolves the finished move: surrounds, damage, score and rewards, then the refill when
-	/// cells are empty. True when new tiles were pushed, so the drop goes on.
+	/// Resolves the finished move (surrounds, damage, score, rewards), then refills empty cells.
+	/// True when new tiles were pushed, so the drop goes on.
 	/// </summary>
 	public bool TileMoveEnd(TileMoveType moveType)
 	{
 		if (moveType == TileMoveType.None)
-		{
 			moveType = mMoveType;
-		}
 		mMoveType = TileMoveType.None;
 
 		ResolveBoard(moveType);
 
 		if ((mDropNeeded || mDropRequest) && mDropFreezes <= 0 && !mCompleted)
-		{
 			return DropTiles();
-		}
 		return false;
 	}
 
 	private void MoveDefendIndex(int from, int to)
 	{
 		if (mDefeatCondition != DefeatConditionEnum.DefendTarget || GridManager.Singleton.CurrentGrid != this)
-		{
 			return;
-		}
 
 		VictoryDefeatStatus.Singleton.SwitchDefendIndex(from / mColumns + 1, from % mColumns + 1, to / mColumns + 1, to % mColumns + 1);
 	}
@@ -857,10 +712,6 @@ public class GameGrid
 
 	#region Surrounds and Captures
 
-	/// <summary>
-	/// True when every side of the cell inside the board holds a living tile and the ones that
-	/// are not wildcards are all on one side.
-	/// </summary>
 	public bool IsTileCaptured(int index)
 	{
 		string captureType;
@@ -868,16 +719,15 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// As IsTileCaptured; captureType is "Zombie" for a zombie capture, else the surrounders'
+	/// True when every cell around it on the board holds a living tile and those that are not
+	/// wildcards are all on one side. captureType is "Zombie" for zombies, else the capturers'
 	/// common MatchType (empty when they differ).
 	/// </summary>
 	public bool IsTileCaptured(int index, out string captureType)
 	{
 		captureType = string.Empty;
 		if (GetTileAtIndex(index) == null)
-		{
 			return false;
-		}
 
 		int zombies = 0;
 		int others = 0;
@@ -886,61 +736,39 @@ public class GameGrid
 		foreach (InfectDirection dir in mDirections)
 		{
 			if (GetIndexAtDirection(index, dir) < 0)
-			{
 				continue;
-			}
 
 			Tile s = GetTileAtDirectionIndex(index, dir);
-			if (s == null || s.CurrentHealth <= 0f)
-			{
+			if (s == null || s.CurrentHealth <= 0f || (!s.Blueprint.MatchWildCard && GlobalData.TileSkipTypes.Contains(s.TileType)))
 				return false;
-			}
 			if (s.Blueprint.MatchWildCard)
-			{
 				continue;
-			}
-			if (GlobalData.TileSkipTypes.Contains(s.TileType))
-			{
-				return false;
-			}
 
 			if (s.Blueprint.IsZombie)
-			{
 				zombies++;
-			}
 			else
-			{
 				others++;
-			}
 
 			if (matchType == null)
-			{
 				matchType = s.MatchType;
-			}
 			else if (matchType != s.MatchType)
-			{
 				mixed = true;
-			}
 		}
 
 		if ((zombies > 0 && others > 0) || zombies + others == 0)
-		{
 			return false;
-		}
 
 		if (zombies > 0)
-		{
 			captureType = "Zombie";
-		}
 		else if (!mixed)
-		{
 			captureType = matchType;
-		}
 		return true;
 	}
 
 	/// <summary>
-	/// Finds the surrounded groups and handles them as one score event of the given move type.
+	/// Finds the surrounded groups and handles them as one score event of the move type. Several
+	/// groups at once are a combo; surrounds made by the refill after surround kills are a
+	/// cascade, those made without the player (board updates) a trap.
 	/// </summary>
 	private void ResolveBoard(TileMoveType moveType)
 	{
@@ -948,9 +776,7 @@ public class GameGrid
 
 		List<SurroundedGroup> groups = FindSurrounds();
 		if (groups.Count == 0)
-		{
 			return;
-		}
 
 		ScoreEvent ev = GridManager.Singleton.ScoreManager.CurrentScoreEvent;
 		CommitScore();
@@ -964,31 +790,19 @@ public class GameGrid
 			group.TileMoveType = moveType;
 			ev.AddSurroundedGroup(group);
 			if (SurroundGroup(group, ev))
-			{
 				reward = true;
-			}
 		}
 		ev.CalculateScore();
 
-		// Several groups at once are a combo; surrounds made by a refill after surround kills are
-		// a cascade, and those made without the player (board updates) a trap.
 		if (groups.Count > 1)
-		{
 			LevelStats.Singleton.AddCombo();
-		}
 		if (moveType == TileMoveType.MatchExplode)
-		{
 			LevelStats.Singleton.AddCascade();
-		}
 		else if (moveType == TileMoveType.GridUpdate)
-		{
 			LevelStats.Singleton.AddTrap();
-		}
 
 		if (reward)
-		{
 			RollReward(ev);
-		}
 		PlayCallout(ev, groups[0].SurroundIndexes[0]);
 		AchievementManager.Singleton.TestAchievements(ev);
 	}
@@ -1002,23 +816,18 @@ public class GameGrid
 		bool[] seen = new bool[mTiles.Length];
 		mMinSurroundersNeeded = int.MaxValue;
 		mMaxSurroundersAvailable = 0;
-
 		foreach (Tile t in mTiles)
 		{
 			if (IsSurrounder(t))
-			{
 				mMaxSurroundersAvailable++;
-			}
 		}
 
 		for (int i = 0; i < mTiles.Length; i++)
 		{
 			if (seen[i] || !IsLiveEnemy(mTiles[i]))
-			{
 				continue;
-			}
 
-			// Flood the group and gather the cells around it.
+			// Flood the group, gathering the cells around it.
 			SurroundedGroup group = new SurroundedGroup();
 			List<int> members = group.SurroundIndexes;
 			List<int> sides = new List<int>(8);
@@ -1030,9 +839,7 @@ public class GameGrid
 				{
 					int n = GetIndexAtDirection(members[m], dir);
 					if (n < 0 || seen[n] || sides.Contains(n))
-					{
 						continue;
-					}
 
 					if (IsLiveEnemy(mTiles[n]))
 					{
@@ -1046,12 +853,13 @@ public class GameGrid
 				}
 			}
 
-			// An empty or dying side leaves the group open; a hidden non-wildcard cell can never
-			// be taken; wildcards and the board edge count as held.
+			// An empty or dying side, or a surrounder of another MatchType than the first, leaves
+			// the group open; a hidden non-wildcard cell can never be taken; wildcards count as held.
 			bool open = false;
 			bool blocked = false;
 			int needed = 0;
 			int surrounders = 0;
+			string matchType = null;
 			foreach (int n in sides)
 			{
 				Tile s = mTiles[n];
@@ -1060,43 +868,36 @@ public class GameGrid
 					open = true;
 					needed++;
 				}
-				else if (s.Blueprint.MatchWildCard)
-				{
-					continue;
-				}
-				else if (GlobalData.TileSkipTypes.Contains(s.TileType))
-				{
-					blocked = true;
-				}
-				else
+				else if (IsSurrounder(s))
 				{
 					needed++;
 					surrounders++;
+					if (matchType == null)
+						matchType = s.MatchType;
+					else if (matchType != s.MatchType)
+						open = true;
+				}
+				else if (!s.Blueprint.MatchWildCard)
+				{
+					blocked = true;
 				}
 			}
 
 			if (blocked)
-			{
 				continue;
-			}
 			if (needed < mMinSurroundersNeeded)
-			{
 				mMinSurroundersNeeded = needed;
-			}
 			if (!open && surrounders > 0)
-			{
 				groups.Add(group);
-			}
 		}
-
 		return groups;
 	}
 
 	/// <summary>
-	/// Surround of one group: stats, reports, damage by the surround type and the tile's reaction
-	/// toward a surrounder (Tile.SurroundedEnemy: its surround event, or its own SurroundDamage),
-	/// points for the tiles that live on, then the surrounder counts. True when a surrounded tile
-	/// gives a reward roll.
+	/// Handles one surrounded group: counts, ReportSurrounded, damage (the surround type's data or
+	/// the tile's own SurroundDamage), the tile's reaction toward a surrounder (SurroundedEnemy),
+	/// points for tiles that live on, then the surrounder counts. True when a surrounded tile asks
+	/// for a reward roll.
 	/// </summary>
 	private bool SurroundGroup(SurroundedGroup group, ScoreEvent ev)
 	{
@@ -1107,9 +908,7 @@ public class GameGrid
 			{
 				Tile s = GetTileAtDirectionIndex(index, dir);
 				if (IsSurrounder(s) && !surrounders.Contains(s))
-				{
 					surrounders.Add(s);
-				}
 			}
 		}
 
@@ -1121,33 +920,20 @@ public class GameGrid
 		{
 			Tile t = mTiles[index];
 			if (t == null)
-			{
 				continue;
-			}
 
 			ev.TotalSurrounded++;
 			ev.IncreaseSurroundCount(t.TileType);
 			LevelStats.Singleton.TilesSurrounded(t.TileType, 1);
-			if (t.Blueprint.RewardOnSurround)
-			{
-				reward = true;
-			}
-
+			reward |= t.Blueprint.RewardOnSurround;
 			t.ReportSurrounded(surroundType);
 
-			if (t.Blueprint.DamageWhenSurrounded)
-			{
-				if (data != null)
-				{
-					t.AdjustHealth(-1f * data.SurroundDamage, data.SurroundDamageType);
-				}
-				else
-				{
-					t.AdjustHealth(-1f * t.Blueprint.SurroundDamage, t.Blueprint.SurroundDamageType);
-				}
-			}
+			if (t.Blueprint.DamageWhenSurrounded && data != null)
+				t.AdjustHealth(-1f * data.SurroundDamage, data.SurroundDamageType);
+			else if (t.Blueprint.DamageWhenSurrounded)
+				t.AdjustHealth(-1f * t.Blueprint.SurroundDamage, t.Blueprint.SurroundDamageType);
 
-			// The side of its first surrounder; a cell inside a big group has none (All).
+			// Faces its first surrounder; a cell inside a big group has none (All).
 			InfectDirection side = InfectDirection.All;
 			foreach (InfectDirection dir in mDirections)
 			{
@@ -1159,21 +945,14 @@ public class GameGrid
 			}
 			t.SurroundedEnemy(side);
 
-			// A kill scores when reported; a tile that lives on scores now. The refill after
-			// surround kills is a cascade.
+			// A kill scores when reported; a tile that lives on scores now.
 			if (t.CurrentHealth <= 0f)
-			{
 				mDropMoveType = TileMoveType.MatchExplode;
-			}
 			else
-			{
 				ev.Score += t.GetPointValue();
-			}
 
 			foreach (BlockScript bs in BlockScripts)
-			{
 				bs.TileSurround(t);
-			}
 		}
 
 		foreach (Tile s in surrounders)
@@ -1181,7 +960,6 @@ public class GameGrid
 			ev.IncreaseSurrounderCount(s.TileType);
 			LevelStats.Singleton.SurrounderType(s.TileType, 1);
 		}
-
 		return reward;
 	}
 
@@ -1194,33 +972,25 @@ public class GameGrid
 		foreach (Tile s in surrounders)
 		{
 			if (type == null)
-			{
 				type = s.MatchType;
-			}
 			else if (type != s.MatchType)
-			{
 				return string.Empty;
-			}
 		}
 		return type == null ? string.Empty : type;
 	}
 
 	/// <summary>
-	/// The tile manager's damage data for a surround type, null when it has none.
+	/// The tile manager's damage data for a surround type, or null.
 	/// </summary>
 	private SurroundTypeData GetSurroundData(string surroundType)
 	{
 		if (string.IsNullOrEmpty(surroundType) || TileManager.Singleton.SurroundDataSets == null)
-		{
 			return null;
-		}
 
 		foreach (SurroundTypeData data in TileManager.Singleton.SurroundDataSets)
 		{
 			if (data.SurroundType == surroundType)
-			{
 				return data;
-			}
 		}
 		return null;
 	}
@@ -1231,7 +1001,7 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// A living survivor-side tile that is not a wildcard or hidden cell.
+	/// A living survivor-side tile that is neither a wildcard nor a hidden cell.
 	/// </summary>
 	private bool IsSurrounder(Tile t)
 	{
@@ -1240,31 +1010,19 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Shows the callout that fits the score event near the first surrounded cell.
+	/// Plays the callout that fits the score event at the first surrounded cell.
 	/// </summary>
 	private void PlayCallout(ScoreEvent ev, int index)
 	{
 		string key = ev.GetCalloutKey();
-		if (string.IsNullOrEmpty(key))
-		{
-			return;
-		}
-
-		CalloutBlueprint callout = BlueprintManager.Singleton.GetCalloutBlueprint(key);
+		CalloutBlueprint callout = string.IsNullOrEmpty(key) ? null : BlueprintManager.Singleton.GetCalloutBlueprint(key);
 		if (callout == null)
-		{
 			return;
-		}
 
-		Vector3 pos = GetPositionFromIndex(index);
 		if (!string.IsNullOrEmpty(callout.EffectName))
-		{
-			ParticleEffectManager.Singleton.PlayEffectAtLocation(callout.EffectName, pos, callout.EffectDuration);
-		}
+			ParticleEffectManager.Singleton.PlayEffectAtLocation(callout.EffectName, GetPositionFromIndex(index), callout.EffectDuration);
 		if (!string.IsNullOrEmpty(callout.CalloutCue))
-		{
-			AudioSourceCueManager.Singleton.GetCue(callout.CalloutCue, pos);
-		}
+			AudioSourceCueManager.Singleton.GetCue(callout.CalloutCue, GetPositionFromIndex(index));
 	}
 
 	/// <summary>
@@ -1273,11 +1031,11 @@ public class GameGrid
 	private void CommitScore()
 	{
 		ScoreEvent ev = GridManager.Singleton.ScoreManager.CurrentScoreEvent;
-		if (ev.Score != 0)
-		{
-			LevelStats.Singleton.AddScore(ev.Score);
-			ev.Score = 0;
-		}
+		if (ev.Score == 0)
+			return;
+
+		LevelStats.Singleton.AddScore(ev.Score);
+		ev.Score = 0;
 	}
 
 	#endregion
@@ -1295,9 +1053,7 @@ public class GameGrid
 	public bool DamageTile(Tile t, float amount, string damageType)
 	{
 		if (t == null || t.CurrentHealth <= 0f)
-		{
 			return false;
-		}
 		return t.AdjustHealth(-1f * amount, damageType);
 	}
 
@@ -1315,9 +1071,7 @@ public class GameGrid
 	public void KillTile(Tile t)
 	{
 		if (t != null && !mKillQueue.Contains(t))
-		{
 			mKillQueue.Add(t);
-		}
 	}
 
 	public bool NeedKill(int index)
@@ -1325,16 +1079,13 @@ public class GameGrid
 		foreach (Tile t in mKillQueue)
 		{
 			if (t.GridIndex == index)
-			{
 				return true;
-			}
 		}
 		return false;
 	}
 
 	/// <summary>
-	/// Kill bookkeeping, once per tile, on the hit that crosses zero: kill counts, stats and the
-	/// tile's points.
+	/// Kill bookkeeping on the hit that crosses zero: kill counts, stats and, once, the points.
 	/// </summary>
 	public void ReportTileKilled(Tile t)
 	{
@@ -1360,56 +1111,45 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Puts a new tile of tileId in the cell at once. The old tile goes back to the pool; with a
-	/// type (5th argument: the damage type or id it goes out with) it counts as killed. The new
-	/// tile learns its parent, so the matching enter event plays.
+	/// Puts a new tile of tileId in the cell at once; the old one goes back to the pool.
 	/// </summary>
 	public void ReplaceTile(string tileId, int index, Tile parent, string replaceEffect)
 	{
 		ReplaceTile(tileId, index, parent, replaceEffect, string.Empty);
 	}
 
+	/// <summary>
+	/// As above; with a type (the damage type or id the old tile goes out with) the old tile
+	/// counts as killed. The new tile learns its parent, so the matching enter event plays, and
+	/// a child tied to its parent's lifetime is linked to it.
+	/// </summary>
 	public void ReplaceTile(string tileId, int index, Tile parent, string replaceEffect, string type)
 	{
-		if (index < 0 || index >= mTiles.Length)
-		{
-			return;
-		}
-
-		Tile t = CreateTile(tileId);
+		Tile t = index < 0 || index >= mTiles.Length ? null : CreateTile(tileId);
 		if (t == null)
-		{
 			return;
-		}
 
 		Tile old = mTiles[index];
 		if (old != null && !string.IsNullOrEmpty(type))
 		{
 			old.LastDamageType = type;
 			if (old.CurrentHealth > 0f)
-			{
 				ReportTileKilled(old);
-			}
 		}
 
 		mTiles[index] = t;
 		t.SetPosition(GetPositionFromIndex(index), index);
 		t.ReportParent(parent);
 
-		// A child tied to its parent (not the tile it replaces) dies with it.
 		if (parent != null && parent != old && t.TileLifetime != null && t.TileLifetime.LifetimeTiedToParent)
 		{
 			t.TileLifetime.ParentTile = parent;
 			if (parent.TileLifetime != null)
-			{
 				parent.TileLifetime.AddChild(t);
-			}
 		}
 
 		if (!string.IsNullOrEmpty(replaceEffect))
-		{
 			ParticleEffectManager.Singleton.GetEffect(replaceEffect, t);
-		}
 
 		if (old != null)
 		{
@@ -1422,7 +1162,7 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// When the tile in the cell is killed, a tile of tileType takes its place instead of a drop.
+	/// When the tile in the cell is killed, a tile of tileType takes its place (no drop).
 	/// </summary>
 	public void AddRespawnTile(int index, string tileType)
 	{
@@ -1435,14 +1175,12 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Keeps the cell from being refilled: once emptied it stays empty and nothing falls through.
+	/// Keeps the cell from being refilled: once empty it stays empty and nothing falls past it.
 	/// </summary>
 	public void AddReserveIndex(int index)
 	{
 		if (!mReservedIndexes.Contains(index))
-		{
 			mReservedIndexes.Add(index);
-		}
 	}
 
 	/// <summary>
@@ -1454,24 +1192,17 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Removes the queued tiles: a cell with a respawn gets its new tile, any other cell is left
-	/// empty for the drop; off-map attackers leave their list.
+	/// Removes the queued tiles: a cell with a respawn gets its new tile, any other is left empty
+	/// for the drop; off-map attackers leave their list.
 	/// </summary>
 	private void ProcessKills()
 	{
-		if (mKillQueue.Count == 0)
-		{
-			return;
-		}
-
 		Tile[] kills = mKillQueue.ToArray();
 		mKillQueue.Clear();
 		foreach (Tile t in kills)
 		{
 			if (t.GameGrid != this)
-			{
 				continue;
-			}
 
 			int index = t.GridIndex;
 			if (index < 0 || index >= mTiles.Length || mTiles[index] != t)
@@ -1486,12 +1217,11 @@ public class GameGrid
 			if (mRespawns.TryGetValue(index, out respawnType))
 			{
 				mRespawns.Remove(index);
-				Tile newTile = CreateTile(respawnType);
-				if (newTile != null)
+				mTiles[index] = CreateTile(respawnType);
+				if (mTiles[index] != null)
 				{
-					mTiles[index] = newTile;
-					newTile.SetPosition(GetPositionFromIndex(index), index);
-					newTile.ReportParent(t);
+					mTiles[index].SetPosition(GetPositionFromIndex(index), index);
+					mTiles[index].ReportParent(t);
 				}
 				mBoardChanged = true;
 			}
@@ -1506,8 +1236,8 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// A tile whose index no longer matches its cell has left the board (an attack event made it
-	/// an off-map attacker, or it was pooled): the cell empties.
+	/// A tile whose index no longer matches its cell has left the board (an event made it an
+	/// off-map attacker, or it was pooled): the cell empties.
 	/// </summary>
 	private void SyncLeavingTiles()
 	{
@@ -1515,16 +1245,20 @@ public class GameGrid
 		{
 			Tile t = mTiles[i];
 			if (t == null || t.GridIndex == i)
-			{
 				continue;
-			}
 
 			mTiles[i] = null;
 			mDropNeeded = true;
 			if (t.GridIndex < 0 && t.GameGrid == this && t.TileOffmapAggression != null && !mOffmapAttackers.Contains(t))
-			{
 				mOffmapAttackers.Add(t);
-			}
+		}
+
+		// A dead attacker without a death event is not killed by the tile itself (it kills by
+		// GridIndex, -1 off the board).
+		foreach (Tile t in mOffmapAttackers)
+		{
+			if (t.CurrentHealth <= 0f && t.DeathEvents.Length == 0)
+				KillTile(t);
 		}
 	}
 
@@ -1533,9 +1267,7 @@ public class GameGrid
 		Tile t = TileManager.Singleton.GetTile(type, this);
 		// A pooled tile may still name the parent of its last life.
 		if (t != null && t.TileLifetime != null)
-		{
 			t.TileLifetime.ParentTile = null;
-		}
 		return t;
 	}
 
@@ -1544,15 +1276,16 @@ public class GameGrid
 	#region Drop and Refill
 
 	/// <summary>
-	/// In each column, tiles fall into the empty cells below them; fixed cells (locked, dying or
-	/// hidden tiles, reserved empty cells) split the column. The cells left empty at the top of
-	/// each part get new tiles drawn by weight, sliding in from above. True if anything moved.
+	/// In each column tiles fall into the empty cells below them; fixed cells (locked, dying or
+	/// hidden tiles, reserved empty cells) split the column. The empty cells left at the top of
+	/// each part get new tiles by weight, sliding in from above. True if anything moved.
 	/// </summary>
 	private bool DropTiles()
 	{
 		mDropNeeded = false;
 		mDropRequest = false;
 		mMoveType = mDropMoveType;
+		mDropMoveType = TileMoveType.GridUpdate;
 
 		bool moved = false;
 		bool spawned = false;
@@ -1562,27 +1295,17 @@ public class GameGrid
 			for (int row = mRows - 1; row >= -1; row--)
 			{
 				if (row >= 0 && !IsFixedCell(row * mColumns + column))
-				{
 					continue;
-				}
 
-				if (DropSegment(column, row + 1, bottom, ref spawned))
-				{
-					moved = true;
-				}
+				moved |= DropSegment(column, row + 1, bottom, ref spawned);
 				bottom = row - 1;
 			}
 		}
 
-		mDropMoveType = TileMoveType.GridUpdate;
 		if (spawned)
-		{
 			PlayerStatus.Singleton.PlayTileDropClip();
-		}
 		if (!moved)
-		{
 			mBoardChanged = true;
-		}
 		return moved;
 	}
 
@@ -1595,9 +1318,7 @@ public class GameGrid
 			int index = row * mColumns + column;
 			Tile t = mTiles[index];
 			if (t == null)
-			{
 				continue;
-			}
 
 			if (row != write)
 			{
@@ -1611,20 +1332,17 @@ public class GameGrid
 			write--;
 		}
 
-		// The new tiles start as many rows above their cells as there are new tiles.
-		int count = write - top + 1;
+		// New tiles start as many rows above their cells as there are new tiles.
+		Vector3 above = new Vector3(0f, 0f, (write - top + 1) * GlobalData.TileSize);
 		for (int row = top; row <= write; row++)
 		{
 			int index = row * mColumns + column;
-			Tile t = CreateTile(PickTileType(mDefaultTileWeights));
-			if (t == null)
-			{
+			mTiles[index] = CreateTile(PickTileType(mDefaultTileWeights));
+			if (mTiles[index] == null)
 				continue;
-			}
 
-			mTiles[index] = t;
-			t.SetPosition(GetPositionFromIndexWithOffset(index, new Vector3(0f, 0f, count * GlobalData.TileSize)), index);
-			t.SlideToPosition(GetPositionFromIndex(index), index, mMoveType);
+			mTiles[index].SetPosition(GetPositionFromIndexWithOffset(index, above), index);
+			mTiles[index].SlideToPosition(GetPositionFromIndex(index), index, mMoveType);
 			moved = true;
 			spawned = true;
 		}
@@ -1635,9 +1353,7 @@ public class GameGrid
 	{
 		Tile t = mTiles[index];
 		if (t == null)
-		{
 			return IndexReserved(index);
-		}
 		return t.IsLocked || t.CurrentHealth <= 0f || GlobalData.TileSkipTypes.Contains(t.TileType);
 	}
 
@@ -1648,27 +1364,16 @@ public class GameGrid
 	{
 		float total = 0f;
 		foreach (TileWeight w in weights)
-		{
-			if (w.Weight > 0f)
-			{
-				total += w.Weight;
-			}
-		}
+			total += Mathf.Max(w.Weight, 0f);
 
 		float roll = Random.Range(0f, total);
 		string type = null;
 		foreach (TileWeight w in weights)
 		{
-			if (w.Weight <= 0f)
+			if (w.Weight > 0f && roll >= 0f)
 			{
-				continue;
-			}
-
-			type = w.TileType;
-			roll -= w.Weight;
-			if (roll < 0f)
-			{
-				break;
+				type = w.TileType;
+				roll -= w.Weight;
 			}
 		}
 		return type;
@@ -1679,43 +1384,29 @@ public class GameGrid
 	#region Infection
 
 	/// <summary>
-	/// The infector cap: Blueprint.MaxInfectors infectors may hold a target at once (negative: no
-	/// cap). An infector that already holds one, or ignores the cap, may go on.
+	/// The cap: at most Blueprint.MaxInfectors infectors hold a target at once (negative: no cap).
+	/// One that already holds a target, or ignores the cap, may go on.
 	/// </summary>
 	public bool InfectionAllowed(TileInfection ti)
 	{
 		if (mCompleted)
-		{
 			return false;
-		}
 
+		int count = 0;
 		for (int i = mInfectors.Count - 1; i >= 0; i--)
 		{
 			if (mInfectors[i].InfectIndex < 0)
-			{
 				mInfectors.RemoveAt(i);
-			}
-		}
-
-		if (ti.IgnoreInfectorCap || mBlueprint.MaxInfectors < 0 || mInfectors.Contains(ti))
-		{
-			return true;
-		}
-
-		int count = 0;
-		foreach (TileInfection other in mInfectors)
-		{
-			if (!other.IgnoreInfectorCap)
-			{
+			else if (!mInfectors[i].IgnoreInfectorCap)
 				count++;
-			}
 		}
-		return count < mBlueprint.MaxInfectors;
+
+		return ti.IgnoreInfectorCap || mBlueprint.MaxInfectors < 0 || mInfectors.Contains(ti) || count < mBlueprint.MaxInfectors;
 	}
 
 	/// <summary>
-	/// Picks a random side whose tile can be infected and is nobody else's target (only sides the
-	/// infector has an event for, if it has events), and marks that tile as its target.
+	/// A random side whose tile can be infected and is nobody else's target (only sides the
+	/// infector has an event for, if it has events); that tile becomes its target.
 	/// </summary>
 	public InfectDirection GetInfectDirection(TileInfection ti)
 	{
@@ -1723,34 +1414,25 @@ public class GameGrid
 		foreach (InfectDirection dir in mDirections)
 		{
 			if (ti.InfectOtherEvents.Length > 0 && !ti.HasInfectionDirection(dir))
-			{
 				continue;
-			}
 
 			Tile target = GetTileAtDirectionIndex(ti.Tile.GridIndex, dir);
-			if (target == null || !CanInfect(target, GetInfectDamageType(ti)) || IsInfectTarget(target.GridIndex))
-			{
-				continue;
-			}
-			choices.Add(dir);
+			if (target != null && CanInfect(target, GetInfectDamageType(ti)) && !IsInfectTarget(target.GridIndex))
+				choices.Add(dir);
 		}
 
 		if (choices.Count == 0)
-		{
 			return InfectDirection.None;
-		}
 
 		InfectDirection chosen = choices[Random.Range(0, choices.Count)];
 		ti.InfectIndex = GetIndexAtDirection(ti.Tile.GridIndex, chosen);
 		if (!mInfectors.Contains(ti))
-		{
 			mInfectors.Add(ti);
-		}
 		return chosen;
 	}
 
 	/// <summary>
-	/// The target on that side can still be infected, along the infector's chosen direction.
+	/// The tile on that side can still be infected along the infector's chosen direction.
 	/// </summary>
 	public bool CanInfectDirection(TileInfection ti, InfectDirection direction)
 	{
@@ -1767,8 +1449,8 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Infects the tile in the cell: its infected-by event if it has one, else a replacement by the
-	/// infector's replace type, else plain damage. Ends the infector's hold on its target.
+	/// Infects the tile in the cell: its infected-by event, else a replacement by the infector's
+	/// replace type, else plain damage. Ends the infector's hold on its target.
 	/// </summary>
 	public void InfectNeighbor(TileInfection ti, InfectDirection direction, int index)
 	{
@@ -1777,9 +1459,7 @@ public class GameGrid
 		Tile target = GetTileAtIndex(index);
 		string damageType = GetInfectDamageType(ti);
 		if (target == null || target == ti.Tile || !CanInfect(target, damageType))
-		{
 			return;
-		}
 
 		if (target.InfectedByEvent(ti))
 		{
@@ -1805,20 +1485,15 @@ public class GameGrid
 	{
 		Tile target = GetTileAtIndex(index);
 		if (target == null || !CanInfect(target, damageType))
-		{
 			return false;
-		}
 
 		if (target.InfectedByEvent(damageType, replaceType))
 		{
 			ReportInfection(target, replaceType);
 			return true;
 		}
-
 		if (string.IsNullOrEmpty(replaceType))
-		{
 			return DamageTile(target, damage, damageType);
-		}
 
 		ReportInfection(target, replaceType);
 		target.LastDamageType = damageType;
@@ -1827,14 +1502,12 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// The infector was moved: its cycle starts over and its target is let go.
+	/// The infector was moved: its target is let go and its cycle starts over.
 	/// </summary>
 	public void InfectingTileMoved(Tile t)
 	{
 		if (t.TileInfection == null)
-		{
 			return;
-		}
 
 		RemoveInfector(t.TileInfection);
 		t.TileInfection.ResetInvasionTime();
@@ -1849,9 +1522,7 @@ public class GameGrid
 
 		Tile target = GetTileAtIndex(ti.InfectIndex);
 		if (target != null && target != ti.Tile)
-		{
 			target.NotTargetOfInvasion();
-		}
 	}
 
 	/// <summary>
@@ -1860,22 +1531,18 @@ public class GameGrid
 	public void AttackNeighbors(TileAttack ta)
 	{
 		if (mCompleted || ta.Tile == null || ta.Tile.GridIndex < 0)
-		{
 			return;
-		}
 
 		foreach (InfectDirection dir in mDirections)
 		{
 			Tile target = GetTileAtDirectionIndex(ta.Tile.GridIndex, dir);
 			if (target != null && target.CurrentHealth > 0f && ta.TestAttack(target))
-			{
 				DamageTile(target, ta.AttackDamage, ta.AttackDamageType);
-			}
 		}
 	}
 
 	/// <summary>
-	/// A living survivor-side tile, not hidden, not already turning, and not immune to the type.
+	/// A living survivor-side tile, not hidden, not already turning, not immune to the type.
 	/// </summary>
 	private bool CanInfect(Tile target, string damageType)
 	{
@@ -1890,36 +1557,28 @@ public class GameGrid
 		foreach (TileInfection other in mInfectors)
 		{
 			if (other.InfectIndex == index)
-			{
 				return true;
-			}
 		}
 		return false;
 	}
 
 	private string GetInfectDamageType(TileInfection ti)
 	{
-		if (!string.IsNullOrEmpty(ti.InfectionDamageTypeOverride))
-		{
-			return ti.InfectionDamageTypeOverride;
-		}
-		return ti.InfectionDamageType;
+		return string.IsNullOrEmpty(ti.InfectionDamageTypeOverride) ? ti.InfectionDamageType : ti.InfectionDamageTypeOverride;
 	}
 
 	/// <summary>
-	/// A survivor was lost to infection: stats and the block scripts.
+	/// A survivor was lost to infection: stats, and the block scripts hear of it.
 	/// </summary>
 	private void ReportInfection(Tile target, string zombieType)
 	{
 		LevelStats.Singleton.SurvivorKilled();
 		LevelStats.Singleton.SurvivorLost(target.TileType);
-		LevelStats.Singleton.ZombieInfect(zombieType); System.Console.WriteLine("DBG infect " + target.GridIndex + " " + System.Environment.StackTrace);
+		LevelStats.Singleton.ZombieInfect(zombieType);
 		mBoardChanged = true;
 
 		foreach (BlockScript bs in BlockScripts)
-		{
 			bs.TileInfection();
-		}
 	}
 
 	#endregion
@@ -1928,21 +1587,14 @@ public class GameGrid
 
 	/// <summary>
 	/// Whether the attacker may go for its target now: attacks are enabled, the target is on the
-	/// board, and no other attacker holds it. The attacker then holds the target until
-	/// ClearOffmapInfector.
+	/// board and no other attacker holds it. It then holds the target until ClearOffmapInfector.
 	/// </summary>
 	public bool TestOffmapInfect(Tile attacker, int targetIndex)
 	{
-		if (!mOffmapEnabled || targetIndex < 0 || targetIndex >= mTiles.Length)
-		{
-			return false;
-		}
-
 		Tile holder;
-		if (mOffmapClaims.TryGetValue(targetIndex, out holder) && holder != attacker)
-		{
+		if (!mOffmapEnabled || targetIndex < 0 || targetIndex >= mTiles.Length
+			|| (mOffmapClaims.TryGetValue(targetIndex, out holder) && holder != attacker))
 			return false;
-		}
 
 		mOffmapClaims[targetIndex] = attacker;
 		return true;
@@ -1952,55 +1604,41 @@ public class GameGrid
 	{
 		Tile holder;
 		if (mOffmapClaims.TryGetValue(targetIndex, out holder) && holder == attacker)
-		{
 			mOffmapClaims.Remove(targetIndex);
-		}
 	}
 
 	/// <summary>
 	/// The attacker of Blueprint.OffmapInfectors[dataIndex] is gone: it comes back after
-	/// RespawnMoves player actions or RespawnTime seconds, if either is set. -1 (event attackers)
-	/// is ignored, and so is a pooled tile that still names an entry whose attacker is out.
+	/// RespawnMoves player actions or RespawnTime seconds, if either is set. -1 (attackers made by
+	/// events) is ignored, and so is a pooled tile naming an entry whose attacker is still out.
 	/// </summary>
 	public void StartOffmapRespawnCounter(int dataIndex)
 	{
 		if (dataIndex < 0 || dataIndex >= mOffmapSpawnTimes.Length)
-		{
 			return;
-		}
 
 		OffmapInfectorData data = mBlueprint.OffmapInfectors[dataIndex];
 		foreach (Tile t in mOffmapAttackers)
 		{
 			if (t.TileOffmapAggression.OffmapInfectorData == data)
-			{
 				return;
-			}
 		}
 
 		if (data.RespawnMoves > 0)
-		{
 			mOffmapSpawnMoves[dataIndex] = data.RespawnMoves;
-		}
 		else if (data.RespawnTime > 0f)
-		{
 			mOffmapSpawnTimes[dataIndex] = data.RespawnTime;
-		}
 	}
 
 	private void UpdateOffmapSpawns(float deltaTime)
 	{
 		if (!mOffmapEnabled || CameraDolly.Singleton.Moving)
-		{
 			return;
-		}
 
 		for (int i = 0; i < mOffmapSpawnTimes.Length; i++)
 		{
 			if (mOffmapSpawnTimes[i] < 0f)
-			{
 				continue;
-			}
 
 			mOffmapSpawnTimes[i] -= deltaTime;
 			if (mOffmapSpawnTimes[i] <= 0f)
@@ -2012,17 +1650,15 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Takes a tile of the entry's TileType off the pool and sends it in from its offset; it waits
-	/// for its own MinMoves to MaxMoves actions before it walks.
+	/// A tile of the entry's TileType comes in from its offset; it waits its own MinMoves to
+	/// MaxMoves player actions before it walks to its target.
 	/// </summary>
 	private void SpawnOffmapAttacker(int dataIndex)
 	{
 		OffmapInfectorData data = mBlueprint.OffmapInfectors[dataIndex];
 		Tile t = CreateTile(data.TileType);
 		if (t == null)
-		{
 			return;
-		}
 
 		if (t.TileOffmapAggression == null)
 		{
@@ -2041,16 +1677,12 @@ public class GameGrid
 	#region Rewards and Objects
 
 	/// <summary>
-	/// Runs the named grid action on a cell. False when there is no such action or it did nothing.
+	/// Runs the named grid action on a cell; false when there is none or it did nothing.
 	/// </summary>
 	public bool DoGridAction(string name, int index)
 	{
 		GridActionObject action = BlueprintManager.Singleton.GetGridActionObject(name);
-		if (action == null)
-		{
-			return false;
-		}
-		return action.DoAction(this, index);
+		return action != null && action.DoAction(this, index);
 	}
 
 	/// <summary>
@@ -2059,17 +1691,8 @@ public class GameGrid
 	public bool DoGridAction(string name)
 	{
 		GridActionObject action = BlueprintManager.Singleton.GetGridActionObject(name);
-		if (action == null)
-		{
-			return false;
-		}
-
-		int index = action.ChooseIndex(this);
-		if (index < 0)
-		{
-			return false;
-		}
-		return action.DoAction(this, index);
+		int index = action == null ? -1 : action.ChooseIndex(this);
+		return index >= 0 && action.DoAction(this, index);
 	}
 
 	/// <summary>
@@ -2083,36 +1706,33 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Puts a reward crate on the front row past the board, on a spot free of other crates and of
+	/// Puts a reward crate in the row in front of the board, on a spot free of other crates and of
 	/// the block's CrateExcludeObjects. It holds an item slot until it is opened or taken.
 	/// </summary>
 	public void AddRewardBlockObject(string name)
 	{
 		BlockObject crate = BlockObjectManager.Singleton.GetBlockObject(name, this);
 		if (crate == null)
-		{
 			return;
-		}
 
 		List<Vector3> spots = new List<Vector3>(mColumns);
 		for (int col = 0; col < mColumns; col++)
 		{
 			Vector3 spot = GetPositionFromIndex(mTiles.Length + col);
 			if (IsSpotFree(spot))
-			{
 				spots.Add(spot);
-			}
 		}
+		if (spots.Count == 0)
+			spots.Add(GetPositionFromIndex(mTiles.Length + Random.Range(0, mColumns)));
 
-		crate.transform.position = spots.Count > 0 ? spots[Random.Range(0, spots.Count)] : GetPositionFromIndex(mTiles.Length + Random.Range(0, mColumns));
+		crate.transform.position = spots[Random.Range(0, spots.Count)];
 		crate.transform.rotation = mCampaignBlock.transform.rotation;
 		mRewardObjects.Add(crate);
 		PlayerStatus.Singleton.ReserveItem();
 	}
 
 	/// <summary>
-	/// Takes the closed reward crates off the board and returns their names, so the next block can
-	/// get them.
+	/// Takes the closed reward crates off the board and returns their names for the next block.
 	/// </summary>
 	public List<string> TakeAllRewards()
 	{
@@ -2133,113 +1753,78 @@ public class GameGrid
 	public void GiveRewards(List<string> rewards)
 	{
 		foreach (string name in rewards)
-		{
 			AddRewardBlockObject(name);
-		}
 	}
 
 	/// <summary>
-	/// A reward crate or a chest was opened: crates free their item slot and tell the block
-	/// scripts CrateOpened; chests count in the stats and tell them ChestOpened.
+	/// A reward crate frees its item slot and the block scripts hear CrateOpened; any other chest
+	/// counts in the stats and they hear ChestOpened.
 	/// </summary>
 	public void ChestOpened(BlockObject obj)
 	{
-		if (mRewardObjects.Remove(obj))
+		bool crate = mRewardObjects.Remove(obj);
+		if (crate)
 		{
 			mOpenedRewards.Add(obj);
 			PlayerStatus.Singleton.ReleaseItemReservation();
-			foreach (BlockScript bs in BlockScripts)
-			{
-				bs.CrateOpened();
-			}
-			return;
+		}
+		else
+		{
+			LevelStats.Singleton.AddChestOpened();
 		}
 
-		LevelStats.Singleton.AddChestOpened();
 		foreach (BlockScript bs in BlockScripts)
 		{
-			bs.ChestOpened();
+			if (crate)
+				bs.CrateOpened();
+			else
+				bs.ChestOpened();
 		}
 	}
 
 	/// <summary>
-	/// The reward roll after a surround: the block's override rewards, and the global ones unless
-	/// the block ignores them. The passing reward of highest priority is given, while the player
-	/// has a free item slot.
+	/// Reward roll after a surround: among the block's override rewards, and the global ones
+	/// unless the block ignores them, the passing reward of highest priority is given, while the
+	/// player has a free item slot.
 	/// </summary>
 	private void RollReward(ScoreEvent ev)
 	{
 		if (PlayerStatus.Singleton.ItemsFull)
-		{
 			return;
-		}
 
 		List<RewardBlueprint> rewards = new List<RewardBlueprint>(8);
 		if (mCampaignBlock.OverrideRewardBlueprints != null)
-		{
 			rewards.AddRange(mCampaignBlock.OverrideRewardBlueprints);
-		}
 		if (!mCampaignBlock.IgnoreDefaultRewards)
-		{
 			rewards.AddRange(BlueprintManager.Singleton.RewardBlueprints.Values);
-		}
 
 		RewardBlueprint best = null;
 		foreach (RewardBlueprint reward in rewards)
 		{
-			if (best != null && reward.RewardPriority <= best.RewardPriority)
-			{
-				continue;
-			}
-			if (reward.TestReward(ev))
-			{
+			if ((best == null || reward.RewardPriority > best.RewardPriority) && reward.TestReward(ev))
 				best = reward;
-			}
+		}
+		if (best == null)
+			return;
+
+		// An instant item is used at once (the block scripts hear of it first), a reward tile takes
+		// a random survivor's cell, and reward crates are put by the board.
+		Item item = string.IsNullOrEmpty(best.InstantItemName) ? null : ItemManager.Singleton.GetItem(best.InstantItemName);
+		if (item != null)
+		{
+			foreach (BlockScript bs in BlockScripts)
+				bs.ItemReceived(item);
+			item.UseItem(false);
 		}
 
-		if (best != null)
-		{
-			GiveReward(best);
-		}
-	}
+		int index = string.IsNullOrEmpty(best.TileSpawnName) ? -1 : FindTile(GlobalData.DefaultFriendTypes);
+		if (index >= 0)
+			ReplaceTile(best.TileSpawnName, index, null, string.Empty);
 
-	/// <summary>
-	/// An instant item is used at once (the block scripts hear of it first), a reward tile takes
-	/// a random survivor's cell, and reward crates are put by the board.
-	/// </summary>
-	private void GiveReward(RewardBlueprint reward)
-	{
-		if (!string.IsNullOrEmpty(reward.InstantItemName))
-		{
-			Item item = ItemManager.Singleton.GetItem(reward.InstantItemName);
-			if (item != null)
-			{
-				foreach (BlockScript bs in BlockScripts)
-				{
-					bs.ItemReceived(item);
-				}
-				item.UseItem(false);
-			}
-		}
-
-		if (!string.IsNullOrEmpty(reward.TileSpawnName))
-		{
-			int index = FindTile(GlobalData.DefaultFriendTypes);
-			if (index >= 0)
-			{
-				ReplaceTile(reward.TileSpawnName, index, null, string.Empty);
-			}
-		}
-
-		if (!string.IsNullOrEmpty(reward.BlockObjectSpawnName))
-		{
-			AddRewardBlockObject(reward.BlockObjectSpawnName);
-		}
-
-		if (reward.BlockObjectsSpawn != null && reward.BlockObjectsSpawn.Length > 0)
-		{
-			AddRewardBlockObject(reward.BlockObjectsSpawn[Random.Range(0, reward.BlockObjectsSpawn.Length)]);
-		}
+		if (!string.IsNullOrEmpty(best.BlockObjectSpawnName))
+			AddRewardBlockObject(best.BlockObjectSpawnName);
+		if (best.BlockObjectsSpawn != null && best.BlockObjectsSpawn.Length > 0)
+			AddRewardBlockObject(best.BlockObjectsSpawn[Random.Range(0, best.BlockObjectsSpawn.Length)]);
 	}
 
 	private bool IsSpotFree(Vector3 spot)
@@ -2248,20 +1833,15 @@ public class GameGrid
 		foreach (BlockObject crate in mRewardObjects)
 		{
 			if ((crate.transform.position - spot).magnitude < minDistance)
-			{
 				return false;
-			}
 		}
+		if (mCampaignBlock.CrateExcludeObjects == null)
+			return true;
 
-		if (mCampaignBlock.CrateExcludeObjects != null)
+		foreach (GameObject obj in mCampaignBlock.CrateExcludeObjects)
 		{
-			foreach (GameObject obj in mCampaignBlock.CrateExcludeObjects)
-			{
-				if (obj != null && (obj.transform.position - spot).magnitude < minDistance)
-				{
-					return false;
-				}
-			}
+			if (obj != null && (obj.transform.position - spot).magnitude < minDistance)
+				return false;
 		}
 		return true;
 	}

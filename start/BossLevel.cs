@@ -1,0 +1,205 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Campaign_02_05, the boss level. The first block holds the gorilla boss, 2x2 cells, from the
+/// start: surrounds hurt it, it ground-pounds at 800 and 400 health and infects a survivor of its
+/// ring every ten player actions; when it falls, the block script sends the block's invader and
+/// clears its cells. The second block spawns the T-Rex half a second into its camera move (its
+/// transition's timeline calls the Campaign_02_05 script): it infects every three or four
+/// actions, slams pillars down at 300 health and dies through its death-invader event.
+/// </summary>
+public static class BossLevel
+{
+	/// <summary>
+	/// The cells of a 2x2 boss beside its anchor, and the ring around them it attacks.
+	/// </summary>
+	private static readonly int[] mBodyOffsets = new int[] { 1, 0, 0, 1, 1, 1 };
+	private static readonly int[] mRingOffsets = new int[] { -1, -1, 0, -1, 1, -1, 2, -1, -1, 0, 2, 0, -1, 1, 2, 1, -1, 2, 0, 2, 1, 2, 2, 2 };
+
+	public static void Build()
+	{
+		List<GameObject> tiles = LevelKit.BasicTiles();
+		GameObject body = LevelKit.TileBase("InvisibleZombieTileInvulnerable", true, true);
+		Tile bodyTile = body.GetComponent<Tile>();
+		bodyTile.Blueprint.PlayerCanMove = false;
+		bodyTile.Blueprint.CanBeDamaged = false;
+		bodyTile.Blueprint.Points = 0;
+		tiles.Add(body);
+		tiles.Add(GorillaTile());
+		tiles.Add(TRexTile());
+		LevelKit.Common(tiles);
+
+		// B the gorilla and I its body cells; the T-Rex takes cells 14, 15, 20 and 21 when it comes.
+		CampaignBlock gorillaBlock = LevelKit.Block("GorillaBlock", 0, LevelKit.Blueprint(
+			"CSPLSC",
+			"LPBICL",
+			"SCIILS",
+			"CLCSZP",
+			"PCLSCL",
+			"LSCPSC"));
+		C0205B04_Script gorillaScript = Scenes.Add<C0205B04_Script>(gorillaBlock.gameObject);
+		gorillaScript.BossSpawnIndex = 8;
+		gorillaScript.BossWildcardIndexes = new int[] { 9, 14, 15 };
+		gorillaScript.Invader = Invader(gorillaBlock, "GorillaExit", "gorilla_exit");
+		AddItemScript starting = Scenes.Add<AddItemScript>(gorillaBlock.gameObject);
+		starting.AddItems = new string[] { "Grenade00", "Sniper00", "Lightning00", "AirStrike00" };
+
+		CampaignBlock trexBlock = LevelKit.Block("TRexBlock", 1, LevelKit.Blueprint(
+			"CSPLSC",
+			"LPCSCL",
+			"SCLCPS",
+			"CZPSLP",
+			"PCLSCL",
+			"LSCPSZ"));
+		Campaign_02_05_Scripts trexScript = Scenes.Add<Campaign_02_05_Scripts>(trexBlock.gameObject);
+		trexScript.BossSpawnTileType = "TRexTile01";
+		trexScript.BossSpawnIndex = 14;
+		trexScript.BossWildcardTileType = "InvisibleZombieTileInvulnerable";
+		trexScript.BossWildcardIndexes = new int[] { 15, 20, 21 };
+		trexScript.Invader = Invader(trexBlock, "TRexExit", "trex_exit");
+		trexScript.ExitAnimClip = Scenes.Clip("trex_exit", 2f);
+
+		CameraTransitionObject gorillaStop = gorillaBlock.GetComponent<CameraTransitionObject>();
+		CameraTransitionObject trexStop = trexBlock.GetComponent<CameraTransitionObject>();
+		CameraTransitionGroup trexGroup = LevelKit.Group("BossTransition02", gorillaStop, trexStop);
+		CinematicControl spawn = Scenes.Add<CinematicControl>(trexBlock.gameObject);
+		CinematicControlData spawnCall = Scenes.Data(new CinematicControlData());
+		spawnCall.TimelineName = trexGroup.name;
+		spawnCall.ControlDelay = 0.5f;
+		spawnCall.ControlType = CinematicControlType.ScriptCall;
+		spawnCall.DataString = "SpawnBoss";
+		spawn.ControlData = new CinematicControlData[] { spawnCall };
+		Scenes.Add<CinematicTimelineObject>(trexGroup.gameObject).Controls = new CinematicControl[] { spawn };
+
+		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ActComplete, "TownHallSurvival", new CameraTransitionGroup[]
+		{
+			LevelKit.Group("BossTransition01", null, gorillaStop),
+			trexGroup
+		});
+	}
+
+	/// <summary>
+	/// The invader a block script sends when its boss falls: it waits, inactive, until then.
+	/// </summary>
+	private static InvadingObject Invader(CampaignBlock block, string name, string clipName)
+	{
+		GameObject invaderObject = Scenes.Obj(name, block.gameObject, new Vector3(-4f, 0f, -3f));
+		Scenes.Model(invaderObject, name + "Mesh", name);
+		InvadingObject invader = Scenes.Add<InvadingObject>(invaderObject);
+		invader.InvadingAnimation = Scenes.Anim(invaderObject, Scenes.Clip(clipName, 2f));
+		invader.StartActivated = false;
+		invader.InvaderType = "Invader";
+		invader.ApplyBlastForce = false;
+		block.ManualAddBlockObjects = LevelKit.Append(block.ManualAddBlockObjects, invader);
+		return invader;
+	}
+
+	/// <summary>
+	/// A 2x2 boss: a zombie tile that surrounds hurt, that can't be moved and that only its own
+	/// events kill, with its infection events toward each side.
+	/// </summary>
+	private static GameObject BossTile<T>(string type, string look, float health) where T : InfectOtherEvent
+	{
+		GameObject tileObject = LevelKit.TileBase(type, true, true);
+		Tile tile = tileObject.GetComponent<Tile>();
+		tile.Blueprint.PlayerCanMove = false;
+		tile.Blueprint.NumBuildAtLoad = 1;
+		tile.Blueprint.StartingHealth = health;
+		tile.Blueprint.MaximumHealth = health;
+		tile.Blueprint.Points = 1000;
+		tile.Blueprint.DamageWhenSurrounded = true;
+		tile.Blueprint.DamageImmunities.Add("DefaultZombie");
+		tile.AllowAutoKill = false;
+		tile.IdleAnimationClips = new AnimationClip[] { Scenes.Clip(look + "_idle", 2f, WrapMode.Loop) };
+		tileObject.animation.AddClip(tile.IdleAnimationClips[0], tile.IdleAnimationClips[0].name);
+		LevelKit.Infection(tileObject, -1f, -1f);
+		LevelKit.Event<DamageEvent>(tileObject, "Hit", Scenes.Clip(look + "_hit", 0.5f));
+		LevelKit.Cornered(tileObject, look);
+
+		string[] names = new string[] { "InfectNorth", "InfectSouth", "InfectWest", "InfectEast" };
+		InfectDirection[] sides = new InfectDirection[] { InfectDirection.Up, InfectDirection.Down, InfectDirection.Left, InfectDirection.Right };
+		for (int i = 0; i < names.Length; i++)
+		{
+			LevelKit.Event<T>(tileObject, names[i], Scenes.Clip(look + "_attack", 0.8f)).InfectDirection = sides[i];
+		}
+		return tileObject;
+	}
+
+	private static GridIndexOffset[] Offsets(int[] pairs)
+	{
+		List<GridIndexOffset> offsets = new List<GridIndexOffset>();
+		for (int i = 0; i < pairs.Length; i += 2)
+		{
+			GridIndexOffset offset = new GridIndexOffset();
+			offset.XOffset = pairs[i];
+			offset.YOffset = pairs[i + 1];
+			offsets.Add(offset);
+		}
+		return offsets.ToArray();
+	}
+
+	private static GameObject GorillaTile()
+	{
+		GameObject tileObject = BossTile<BossZombieTile01_InfectOtherEvent>("BossZombieTile01", "gorilla", 1000f);
+		LevelKit.Death(tileObject, "gorilla");
+		GorillaGroundPoundEvent pound = LevelKit.Event<GorillaGroundPoundEvent>(tileObject, "GroundPound", Scenes.Clip("gorilla_ground_pound", 1f));
+		pound.EventDamageTime = 0.5f;
+
+		BossZombieTile01 boss = Scenes.Add<BossZombieTile01>(tileObject);
+		boss.BossTileOffsets = Offsets(mBodyOffsets);
+		boss.AttackTileOffsets = Offsets(mRingOffsets);
+		boss.DefaultIdle = Scenes.Clip("gorilla_idle", 2f, WrapMode.Loop);
+		boss.DamageStageOneIdle = Scenes.Clip("gorilla_idle_hurt", 2f, WrapMode.Loop);
+		boss.DamageStageTwoIdle = Scenes.Clip("gorilla_idle_hurt_more", 2f, WrapMode.Loop);
+		boss.InfectNorthEventName = "InfectNorth";
+		boss.InfectSouthEventName = "InfectSouth";
+		boss.InfectWestEventName = "InfectWest";
+		boss.InfectEastEventName = "InfectEast";
+		boss.GroundPoundEvents = new GorillaGroundPoundEventData[] { Pound(800f, boss.DamageStageOneIdle), Pound(400f, boss.DamageStageTwoIdle) };
+		return tileObject;
+	}
+
+	private static GorillaGroundPoundEventData Pound(float healthLevel, AnimationClip idle)
+	{
+		GorillaGroundPoundEventData data = Scenes.Data(new GorillaGroundPoundEventData());
+		data.AttackName = "GroundPound";
+		data.HealthLevel = healthLevel;
+		data.NewIdleAnimation = idle;
+		data.ReplacePercent = 0.1f;
+		data.GroundPoundDamageType = "Zombie";
+		data.GroundPoundReplaceType = "ZombieTile";
+		return data;
+	}
+
+	private static GameObject TRexTile()
+	{
+		GameObject tileObject = BossTile<TRex_InfectOtherEvent>("TRexTile01", "trex", 600f);
+		LevelKit.Event<TRex_PillarSlamEvent>(tileObject, "PillarSlam", Scenes.Clip("trex_pillar_slam", 1f));
+		TRex_Death_Invader death = LevelKit.Event<TRex_Death_Invader>(tileObject, "DeathInvader", Scenes.Clip("trex_death", 1.5f));
+
+		TileInvaderAttach stomp = Scenes.Add<TileInvaderAttach>(tileObject);
+		stomp.IgnoreTileTypes = new string[] { "TRexTile01", "InvisibleZombieTileInvulnerable", "InvisibleWildcard" };
+		stomp.DamageType = "TRexStomp";
+		stomp.ApplyBlastForce = false;
+
+		TRexZombieTile trex = Scenes.Add<TRexZombieTile>(tileObject);
+		trex.BossTileOffsets = Offsets(mBodyOffsets);
+		trex.AttackTileOffsets = Offsets(mRingOffsets);
+		trex.InfectNorthEventName = "InfectNorth";
+		trex.InfectSouthEventName = "InfectSouth";
+		trex.InfectWestEventName = "InfectWest";
+		trex.InfectEastEventName = "InfectEast";
+		trex.InvasionMinMoves = 3;
+		trex.InvasionMaxMoves = 4;
+		TRexEventData slam = Scenes.Data(new TRexEventData());
+		slam.EventName = "PillarSlam";
+		slam.HealthLevel = 300f;
+		trex.Events = new TRexEventData[] { slam };
+
+		TRex_IdleBreathing breathing = Scenes.Add<TRex_IdleBreathing>(tileObject);
+		breathing.BreathingCues = new string[] { "TRexBreath" };
+		breathing.BreathingDelay = 2f;
+		return tileObject;
+	}
+}

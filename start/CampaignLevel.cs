@@ -1,0 +1,47 @@
+using UnityEngine;
+
+/// <summary>
+/// Campaign_01_01: two city blocks of survivors and zombies. The first has a treasure chest and a
+/// block script that hands out the starting items; an off-map zombie comes for the second, which
+/// has a chest of its own. Both are won when no zombie is left and lost at 25% zombies.
+/// </summary>
+public static class CampaignLevel
+{
+	public static void Build()
+	{
+		LevelKit.Common(LevelKit.BasicTiles());
+
+		// C civilian, P cop, S scientist, L soldier, Z zombie; swapping cells 14 and 15 puts four
+		// cops around the zombie of cell 8.
+		CampaignBlock first = LevelKit.Block("Block01", 0, LevelKit.Blueprint(
+			"CSPLSC",
+			"LPZPCL",
+			"SCSPLS",
+			"CLCSCP",
+			"PCLZSL",
+			"LSCCPC"));
+		first.Blueprint.LossPercent = 0.25f;
+		LevelKit.Chest(first, new Vector3(4f, 0f, -1f), TreasureType.InstantItem, "RandomCrush00");
+		AddItemScript starting = Scenes.Add<AddItemScript>(first.gameObject);
+		starting.AddItems = new string[] { "Grenade00", "Sniper00", "Molotov00", "Lightning00", "AirStrike00", "RandomCrush00", "Cure00" };
+
+		CampaignBlock second = LevelKit.Block("Block02", 1, LevelKit.Blueprint(
+			"SCLPCS",
+			"PZSCLP",
+			"CSLPSC",
+			"LPCZCL",
+			"SLPCSC",
+			"CCSLPS"));
+		second.Blueprint.LossPercent = 0.25f;
+		second.Blueprint.OffmapInfectors.Add(LevelKit.OffmapZombie(12, new Vector3(-5f, 0f, -2.5f)));
+		LevelKit.Chest(second, new Vector3(4f, 0f, -1f), TreasureType.ItemReward, "Grenade00");
+
+		CameraTransitionObject firstStop = first.GetComponent<CameraTransitionObject>();
+		CameraTransitionObject secondStop = second.GetComponent<CameraTransitionObject>();
+		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ChapterComplete, "Campaign_02_05", new CameraTransitionGroup[]
+		{
+			LevelKit.Group("BlockTransition01", null, firstStop),
+			LevelKit.Group("BlockTransition02", firstStop, secondStop)
+		});
+	}
+}

@@ -1,0 +1,283 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The host's commands, one a line: it does the engine's part for each (frames, pointer, keys,
+/// buttons, level loads) and prints a text view of the screen in place of drawing it.
+/// Input commands that need frames to be seen (down, up, click, key, type) run them.
+/// </summary>
+public class HostConsole
+{
+	private TextWriter mOut;
+
+	public HostConsole(TextWriter output)
+	{
+		mOut = output;
+	}
+
+	/// <summary>
+	/// Runs one command line; blank lines and lines starting with # are skipped.
+	/// </summary>
+	public void Run(string line)
+	{
+		string[] words = line.Trim().Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0 || words[0].StartsWith("#"))
+		{
+			return;
+		}
+
+		string rest = line.Trim().Substring(words[0].Length).Trim();
+		switch (words[0])
+		{
+			case "frames":
+				EngineHost.Step(int.Parse(words[1]));
+				break;
+			case "seconds":
+				EngineHost.StepSeconds(Number(words[1]));
+				break;
+			case "mouse":
+				EngineHost.SetMousePosition(Number(words[1]), Number(words[2]));
+				break;
+			case "down":
+				EngineHost.SetMouseButton(0, true);
+				EngineHost.Step(1);
+				break;
+			case "up":
+				EngineHost.SetMouseButton(0, false);
+				EngineHost.Step(1);
+				break;
+			case "click":
+				EngineHost.Click(Number(words[1]), Number(words[2]));
+				EngineHost.Step(2);
+				break;
+			case "tile":
+				PointAtTile(int.Parse(words[1]));
+				break;
+			case "button":
+				PressButton(rest);
+				break;
+			case "key":
+				EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+				EngineHost.Step(1);
+				break;
+			case "type":
+				EngineHost.TypeText(rest);
+				EngineHost.Step(1);
+				break;
+			case "show":
+				Show();
+				break;
+			case "load":
+				EngineHost.LoadScene(words[1]);
+				break;
+			default:
+				mOut.WriteLine("Unknown command: " + words[0]);
+				break;
+		}
+	}
+
+	private static float Number(string word)
+	{
+		return float.Parse(word, CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>
+	/// Puts the pointer on the screen point of the grid cell, as the main camera sees it.
+	/// </summary>
+	private void PointAtTile(int index)
+	{
+		GameGrid grid = GridManager.Singleton.CurrentGrid;
+		if (grid == null || Camera.main == null)
+		{
+			mOut.WriteLine("No grid on screen");
+			return;
+		}
+
+		Vector3 point = Camera.main.WorldToScreenPoint(grid.GetPositionFromIndex(index));
+		EngineHost.SetMousePosition(point.x, point.y);
+	}
+
+	/// <summary>
+	/// Presses the button on the active object of that name (a copy's name without its "(Clone)"):
+	/// an EZ GUI button as the plug-in does, a MenuButtonCallback with the mouse messages the engine
+	/// sends over a collider when it is clicked.
+	/// </summary>
+	private void PressButton(string name)
+	{
+		foreach (GameObject go in EngineHost.AllGameObjects())
+		{
+			if (!go.active || (go.name != name && go.name != name + "(Clone)"))
+			{
+				continue;
+			}
+
+			UIButton button = go.GetComponent<UIButton>();
+			if (button != null)
+			{
+				button.Press();
+				return;
+			}
+
+			if (go.GetComponent<MenuButtonCallback>() != null && InShownMenu(go))
+			{
+				go.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
+				go.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
+				go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+				go.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+				return;
+			}
+		}
+
+		mOut.WriteLine("No button named " + name + " on screen");
+	}
+
+	#region Screen view
+	/// <summary>
+	/// Prints what the screen would show: the scene, the grid as rows of tile types, score and
+	/// moves, the item bar, the menus shown, the texts of active TextMeshes and the GUI labels.
+	/// </summary>
+	private void Show()
+	{
+		mOut.WriteLine("scene " + Application.loadedLevelName + "  time " + Time.timeSinceLevelLoad.ToString("0.00", CultureInfo.InvariantCulture) + (Time.timeScale == 0f ? "  (paused)" : ""));
+
+		GridManager gridManager = UnityEngine.Object.FindObjectOfType(typeof(GridManager)) as GridManager;
+		if (gridManager != null)
+		{
+			ShowLevel(gridManager);
+		}
+
+		foreach (GameObject go in EngineHost.AllGameObjects())
+		{
+			TextMesh text = go.GetComponent<TextMesh>();
+			if (go.active && text != null && !string.IsNullOrEmpty(text.text))
+			{
+				mOut.WriteLine("text " + go.name + ": " + text.text);
+			}
+		}
+
+		foreach (string label in EngineHost.GuiLabels)
+		{
+			mOut.WriteLine("label: " + label);
+		}
+	}
+
+	private void ShowLevel(GridManager gridManager)
+	{
+		GameGrid grid = gridManager.CurrentGrid;
+		if (grid != null)
+		{
+			mOut.WriteLine("block " + gridManager.CurrentBlock.name + "  " + grid.NumberOfRows + "x" + grid.NumberOfColumns);
+			int width = 2;
+			foreach (Tile tile in grid.GridTiles)
+			{
+				if (tile != null && tile.TileType.Length >= width)
+				{
+					width = tile.TileType.Length + 1;
+				}
+			}
+			for (int row = 0; row < grid.NumberOfRows; row++)
+			{
+				string cells = string.Empty;
+				for (int col = 0; col < grid.NumberOfColumns; col++)
+				{
+					Tile tile = grid.GridTiles[row * grid.NumberOfColumns + col];
+					cells += (tile == null ? "." : tile.TileType).PadRight(width);
+				}
+				mOut.WriteLine((row * grid.NumberOfColumns).ToString().PadLeft(3) + " | " + cells.TrimEnd());
+			}
+		}
+
+		if (GlobalStats.BlockStats != null && GlobalStats.BlockStats[GlobalStats.CurrentBlockIndex] != null)
+		{
+			BlockStats stats = GlobalStats.BlockStats[GlobalStats.CurrentBlockIndex];
+			mOut.WriteLine("score " + stats.Score + "  total " + LevelStats.Singleton.AddUpStats().Score + "  moves " + stats.NumTileMoves + "  actions " + gridManager.PlayerActions);
+		}
+
+		PlayerStatus player = PlayerStatus.Singleton;
+		if (player.ItemMenu != null)
+		{
+			string items = player.ItemMenu.gameObject.active ? "items:" : "items (hidden):";
+			for (int i = 0; i < player.ItemMenu.Count; i++)
+			{
+				items += " [" + player.ItemMenu.GetItem(i).gameObject.name.Replace("(Clone)", "") + "]";
+			}
+			if (player.CurrentItem != null)
+			{
+				items += "  ready: " + player.CurrentItem.ItemType;
+			}
+			mOut.WriteLine(items);
+		}
+
+		List<string> menus = ShownMenus(GameMenuManager.Singleton);
+		mOut.WriteLine("menus: " + (menus.Count == 0 ? "none" : string.Join(", ", menus.ToArray())));
+	}
+
+	/// <summary>
+	/// The names of the menus on screen.
+	/// </summary>
+	private static List<string> ShownMenus(GameMenuManager menus)
+	{
+		List<string> shown = new List<string>();
+		foreach (KeyValuePair<GameObject, AnimationClip> menu in Menus(menus))
+		{
+			if (IsShown(menu.Key, menu.Value))
+			{
+				shown.Add(menu.Key.name);
+			}
+		}
+		return shown;
+	}
+
+	/// <summary>
+	/// The menus with their enter clips.
+	/// </summary>
+	private static List<KeyValuePair<GameObject, AnimationClip>> Menus(GameMenuManager menus)
+	{
+		List<KeyValuePair<GameObject, AnimationClip>> all = new List<KeyValuePair<GameObject, AnimationClip>>();
+		all.Add(new KeyValuePair<GameObject, AnimationClip>(menus.PauseMenu, menus.PauseMenuEnterClip));
+		all.Add(new KeyValuePair<GameObject, AnimationClip>(menus.ActCompleteMenu, menus.ActCompleteEnterClip));
+		all.Add(new KeyValuePair<GameObject, AnimationClip>(menus.ChapterCompleteMenu, menus.ChapterCompleteEnterClip));
+		all.Add(new KeyValuePair<GameObject, AnimationClip>(menus.FailureMenu, menus.FailureEnterClip));
+		all.Add(new KeyValuePair<GameObject, AnimationClip>(menus.SurvivalVictoryMenu, menus.SurvivalVictoryEnterClip));
+		all.Add(new KeyValuePair<GameObject, AnimationClip>(menus.SurvivalFailureMenu, menus.SurvivalFailureEnterClip));
+		all.Add(new KeyValuePair<GameObject, AnimationClip>(menus.SurvivalFailureScore, menus.SurvivalFailureScoreEnterClip));
+		return all;
+	}
+
+	/// <summary>
+	/// The menus slide in and out with their clips, which hold their last pose: a menu is shown
+	/// while its enter clip holds.
+	/// </summary>
+	private static bool IsShown(GameObject menu, AnimationClip enterClip)
+	{
+		return menu != null && enterClip != null && menu.animation != null && menu.animation.IsPlaying(enterClip.name);
+	}
+
+	/// <summary>
+	/// A button of a menu is on screen only while its menu is shown.
+	/// </summary>
+	private static bool InShownMenu(GameObject button)
+	{
+		GameMenuManager menus = UnityEngine.Object.FindObjectOfType(typeof(GameMenuManager)) as GameMenuManager;
+		if (menus == null)
+		{
+			return true;
+		}
+
+		foreach (KeyValuePair<GameObject, AnimationClip> menu in Menus(menus))
+		{
+			for (Transform t = button.transform; t != null; t = t.parent)
+			{
+				if (menu.Key != null && t.gameObject == menu.Key)
+				{
+					return IsShown(menu.Key, menu.Value);
+				}
+			}
+		}
+		return true;
+	}
+	#endregion
+}

@@ -1,0 +1,864 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// What every level scene holds, built from the game's classes: the grid manager with its block
+/// transitions, the camera dolly, the managers and their prefabs (tiles, items, cursors, effects,
+/// cues), the player's item bar, the menus, touch input and the bug report window. The level
+/// scenes add their blocks.
+/// </summary>
+public static class LevelKit
+{
+	public const int Rows = 6;
+	public const int Columns = 6;
+
+	/// <summary>
+	/// Blocks stand this far apart along x, one camera stop each.
+	/// </summary>
+	public const float BlockSpacing = 20f;
+
+	/// <summary>
+	/// Where the interface objects stand: above the main camera, away from the item camera.
+	/// </summary>
+	public static readonly Vector3 OutOfSight = new Vector3(0f, 500f, 0f);
+
+	/// <summary>
+	/// Every sound cue the game and these scenes name.
+	/// </summary>
+	private static readonly string[] mCueNames = new string[]
+	{
+		"LevelMusic", "NewBoard", "NewBlockStinger", "BoardSlideUp", "WinMusic", "Victory",
+		"LoseMusic", "Defeat", "SwapTiles", "BlockMove", "NewTiles", "HelpMeMale", "HelpMeFemale",
+		"NewItem", "Explosion", "Thunder", "MenuClick", "ZombieGroan", "TRexBreath"
+	};
+
+	#region Level frame
+	/// <summary>
+	/// The parts every level holds, with the level's tile prefabs: cameras, managers, item bar,
+	/// menus, bug report window and the level loader the end menus use.
+	/// </summary>
+	public static void Common(List<GameObject> tiles)
+	{
+		Camera itemCamera = Cameras();
+		Managers(tiles.ToArray(), new GameObject[] { InvasionArrow() });
+		PlayerStatus player = Hud(itemCamera);
+		Menus();
+		BugReport(player.PauseButton.transform.parent.gameObject);
+		Scenes.Add<AssetBundleLevelLoad>(Scenes.Obj("LevelLoader", null));
+	}
+
+	/// <summary>
+	/// The grid manager, which runs the level through its block transitions.
+	/// </summary>
+	public static GridManager Grid(GameModeType mode, LevelCompleteMenuType menuType, string nextLevel, CameraTransitionGroup[] transitions)
+	{
+		GridManager grid = Scenes.Add<GridManager>(Scenes.Obj("GridManager", null));
+		grid.GameModeType = mode;
+		grid.LevelCompleteMenuType = menuType;
+		grid.NextLevelName = nextLevel;
+		grid.LevelMusicCue = "LevelMusic";
+		grid.StartDelay = 1f;
+		grid.BlockTransitions = transitions;
+
+		TimeBonusData fast = new TimeBonusData();
+		fast.ParTime = 60f;
+		fast.BonusMult = 2f;
+		TimeBonusData slow = new TimeBonusData();
+		slow.ParTime = 180f;
+		slow.BonusMult = 1f;
+		grid.DefaultTimeBonusDataSet = new TimeBonusData[] { fast, slow };
+
+		SurvivorBonusData flawless = new SurvivorBonusData();
+		flawless.SurvivorLostPar = 0;
+		flawless.BonusMult = 2f;
+		SurvivorBonusData some = new SurvivorBonusData();
+		some.SurvivorLostPar = 3;
+		some.BonusMult = 1f;
+		grid.DefaultSurvivorBonusDataSet = new SurvivorBonusData[] { flawless, some };
+		return grid;
+	}
+
+	/// <summary>
+	/// The camera dolly that travels from block to block, with the main camera looking down on the
+	/// 6x6 grid of the block it stops at, and the camera the item bar is read through.
+	/// </summary>
+	public static Camera Cameras()
+	{
+		GameObject dolly = Scenes.Obj("CameraDolly", null);
+		Scenes.Add<CameraDolly>(dolly);
+		Scenes.Add<AudioSource>(dolly);
+
+		GameObject cameraObject = Scenes.Obj("Main Camera", dolly, new Vector3(0f, 10f, -3f));
+		cameraObject.transform.localEulerAngles = new Vector3(90f, 0f, 0f);
+		cameraObject.tag = "MainCamera";
+		Scenes.Add<Camera>(cameraObject);
+
+		GameObject listener = Scenes.Obj("LevelAudioListener", cameraObject);
+		Scenes.Add<LevelAudioListener>(listener);
+
+		// The item bar's camera looks at its own empty corner of the world.
+		GameObject itemCameraObject = Scenes.Obj("ItemCamera", null, new Vector3(0f, -1000f, 0f));
+		Camera itemCamera = Scenes.Add<Camera>(itemCameraObject);
+		itemCamera.orthographic = true;
+		return itemCamera;
+	}
+
+	/// <summary>
+	/// The managers a level holds, with the prefabs they pool.
+	/// </summary>
+	public static void Managers(GameObject[] tiles, GameObject[] blockObjects)
+	{
+		GameObject managers = Scenes.Obj("Managers", null);
+
+		TileManager tileManager = Scenes.Add<TileManager>(managers);
+		tileManager.PreloadTiles = tiles;
+		List<SurroundTypeData> surrounds = new List<SurroundTypeData>();
+		foreach (string type in GlobalData.DefaultFriendTypes)
+		{
+			SurroundTypeData data = Scenes.Data(new SurroundTypeData());
+			data.SurroundType = type;
+			data.SurroundDamage = 100f;
+			data.SurroundDamageType = "SurvivorSurround";
+			surrounds.Add(data);
+		}
+		tileManager.SurroundDataSets = surrounds.ToArray();
+
+		GameObject[] items = Items();
+		// The blueprint manager places its on-screen text each OnGUI.
+		GameObject blueprintObject = Scenes.Obj("BlueprintManager", managers);
+		Scenes.Add<GUIText>(blueprintObject);
+		BlueprintManager blueprints = Scenes.Add<BlueprintManager>(blueprintObject);
+		blueprints.ItemObjects = items;
+
+		ItemManager itemManager = Scenes.Add<ItemManager>(managers);
+		itemManager.PreloadItems = items;
+
+		BlockObjectManager blockObjectManager = Scenes.Add<BlockObjectManager>(managers);
+		blockObjectManager.PreloadBlockObjects = blockObjects;
+
+		Scenes.Add<CursorManager>(managers).Cursors = new CursorData[]
+		{
+			Cursor("Select", null), Cursor("Single", null), Cursor("Cross", new int[] { 0, 0, 1, 0, -1, 0, 0, 1, 0, -1 }),
+			Cursor("Row", new int[] { -5, 0, -4, 0, -3, 0, -2, 0, -1, 0, 0, 0, 1, 0, 2, 0, 3, 0, 4, 0, 5, 0 })
+		};
+
+		ParticleEffectManager particles = Scenes.Add<ParticleEffectManager>(managers);
+		particles.ParticleAttachObject = Scenes.Obj("ParticlePool", managers);
+		particles.PreloadParticles = new ParticlePreloadData[] { Particle("Explosion", 2), Particle("Struggle", 2) };
+
+		AudioSourceCueManager cues = Scenes.Add<AudioSourceCueManager>(Scenes.Obj("AudioSourceCueManager", null));
+		List<AudioClip> cueClips = new List<AudioClip>();
+		foreach (string cue in mCueNames)
+		{
+			cueClips.Add(Scenes.Sound(cue, cue == "LevelMusic" ? 600f : 1f));
+		}
+		cues.Cues = cueClips.ToArray();
+
+		Scenes.Add<LevelStats>(managers);
+		Scenes.Add<VictoryDefeatStatus>(managers);
+		Scenes.Add<AnimationManager>(managers);
+
+		AchievementManager achievements = Scenes.Add<AchievementManager>(managers);
+		achievements.AchievementInfo = new AchievementData[]
+		{
+			Achievement("firstKill", "First Kill", AchievementType.TotalKills, 1f),
+			Achievement("completeCampaign", "Campaign Complete", AchievementType.Custom, 1f)
+		};
+		OpenFeintController service = Scenes.Add<OpenFeintController>(managers);
+		OpenFeintAchievementData pairing = Scenes.Data(new OpenFeintAchievementData());
+		pairing.AchievementId = "completeCampaign";
+		pairing.OpenFeintId = "1001";
+		service.AchievementDictionary = new OpenFeintAchievementData[] { pairing };
+
+		Scenes.Add<OnTouchDown>(Scenes.Obj("OnTouchDown", null));
+
+		DragLineManager dragLine = Scenes.Add<DragLineManager>(managers);
+		dragLine.LineRendererObject = Scenes.Obj("DragLine", managers);
+		Scenes.Add<LineRenderer>(dragLine.LineRendererObject);
+		dragLine.NumPoints = 2;
+	}
+
+	private static CursorData Cursor(string name, int[] shape)
+	{
+		GameObject cursorObject = EngineHost.CreatePrefab(name + "Cursor");
+		Cursor cursor = Scenes.Add<Cursor>(cursorObject);
+		List<GameObject> markers = new List<GameObject>();
+		List<CursorShapeObject> cells = new List<CursorShapeObject>();
+		for (int i = 0; shape != null && i < shape.Length; i += 2)
+		{
+			CursorShapeObject cell = new CursorShapeObject();
+			cell.XOffset = shape[i];
+			cell.YOffset = shape[i + 1];
+			cells.Add(cell);
+		}
+		for (int i = 0; i < Mathf.Max(1, cells.Count); i++)
+		{
+			GameObject marker = Scenes.Obj("Marker" + i, cursorObject);
+			Scenes.Model(marker, "CursorQuad", "Cursor" + name);
+			markers.Add(marker);
+		}
+		cursor.CursorShape = cells.ToArray();
+		cursor.CursorObjects = markers.ToArray();
+		cursor.CursorObjectPositionOffset = new Vector3(0f, 0.6f, 0f);
+
+		CursorData data = Scenes.Data(new CursorData());
+		data.CursorName = name;
+		data.CursorObject = cursorObject;
+		return data;
+	}
+
+	private static ParticlePreloadData Particle(string name, int count)
+	{
+		GameObject effectObject = EngineHost.CreatePrefab(name);
+		Scenes.Add<ParticleEmitter>(effectObject);
+		ParticlePreloadData data = Scenes.Data(new ParticlePreloadData());
+		data.LoadParticle = Scenes.Add<ParticleEffect>(effectObject);
+		data.NumLoad = count;
+		return data;
+	}
+
+	private static AchievementData Achievement(string id, string name, AchievementType type, float amount)
+	{
+		AchievementData data = Scenes.Data(new AchievementData());
+		data.AchievementId = id;
+		data.AchievementName = name;
+		data.AchievementType = type;
+		data.AchievementRequiredAmount = amount;
+		return data;
+	}
+	#endregion
+
+	#region Player's item bar
+	/// <summary>
+	/// The player's status with its EZ GUI item bar (a scroll list of item buttons, the cancel
+	/// and pause buttons) and the cues it plays.
+	/// </summary>
+	public static PlayerStatus Hud(Camera itemCamera)
+	{
+		// The interface stands out of the cameras' sight: nothing lays it out here, so its
+		// colliders must not catch the rays cast at the board.
+		GameObject hud = Scenes.Obj("HUD", null, OutOfSight);
+		PlayerStatus player = Scenes.Add<PlayerStatus>(Scenes.Obj("PlayerStatus", null));
+		player.MaxItems = 8;
+		player.ItemCamera = itemCamera;
+		player.Vignette = Scenes.Obj("Vignette", hud);
+		Scenes.Model(player.Vignette, "ScreenQuad", "Vignette");
+
+		player.PauseButton = Button("PauseButton", hud, null, "");
+		player.CancelButton = Button("CancelButton", hud, player, "ClearItem");
+		player.ItemMenu = Scenes.Add<UIScrollList>(Scenes.Obj("ItemMenu", hud));
+		Scenes.Add<EZScreenPlacement>(player.ItemMenu.gameObject);
+		player.EmptyItemButton = ListButton("EmptyItemButton");
+
+		player.WinMusicCue = "WinMusic";
+		player.VictoryCue = "Victory";
+		player.LoseMusicCue = "LoseMusic";
+		player.DefeatCue = "Defeat";
+		player.SwapTilesCue = "SwapTiles";
+		player.BlockMoveCue = "BlockMove";
+		player.NewTilesCue = "NewTiles";
+		player.HelpMeMaleCue = "HelpMeMale";
+		player.HelpMeFemaleCue = "HelpMeFemale";
+		player.NewItemVO = "NewItem";
+		return player;
+	}
+
+	/// <summary>
+	/// A prefab of an item bar button; its copies stand where it stands.
+	/// </summary>
+	public static UIListButton ListButton(string name)
+	{
+		GameObject buttonObject = EngineHost.CreatePrefab(name);
+		buttonObject.transform.position = OutOfSight;
+		Scenes.Box(buttonObject, new Vector3(1f, 1f, 0.1f));
+		return Scenes.Add<UIListButton>(buttonObject);
+	}
+
+	/// <summary>
+	/// An EZ GUI button that calls the method on the script when pressed.
+	/// </summary>
+	public static UIButton Button(string name, GameObject parent, MonoBehaviour script, string method)
+	{
+		UIButton button = Scenes.Add<UIButton>(Scenes.Obj(name, parent));
+		button.scriptWithMethodToInvoke = script;
+		button.methodToInvoke = method;
+		Scenes.Box(button.gameObject, new Vector3(1f, 1f, 0.1f));
+		return button;
+	}
+	#endregion
+
+	#region Menus
+	/// <summary>
+	/// The in-game menus. They slide in and out with their clips (held at their last pose), and
+	/// their MenuButtonCallback buttons, named after their callbacks, message GameMenuManager.
+	/// </summary>
+	public static GameMenuManager Menus()
+	{
+		GameObject root = Scenes.Obj("MenuRoot", null, OutOfSight);
+		GameMenuManager menus = Scenes.Add<GameMenuManager>(Scenes.Obj("GameMenuManager", null));
+		menus.MenuRoot = root;
+		menus.MenuRootEnterClip = MenuClip("MenuRootEnter");
+		menus.MenuRootExitClip = MenuClip("MenuRootExit");
+		menus.MenuRootPauseEnterClip = MenuClip("MenuRootPauseEnter");
+		menus.menuRootPauseExitClip = MenuClip("MenuRootPauseExit");
+		Scenes.Anim(root, menus.MenuRootEnterClip, menus.MenuRootExitClip, menus.MenuRootPauseEnterClip, menus.menuRootPauseExitClip);
+
+		menus.PauseMenu = Menu("PauseMenu", root, out menus.PauseMenuEnterClip, out menus.PauseMenuExitClip,
+			"PauseMenu_Resume", "PauseMenu_RestartBlock", "PauseMenu_RestartLevel", "PauseMenu_TileSelect",
+			"PauseMenu_MainMenu", "PauseMenu_Achievements", "PauseMenu_Leaderboards");
+		menus.SelectObject = Scenes.Obj("SelectMode", menus.PauseMenu);
+		menus.DragObject = Scenes.Obj("DragMode", menus.PauseMenu);
+		menus.PauseMenuLeaderboardsButton = menus.PauseMenu.transform.Find("PauseMenu_Leaderboards").gameObject;
+		menus.SurvivalDisables = new GameObject[] { menus.PauseMenu.transform.Find("PauseMenu_RestartBlock").gameObject };
+
+		menus.ActCompleteMenu = Menu("ActCompleteMenu", root, out menus.ActCompleteEnterClip, out menus.ActCompleteExitClip,
+			"ActComplete_MainMenu", "ActComplete_Achievements", "ActComplete_Leaderboards");
+		menus.ChapterCompleteMenu = Menu("ChapterCompleteMenu", root, out menus.ChapterCompleteEnterClip, out menus.ChapterCompleteExitClip,
+			"ChapterComplete_NextLevel", "ChapterComplete_MainMenu", "ChapterComplete_Achievements", "ChapterComplete_Leaderboards");
+		menus.FailureMenu = Menu("FailureMenu", root, out menus.FailureEnterClip, out menus.FailureExitClip,
+			"Failure_RestartLevel", "Failure_RestartBlock", "Failure_MainMenu", "Failure_Achievements", "Failure_Leaderboards");
+		menus.SurvivalVictoryMenu = Menu("SurvivalVictoryMenu", root, out menus.SurvivalVictoryEnterClip, out menus.SurvivalVictoryExitClip,
+			"SurvivalVictory_MainMenu", "SurvivalVictory_Achievements", "SurvivalVictory_Leaderboards");
+		menus.SurvivalFailureMenu = Menu("SurvivalFailureMenu", root, out menus.SurvivalFailureEnterClip, out menus.SurvivalFailureExitClip,
+			"SurvivalFailure_MainMenu", "SurvivalFailure_Achievements", "SurvivalFailure_Leaderboards");
+		menus.SurvivalFailureScore = Menu("SurvivalFailureScore", root, out menus.SurvivalFailureScoreEnterClip, out menus.SurvivalFailureScoreExitClip);
+		menus.SurvivalFailureScoreText = ScorePanel(menus.SurvivalFailureScore, true);
+		return menus;
+	}
+
+	private static AnimationClip MenuClip(string name)
+	{
+		return Scenes.Clip(name, 0.5f, WrapMode.ClampForever);
+	}
+
+	private static GameObject Menu(string name, GameObject root, out AnimationClip enter, out AnimationClip exit, params string[] buttons)
+	{
+		GameObject menu = Scenes.Obj(name, root);
+		enter = MenuClip(name + "Enter");
+		exit = MenuClip(name + "Exit");
+		Scenes.Anim(menu, enter, exit);
+		foreach (string callback in buttons)
+		{
+			GameObject buttonObject = Scenes.Obj(callback, menu);
+			Scenes.Model(buttonObject, "ButtonQuad", "MenuButton");
+			Scenes.Box(buttonObject, new Vector3(2f, 0.5f, 0.1f));
+			MenuButtonCallback button = Scenes.Add<MenuButtonCallback>(buttonObject);
+			button.CallbackName = callback;
+			button.CueName = "MenuClick";
+			button.DefaultMaterial = Scenes.Mat("MenuButton");
+			button.OnMouseOverMaterial = Scenes.Mat("MenuButtonOver");
+			button.OnReleaseMaterial = Scenes.Mat("MenuButtonPressed");
+		}
+		return menu;
+	}
+
+	/// <summary>
+	/// A block score panel on the object: a TextMesh for each value (the level total only when
+	/// asked).
+	/// </summary>
+	public static BlockScoreText ScorePanel(GameObject panelObject, bool withTotal)
+	{
+		BlockScoreText panel = Scenes.Add<BlockScoreText>(panelObject);
+		if (withTotal)
+		{
+			panel.TotalScoreObject = ScoreText("TotalScore", panelObject);
+		}
+		panel.BlockScoreObject = ScoreText("BlockScore", panelObject);
+		panel.ZombieKilledObject = ScoreText("ZombiesKilled", panelObject);
+		panel.TimeBonusScoreObject = ScoreText("TimeBonus", panelObject);
+		panel.SurvivorBonusScoreObject = ScoreText("SurvivorBonus", panelObject);
+		panel.VictoryBonusScoreObject = ScoreText("VictoryBonus", panelObject);
+		panel.RoundNumberScoreObject = ScoreText("Round", panelObject);
+		return panel;
+	}
+
+	private static GameObject ScoreText(string name, GameObject parent)
+	{
+		GameObject textObject = Scenes.Obj(name, parent);
+		Scenes.Add<TextMesh>(textObject);
+		return textObject;
+	}
+
+	/// <summary>
+	/// The bug report window and the HUD button that opens it. The window hides itself at start, so
+	/// the button starts a transition event whose control shows the window's object again and
+	/// calls OpenBugWindow on it.
+	/// </summary>
+	public static void BugReport(GameObject hud)
+	{
+		GameObject window = Scenes.Obj("SubmitBug", null);
+		SubmitBug bug = Scenes.Add<SubmitBug>(window);
+		bug.WindowRect = new Rect(212f, 84f, 600f, 500f);
+		bug.DefaultDescriptionBody = "What happened?";
+		bug.DefaultReproBody = "How do we see it?";
+
+		CameraTransitionControl control = Scenes.Add<CameraTransitionControl>(window);
+		control.PreTransitionEnabled = true;
+		TransitionControlData open = Scenes.Data(new TransitionControlData());
+		open.ControlType = TransitionControlType.ScriptCall;
+		open.ScriptName = "OpenBugWindow";
+		control.ControlData = new TransitionControlData[] { open };
+
+		UIButton button = Button("BugButton", hud, null, "StartEvent");
+		CameraTransitionEvent opener = Scenes.Add<CameraTransitionEvent>(button.gameObject);
+		opener.DuringTransitionControls = new CameraTransitionControl[] { control };
+		button.scriptWithMethodToInvoke = opener;
+	}
+	#endregion
+
+	#region Blocks
+	/// <summary>
+	/// A city block: the camera stop and the block with its blueprint, at the x of its place.
+	/// </summary>
+	public static CampaignBlock Block(string name, int place, BlockBlueprint blueprint)
+	{
+		GameObject blockObject = Scenes.Obj(name, null, new Vector3(place * BlockSpacing, 0f, 0f));
+		CameraTransitionObject stop = Scenes.Add<CameraTransitionObject>(blockObject);
+		stop.CameraMoveToTime = 1f;
+		CampaignBlock block = Scenes.Add<CampaignBlock>(blockObject);
+		block.Blueprint = blueprint;
+		block.CameraMoveToTime = 1f;
+		block.BlockCompleteScoreBonus = 500;
+		Scenes.Model(Scenes.Obj("Street", blockObject), "StreetMesh", "Street");
+		return block;
+	}
+
+	/// <summary>
+	/// A transition group: the camera stops of one step of the level.
+	/// </summary>
+	public static CameraTransitionGroup Group(string name, CameraTransitionObject previous, params CameraTransitionObject[] stops)
+	{
+		CameraTransitionGroup group = Scenes.Add<CameraTransitionGroup>(Scenes.Obj(name, null));
+		group.PreviousTransition = previous;
+		group.Transitions = stops;
+		return group;
+	}
+
+	/// <summary>
+	/// A 6x6 blueprint from its rows (one letter a cell, see TileType), cleared when no enemy is
+	/// left and lost at 60% enemies (unless the level sets less), with weights for the survivors
+	/// that drop in.
+	/// </summary>
+	public static BlockBlueprint Blueprint(params string[] rows)
+	{
+		BlockBlueprint blueprint = Scenes.Data(new BlockBlueprint());
+		blueprint.NumRows = Rows;
+		blueprint.NumColumns = Columns;
+		blueprint.GridPositionX = -6;
+		blueprint.GridPositionY = -2;
+		blueprint.LossPercent = 0.6f;
+		blueprint.VictoryCondition = VictoryConditionEnum.EnemyCleared;
+		blueprint.DefeatCondition = DefeatConditionEnum.EnemyPercent;
+		foreach (string type in new string[] { "CivTile", "CopTile", "ScienceTile", "SoldierTile" })
+		{
+			TileWeight weight = new TileWeight();
+			weight.TileType = type;
+			weight.Weight = 1f;
+			blueprint.TileWeights.Add(weight);
+		}
+		for (int row = 0; row < rows.Length; row++)
+		{
+			for (int col = 0; col < rows[row].Length; col++)
+			{
+				if (rows[row][col] == '.')
+				{
+					continue;
+				}
+				InitialTilePosition cell = new InitialTilePosition();
+				cell.Row = row + 1;
+				cell.Column = col + 1;
+				cell.TileType = TileType(rows[row][col]);
+				blueprint.InitialTiles.Add(cell);
+			}
+		}
+		return blueprint;
+	}
+
+	/// <summary>
+	/// The tile type of a blueprint letter; '.' is a random survivor.
+	/// </summary>
+	public static string TileType(char letter)
+	{
+		switch (letter)
+		{
+			case 'C': return "CivTile";
+			case 'P': return "CopTile";
+			case 'S': return "ScienceTile";
+			case 'L': return "SoldierTile";
+			case 'Z': return "ZombieTile";
+			case 'I': return "InvisibleZombieTileInvulnerable";
+			case 'B': return "BossZombieTile01";
+			default: return "Random";
+		}
+	}
+
+	/// <summary>
+	/// A zombie that walks in from off the map to the cell, after a few player actions.
+	/// </summary>
+	public static OffmapInfectorData OffmapZombie(int index, Vector3 offset)
+	{
+		OffmapInfectorData data = Scenes.Data(new OffmapInfectorData());
+		data.OffmapInfectorName = "OffmapZombie";
+		data.TileType = "OffmapZombieTile";
+		data.Index = index;
+		data.Offset = offset;
+		data.MinMoves = 3;
+		data.MaxMoves = 4;
+		data.OverrideTime = 1f;
+		data.RespawnMoves = 6;
+		return data;
+	}
+
+	/// <summary>
+	/// A treasure chest beside the grid, opened by a double touch or a swipe; its one reward is
+	/// given when the chest's open event has played.
+	/// </summary>
+	public static PlacedTreasureBlockObject Chest(CampaignBlock block, Vector3 localPosition, TreasureType rewardType, string rewardId)
+	{
+		GameObject chestObject = Scenes.Obj("TreasureChest", block.gameObject, localPosition);
+		Scenes.Model(chestObject, "ChestMesh", "ChestClosed");
+		Scenes.Box(chestObject, new Vector3(0.9f, 1f, 0.9f));
+		Scenes.Anim(chestObject, Scenes.Clip("chest_open", 0.5f));
+		PlacedTreasureBlockObject chest = Scenes.Add<PlacedTreasureBlockObject>(chestObject);
+		chest.StartMaterial = Scenes.Mat("ChestClosed");
+		chest.OpenedMaterial = Scenes.Mat("ChestOpen");
+
+		BlockObjectEvent open = Scenes.Add<BlockObjectEvent>(chestObject);
+		open.EventName = "ChestOpen";
+		open.EventAnimations = new AnimationClip[] { Scenes.Clip("chest_open", 0.5f) };
+
+		TreasureReward reward = Scenes.Data(new TreasureReward());
+		reward.BlockEventName = "ChestOpen";
+		reward.TreasureType = rewardType;
+		reward.TreasureId = rewardId;
+		reward.TreasureWeight = 1f;
+		chest.Rewards = new TreasureReward[] { reward };
+
+		TouchControl touch = Scenes.Add<TouchControl>(chestObject);
+		touch.BlockObject = chest;
+		block.ManualAddBlockObjects = Append(block.ManualAddBlockObjects, chest);
+		return chest;
+	}
+
+	/// <summary>
+	/// The arrow shown where an off-map zombie is heading.
+	/// </summary>
+	public static GameObject InvasionArrow()
+	{
+		GameObject arrow = EngineHost.CreatePrefab("InvasionX");
+		Scenes.Model(arrow, "ArrowMesh", "InvasionArrow");
+		Scenes.Add<BlockObject>(arrow).NumBuildAtLoad = 1;
+		return arrow;
+	}
+
+	/// <summary>
+	/// The block objects with one more.
+	/// </summary>
+	public static BlockObject[] Append(BlockObject[] list, BlockObject item)
+	{
+		List<BlockObject> all = new List<BlockObject>(list);
+		all.Add(item);
+		return all.ToArray();
+	}
+	#endregion
+
+	#region Tile prefabs
+	/// <summary>
+	/// The tiles of an ordinary block: the four survivors, the zombie, the off-map zombie and the
+	/// invisible wildcard.
+	/// </summary>
+	public static List<GameObject> BasicTiles()
+	{
+		List<GameObject> tiles = new List<GameObject>();
+		foreach (string type in GlobalData.DefaultFriendTypes)
+		{
+			if (type != "HazmatTile")
+			{
+				tiles.Add(SurvivorTile(type));
+			}
+		}
+		tiles.Add(ZombieTile());
+		tiles.Add(OffmapZombieTile());
+		GameObject wildcard = TileBase("InvisibleWildcard", false, false);
+		Tile wild = wildcard.GetComponent<Tile>();
+		wild.Blueprint.PlayerCanMove = false;
+		wild.Blueprint.MatchWildCard = true;
+		wild.Blueprint.CanBeDamaged = false;
+		tiles.Add(wildcard);
+		return tiles;
+	}
+
+	/// <summary>
+	/// What all tiles share: the tile with its blueprint and idle and cheer clips, and, unless
+	/// invisible, a collider and touch control.
+	/// </summary>
+	public static GameObject TileBase(string type, bool zombie, bool touchable)
+	{
+		string look = zombie ? "zombie" : "survivor";
+		GameObject tileObject = EngineHost.CreatePrefab(type);
+		AnimationClip idle = Scenes.Clip(look + "_idle", 2f, WrapMode.Loop);
+		AnimationClip cheer = Scenes.Clip(look + "_cheer", 1f);
+		AnimationClip sad = Scenes.Clip(look + "_sad", 1f);
+		Scenes.Anim(tileObject, idle, cheer, sad, Scenes.Clip("walk", 1f, WrapMode.Loop));
+
+		Tile tile = Scenes.Add<Tile>(tileObject);
+		tile.Blueprint.IsZombie = zombie;
+		tile.Blueprint.MatchType = zombie ? "Zombie" : type;
+		tile.Blueprint.NumBuildAtLoad = zombie ? 4 : 8;
+		tile.Blueprint.Points = zombie ? 100 : 0;
+		tile.Blueprint.NonSingleKillPoints = zombie ? 50 : 0;
+		tile.Blueprint.CanBeDamaged = true;
+		tile.Blueprint.CanBeReplaced = true;
+		tile.IdleAnimationClips = new AnimationClip[] { idle };
+		tile.SuccessClips = new AnimationClip[] { cheer };
+		tile.FailureClips = new AnimationClip[] { sad };
+		tile.TileSelectCursor = "Select";
+		if (touchable)
+		{
+			Scenes.Model(tileObject, "TileMesh", type);
+			Scenes.Box(tileObject, new Vector3(0.9f, 1f, 0.9f));
+			Scenes.Add<TouchControl>(tileObject).Tile = tile;
+		}
+
+		return tileObject;
+	}
+
+	/// <summary>
+	/// The tile's default death: its death clip plays, then the grid takes the tile away.
+	/// </summary>
+	public static DeathEvent Death(GameObject tileObject, string look)
+	{
+		return Event<DeathEvent>(tileObject, "Death", Scenes.Clip(look + "_death", 0.5f));
+	}
+
+	/// <summary>
+	/// A survivor: it is hurt by hits, attacks toward a zombie it helps surround, and turns into
+	/// the infector's tile when a zombie infects it.
+	/// </summary>
+	public static GameObject SurvivorTile(string type)
+	{
+		GameObject tileObject = TileBase(type, false, true);
+		Death(tileObject, "survivor");
+		Tile tile = tileObject.GetComponent<Tile>();
+		tile.StruggleParticle = "Struggle";
+		tile.NorthStruggle = Scenes.Clip("survivor_struggle_n", 1f, WrapMode.Loop);
+		tile.SouthStruggle = Scenes.Clip("survivor_struggle_s", 1f, WrapMode.Loop);
+		tile.WestStruggle = Scenes.Clip("survivor_struggle_w", 1f, WrapMode.Loop);
+		tile.EastStruggle = Scenes.Clip("survivor_struggle_e", 1f, WrapMode.Loop);
+
+		Event<DamageEvent>(tileObject, "Hit", Scenes.Clip("survivor_hit", 0.3f));
+		foreach (InfectDirection side in new InfectDirection[] { InfectDirection.Up, InfectDirection.Down, InfectDirection.Left, InfectDirection.Right })
+		{
+			Event<SurroundEvent>(tileObject, "Surround" + side, Scenes.Clip("survivor_attack", 0.5f)).SurroundDirection = side;
+		}
+		InfectedByEvent infected = Event<InfectedByEvent>(tileObject, "Infected", Scenes.Clip("survivor_infected", 0.5f));
+		infected.InfectionTypeString = "Zombie";
+		Event<TileEnterEvent>(tileObject, "Rescued", Scenes.Clip("survivor_enter", 0.3f)).EnterTileTypes = new string[] { "ZombieTile" };
+		return tileObject;
+	}
+
+	/// <summary>
+	/// A zombie: every four to six seconds it attacks a survivor beside it and infects it.
+	/// Items stun it, and a zombie that takes a survivor's place plays its entry clip.
+	/// </summary>
+	public static GameObject ZombieTile()
+	{
+		GameObject tileObject = TileBase("ZombieTile", true, true);
+		Death(tileObject, "zombie");
+		Tile tile = tileObject.GetComponent<Tile>();
+		tile.Blueprint.PlayerCanMove = false;
+		tile.Blueprint.DamageWhenSurrounded = true;
+		tile.Blueprint.DamageImmunities.Add("DefaultZombie");
+		Infection(tileObject, 4f, 6f);
+		Event<InfectOtherEvent>(tileObject, "Attack", Scenes.Clip("zombie_attack", 0.5f)).InfectDirection = InfectDirection.All;
+		Event<DamageEvent>(tileObject, "Hit", Scenes.Clip("zombie_hit", 0.3f));
+		Cornered(tileObject, "zombie");
+		Event<StunEvent>(tileObject, "Stun", Scenes.Clip("zombie_stunned", 0.5f)).StunMoves = 2;
+		Event<TileEnterEvent>(tileObject, "Rise", Scenes.Clip("zombie_rise", 0.5f)).EnterTileTypes = new string[] { "ZombieTile", "OffmapZombieTile", "BossZombieTile01", "TRexTile01" };
+		return tileObject;
+	}
+
+	/// <summary>
+	/// A zombie's reaction when survivors close in around it, whichever side they come from.
+	/// </summary>
+	public static SurroundEvent Cornered(GameObject tileObject, string look)
+	{
+		SurroundEvent cornered = Event<SurroundEvent>(tileObject, "Cornered", Scenes.Clip(look + "_cornered", 0.5f));
+		cornered.SurroundDirection = InfectDirection.All;
+		return cornered;
+	}
+
+	/// <summary>
+	/// The zombie that comes from off the map: it idles there, walks to its cell's side and
+	/// infects it, unless a zombie stands in the way.
+	/// </summary>
+	public static GameObject OffmapZombieTile()
+	{
+		GameObject tileObject = TileBase("OffmapZombieTile", true, true);
+		Death(tileObject, "zombie");
+		Tile tile = tileObject.GetComponent<Tile>();
+		tile.Blueprint.PlayerCanMove = false;
+		tile.Blueprint.DamageImmunities.Add("DefaultZombie");
+		TileOffmapAggression aggression = Scenes.Add<TileOffmapAggression>(tileObject);
+		aggression.DefaultInvasionArrowType = "InvasionX";
+		aggression.DefaultIdleClip = Scenes.Clip("offmap_idle", 2f, WrapMode.Loop);
+		aggression.DefaultBlockedIdle = Scenes.Clip("offmap_blocked", 2f, WrapMode.Loop);
+		aggression.DefaultMoveClip = Scenes.Clip("offmap_walk", 1f, WrapMode.Loop);
+		aggression.DefaultAggressionSuccessClip = Scenes.Clip("offmap_attack", 0.5f);
+		aggression.DefaultAggressionBlockedAttackLoopClip = Scenes.Clip("offmap_attack_blocked", 0.5f);
+		aggression.DamageType = "Zombie";
+		aggression.TileReplaceType = "ZombieTile";
+		return tileObject;
+	}
+
+	/// <summary>
+	/// The infection of a zombie tile: it attacks a neighbour every minTime to maxTime seconds,
+	/// when both are positive, and the survivor it infects becomes a ZombieTile.
+	/// </summary>
+	public static TileInfection Infection(GameObject tileObject, float minTime, float maxTime)
+	{
+		TileInfection infection = Scenes.Add<TileInfection>(tileObject);
+		infection.InfectionMinTime = minTime;
+		infection.InfectionMaxTime = maxTime;
+		infection.InfectionDamage = 100f;
+		infection.InfectionDamageType = "Zombie";
+		infection.InfectionReplaceTileType = "ZombieTile";
+		infection.NorthStruggle = Scenes.Clip("zombie_struggle_n", 1f, WrapMode.Loop);
+		infection.SouthStruggle = Scenes.Clip("zombie_struggle_s", 1f, WrapMode.Loop);
+		infection.WestStruggle = Scenes.Clip("zombie_struggle_w", 1f, WrapMode.Loop);
+		infection.EastStruggle = Scenes.Clip("zombie_struggle_e", 1f, WrapMode.Loop);
+		infection.CountdownBeginAudioCue = "ZombieGroan";
+		return infection;
+	}
+
+	/// <summary>
+	/// A tile event of that name playing the clip, on the tile's own object (where its Animation is).
+	/// </summary>
+	public static T Event<T>(GameObject tileObject, string name, AnimationClip clip) where T : TileEvent
+	{
+		T tileEvent = Scenes.Add<T>(tileObject);
+		tileEvent.TileEventName = name;
+		tileEvent.EventAnimations = new AnimationClip[] { clip };
+		tileObject.animation.AddClip(clip, clip.name);
+		return tileEvent;
+	}
+	#endregion
+
+	#region Item prefabs
+	/// <summary>
+	/// An item of each kind the game has, with its elements, menu button and cursor.
+	/// </summary>
+	public static GameObject[] Items()
+	{
+		List<GameObject> items = new List<GameObject>();
+
+		// Projectile: a grenade thrown from the camera on a cross of cells.
+		ProjectileItem grenade = Item<ProjectileItem>(items, "Grenade00", "Grenade", "Cross");
+		grenade.Duration = 0.5f;
+		grenade.StartScale = Vector3.one;
+		grenade.EndScale = Vector3.one;
+		grenade.ImpactEffect = "Explosion";
+		grenade.ImpactEffectDuration = 1f;
+		grenade.ImpactAudioCue = "Explosion";
+		ItemDamagePerTileElement blast = Scenes.Add<ItemDamagePerTileElement>(grenade.gameObject);
+		blast.DamageAmount = 100f;
+		blast.FirstDamageType = "Grenade";
+		blast.OtherDamageType = "Grenade";
+		blast.FaceFirstDamage = true;
+		Scenes.Add<GrenadeTrackerElement>(grenade.gameObject);
+
+		// Projectile that also reaches off-map zombies.
+		ProjectileItem sniper = Item<ProjectileItem>(items, "Sniper00", "Sniper", "Single");
+		sniper.SelectOffmap = true;
+		sniper.Duration = 0.2f;
+		sniper.StartScale = Vector3.one;
+		sniper.EndScale = Vector3.one;
+		Damage(sniper, 100f, "Sniper");
+		Scenes.Add<OffmapSniperTrackerElement>(sniper.gameObject);
+
+		// Drop: a molotov falls on a cell; what it burns comes back as a civilian.
+		DropItem molotov = Item<DropItem>(items, "Molotov00", "Molotov", "Single");
+		molotov.DropOffset = new Vector3(0f, 5f, 0f);
+		molotov.Duration = 0.5f;
+		molotov.StartScale = Vector3.one;
+		molotov.EndScale = Vector3.one;
+		molotov.ImpactEffect = "Explosion";
+		molotov.ImpactEffectDuration = 1f;
+		ItemDamageRespawnReplaceElement burn = Scenes.Add<ItemDamageRespawnReplaceElement>(molotov.gameObject);
+		burn.Damage = 100f;
+		burn.DamageType = "Molotov";
+		burn.TileReplaceType = "CivTile";
+
+		// Drop without a button: what the T-Rex's pillar slam brings down.
+		DropItem exploda = Item<DropItem>(items, "FallingExploda", "Falling Exploda", "Single");
+		exploda.Blueprint.ItemMenuButton = null;
+		exploda.DropOffset = new Vector3(0f, 5f, 0f);
+		exploda.Duration = 0.3f;
+		exploda.StartScale = Vector3.one;
+		exploda.EndScale = Vector3.one;
+		exploda.ImpactAudioCue = "Explosion";
+		Damage(exploda, 100f, "Exploda");
+
+		// Animation: a lightning strike that stuns and hurts a cross of cells at its frame 15.
+		AnimationItem lightning = Item<AnimationItem>(items, "Lightning00", "Lightning", "Cross");
+		lightning.Clip = Scenes.Clip("lightning_strike", 1f);
+		lightning.Animation = Scenes.Anim(lightning.gameObject, lightning.Clip);
+		lightning.ItemFrame = 15;
+		lightning.StartCue = new string[] { "Thunder" };
+		ItemStunElement stun = Scenes.Add<ItemStunElement>(lightning.gameObject);
+		stun.StunType = "Stun";
+		stun.StunMoves = 2;
+		Damage(lightning, 50f, "Lightning");
+
+		// Object move: a plane sweeps along the row, hitting the cells it passes through.
+		ObjectMoveItem airStrike = Item<ObjectMoveItem>(items, "AirStrike00", "Air Strike", "Row");
+		airStrike.StartPositionOffset = new Vector3(-4f, 0f, 0f);
+		airStrike.EndPositionOffset = new Vector3(4f, 0f, 0f);
+		airStrike.Duration = 1f;
+		airStrike.EffectChildObject = Scenes.Obj("Plane", airStrike.gameObject);
+		Scenes.Box(airStrike.EffectChildObject, new Vector3(0.5f, 2f, 0.5f)).isTrigger = true;
+		Scenes.Add<ItemCollider>(airStrike.EffectChildObject).ParentItem = airStrike;
+		Damage(airStrike, 100f, "AirStrike");
+
+		// Random projectile: fired at two zombies the grid picks.
+		RandomProjectileItem crush = Item<RandomProjectileItem>(items, "RandomCrush00", "Random Crush", "Single");
+		crush.TileTargetTypes = new string[] { "ZombieTile" };
+		crush.TileCount = 2;
+		crush.Duration = 0.3f;
+		crush.StartScale = Vector3.one;
+		crush.EndScale = Vector3.one;
+		Damage(crush, 100f, "Crush");
+
+		// Instant: a cure that turns the zombie touched back into a civilian.
+		RandomInstantItem cure = Item<RandomInstantItem>(items, "Cure00", "Cure", "Single");
+		cure.TargetTileTypes = new string[] { "ZombieTile" };
+		ItemReplaceElement replace = Scenes.Add<ItemReplaceElement>(cure.gameObject);
+		replace.TileReplaceType = "CivTile";
+		replace.AllowedReplaceTiles = new string[] { "ZombieTile" };
+
+		return items.ToArray();
+	}
+
+	private static T Item<T>(List<GameObject> items, string type, string itemName, string cursor) where T : Item
+	{
+		GameObject itemObject = EngineHost.CreatePrefab(type);
+		Scenes.Model(itemObject, type + "Mesh", type);
+		T item = Scenes.Add<T>(itemObject);
+		item.ItemType = type;
+		item.PreloadNumber = 2;
+		item.Blueprint.ItemType = type;
+		item.Blueprint.ItemName = itemName;
+		item.Blueprint.CursorBlueprint = cursor;
+		item.Blueprint.ItemMenuButton = ListButton(type + "Button").gameObject;
+		items.Add(itemObject);
+		return item;
+	}
+
+	private static void Damage(Item item, float amount, string damageType)
+	{
+		ItemDamageElement damage = Scenes.Add<ItemDamageElement>(item.gameObject);
+		damage.DamageAmount = amount;
+		damage.DamageType = damageType;
+	}
+	#endregion
+}
