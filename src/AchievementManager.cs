@@ -45,13 +45,13 @@ public class AchievementManager : MonoBehaviour
 				if(AchievementInfo[i] == null) continue;
 				mAchievements[i] = new Achievement();
 				mAchievements[i].AchievementData = AchievementInfo[i];
-				// Achievements whose AchievementId appears in the saved GainedAchievements start
+				// Achievements whose AchievementName appears in the saved GainedAchievements start
 				// out completed.
 				if(SaveLoad.Singleton != null && SaveLoad.Singleton.GainedAchievements != null)
 				{
 					foreach(string ais in SaveLoad.Singleton.GainedAchievements)
 					{
-						if(ais == mAchievements[i].AchievementData.AchievementId)
+						if(ais == mAchievements[i].AchievementData.AchievementName)
 						{
 							mAchievements[i].SetCompleteAtLoad();
 						}
@@ -111,11 +111,11 @@ public class AchievementManager : MonoBehaviour
     }
 
 	/// <summary>
-	/// True once the id is recorded in the save's GainedAchievements.
+	/// True once the achievement is recorded in the save's GainedAchievements.
 	/// </summary>
 	public bool IsUnlocked(string achieveId)
 	{
-		return SaveLoad.Singleton.GainedAchievements != null && System.Array.IndexOf(SaveLoad.Singleton.GainedAchievements, achieveId) >= 0;
+		return SaveLoad.Singleton.GainedAchievements != null && System.Array.IndexOf(SaveLoad.Singleton.GainedAchievements, SavedName(achieveId, FindAchievement(achieveId))) >= 0;
 	}
 
 
@@ -152,7 +152,7 @@ public class AchievementManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The first unlock of an id completes its Achievement, records the id in the save and tells
+    /// The first unlock of an id completes its Achievement, records its name in the save and tells
     /// the achievement service; later unlocks of the same id do nothing.
     /// </summary>
     public void UnlockOnetimeAchievement(string achieveId)
@@ -160,7 +160,7 @@ public class AchievementManager : MonoBehaviour
 		if(IsUnlocked(achieveId)) return;
 		Achievement achieve = FindAchievement(achieveId);
 		if(achieve != null) achieve.CompleteAchievement();
-		SaveLoad.Singleton.AchievementGained(achieveId);
+		SaveLoad.Singleton.AchievementGained(SavedName(achieveId, achieve));
 		AchievementService.UnlockAchievement(ServiceId(achieveId, achieve));
     }
 
@@ -172,6 +172,14 @@ public class AchievementManager : MonoBehaviour
 			if(achieve != null && achieve.AchievementData.AchievementId == achieveId) return achieve;
 		}
 		return null;
+	}
+
+	/// <summary>
+	/// The form the save keeps and Awake reads back: the achievement's name, else the id itself.
+	/// </summary>
+	private string SavedName(string achieveId, Achievement achieve)
+	{
+		return achieve != null ? achieve.AchievementData.AchievementName : achieveId;
 	}
 
 	/// <summary>

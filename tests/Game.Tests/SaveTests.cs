@@ -1,0 +1,102 @@
+using System.IO;
+using System.Reflection;
+using Xunit;
+
+/// <summary>
+/// The save file, the achievements kept in it and the achievements menu buttons. Each test starts
+/// with no save file and no save in memory, as a first run does.
+/// </summary>
+public class SaveTests : SceneTest
+{
+	/// <summary>
+	/// Campaign_01_01 won: the swap and the grenade clear the first block, the sniper and the
+	/// molotov the second.
+	/// </summary>
+	private static readonly string[] mWinLevel = new string[]
+	{
+		"seconds 3", "tile 14", "down", "up", "tile 15", "down", "up", "seconds 2",
+		"key Alpha1", "tile 27", "down", "up", "seconds 4",
+		"key Alpha2", "tile 7", "down", "up", "seconds 3",
+		"key Alpha3", "tile 21", "down", "up", "seconds 3"
+	};
+
+	public SaveTests()
+	{
+		Clean();
+		AchievementService.Unlocked.Clear();
+		AchievementService.Opened.Clear();
+	}
+
+	public override void Dispose()
+	{
+		Clean();
+		base.Dispose();
+	}
+
+	/// <summary>
+	/// Deletes the save folder and forgets the loaded save, so the next SaveLoad.Singleton reads
+	/// the file again as the next run of the program does.
+	/// </summary>
+	private static void Clean()
+	{
+		string folder = Path.GetDirectoryName(Path.GetFullPath(GlobalData.SavePath));
+		if (Directory.Exists(folder))
+		{
+			Directory.Delete(folder, true);
+		}
+		NextRun();
+	}
+
+	private static void NextRun()
+	{
+		typeof(SaveLoad).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+	}
+
+	/// <summary>
+	/// Plays Campaign_01_01 to its victory, which unlocks the given achievement. The game draws at
+	/// random (infections, new tiles): with seed 1 the script clears both blocks.
+	/// </summary>
+	private void WinLevel(string victoryAchievement)
+	{
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_01_01");
+		GridManager.Singleton.VictoryAchievement = victoryAchievement;
+		Run(mWinLevel);
+	}
+
+	[Fact]
+	public void FinishedLevelIsSavedAndReadByTheNextRun()
+	{
+		WinLevel(string.Empty);
+		int score = LevelStats.Singleton.AddUpStats().Score;
+
+		NextRun();
+		Assert.Equal(new string[] { "Campaign_01_01" }, SaveLoad.Singleton.CompletedLevels);
+		Assert.Equal(score, SaveLoad.Singleton.GameModeScores[0].Score);
+		Assert.Equal(4, SaveLoad.Singleton.ZombiesKilled);
+	}
+
+	[Fact]
+	public void AchievementIsRecordedOnceAndSurvivesTheNextRun()
+	{
+		WinLevel("completeCampaign");
+		NextRun();
+		Play("Campaign_01_01");
+		Assert.True(AchievementManager.Singleton.IsUnlocked("completeCampaign"));
+
+		WinLevel("completeCampaign");
+		NextRun();
+		Assert.Equal(new string[] { "Campaign Complete" }, SaveLoad.Singleton.GainedAchievements);
+		// The service knows it by the OpenFeintController's id, told once.
+		Assert.Equal(new string[] { "1001" }, AchievementService.Unlocked.ToArray());
+	}
+
+	[Fact]
+	public void MenuButtonsOpenTheDashboard()
+	{
+		WinLevel("completeCampaign");
+		Run("button ChapterComplete_Achievements", "button ChapterComplete_Leaderboards");
+		Assert.Equal(new string[] { "Achievements", GridManager.Singleton.LeaderboardName }, AchievementService.Opened.ToArray());
+		Assert.Equal(new string[] { "1001" }, AchievementService.Unlocked.ToArray());
+	}
+}
