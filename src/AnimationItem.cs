@@ -191,7 +191,7 @@ public class AnimationItem : Item
 		
 		RemainingTime = Clip.length;
 
-		mPosition = t.transform.position;
+		mPosition = t != null ? t.transform.position : GameGrid.GetPositionFromIndex(itemIndexes[0]);
 		
 		gameObject.transform.position = mPosition;
 		gameObject.transform.rotation = GameGrid.CampaignBlock.gameObject.transform.rotation;

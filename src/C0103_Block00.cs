@@ -11,6 +11,7 @@ public class C0103_Block00 : BlockScript
     public void ResetBlock()
     {
     	mRemainTime = ShuffleDelay;
+    	enabled = true;
     }
     
     /// <summary>

@@ -225,13 +225,14 @@ public class CameraDolly : MonoBehaviour
 		
 		// Check movement timer
 		mRemainingTime -= Time.deltaTime;
-		// The position is snapped to the target here, so overshoot from the last frame step does
-		// not remain.
+		// The position and rotation are snapped to the target here, so overshoot from the last
+		// frame step does not remain.
 		if ( mRemainingTime <= 0 )
 		{
 			// Camera has stopped - finish it off
 			mMoving = false;
 			gameObject.transform.position = mCameraEndPosition;
+			gameObject.transform.eulerAngles = mCameraEndRotation;
 			
 			// Fire completion callback
 			if ( mCameraMoveCompleteCallback != null )

@@ -6,6 +6,7 @@ public class CameraTransitionControl : MonoBehaviour
     public TransitionControlData[] ControlData;
     public bool PreTransitionEnabled = false;
     public bool PreTransitionAnimationEnabled = false;
+    private bool mEnabling = false;
 
     /// <summary>
     /// Clears every step so it can fire again, then sets visibility and animation to the
@@ -13,6 +14,8 @@ public class CameraTransitionControl : MonoBehaviour
     /// </summary>
     public void ResetControl()
     {
+        if (mEnabling)
+            return;
         foreach (TransitionControlData data in ControlData)
         {
             data.Complete = false;
@@ -67,9 +70,11 @@ public class CameraTransitionControl : MonoBehaviour
                             emitter.ClearParticles();
                         }
 
-                        // Lets other components on the object reset themselves once it is enabled
-                        // again.
+                        // Lets the other components on the object reset themselves once it is
+                        // enabled again; this one skips the message.
+                        mEnabling = true;
                         gameObject.SendMessage("ResetControl", SendMessageOptions.DontRequireReceiver);
+                        mEnabling = false;
                         break;
 
                     case TransitionControlType.ObjectDisable:

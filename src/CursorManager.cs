@@ -278,7 +278,8 @@ public class CursorManager : MonoBehaviour
 		// its previous tile, or disabled if it had none.
 		Tile currentTile = mCursorDictionary[cursorType].MainAttachTile;
 		mCursorDictionary[cursorType].AttachToTile(t);
-		List<int> retVal = mCursorDictionary[cursorType].GetCursorIndexes();
+		// A copy, since re-attaching the cursor below clears its own list.
+		List<int> retVal = new List<int>(mCursorDictionary[cursorType].GetCursorIndexes());
 		
 		// Check if this cursor was attached to anything before this function
 		if (currentTile == null)

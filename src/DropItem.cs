@@ -204,12 +204,13 @@ public class DropItem : Item
 			PlayerStatus.Singleton.ItemUsed(this);
 		}
 		
-		Vector3 vec = GameGrid.GetPositionFromIndex(t.GridIndex);
+		int index = t != null ? t.GridIndex : itemIndexes[0];
+		Vector3 vec = GameGrid.GetPositionFromIndex(index);
 		// Cursor offsets move the landing cell. With 8 columns, XOffset 1 and YOffset 2, index 10
 		// becomes 10 + 1 + 16 = 27.
 		if(CursorManager.Singleton.UseOffset == true)
 		{
-			int ind = t.GridIndex + CursorManager.Singleton.XOffset + CursorManager.Singleton.YOffset * GameGrid.NumberOfColumns;
+			int ind = index + CursorManager.Singleton.XOffset + CursorManager.Singleton.YOffset * GameGrid.NumberOfColumns;
 			vec = GameGrid.GetPositionFromIndex(ind);
 		}
 		

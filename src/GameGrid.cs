@@ -374,10 +374,11 @@ public class GameGrid
 	}
 
 	/// <summary>
-	/// Zombies cheer, survivors despair.
+	/// The block is lost: zombies cheer, survivors despair, and the board stands still.
 	/// </summary>
 	public void DefeatCheer()
 	{
+		mCompleted = true;
 		Cheer(false);
 	}
 

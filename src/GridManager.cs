@@ -507,7 +507,7 @@ public partial class GridManager : MonoBehaviour {
         mVictoryDefeatComplete = false;
 
         mCurrentGrid.ClearGrid();
-        mCurrentBlock.gameObject.SendMessage("RestartBlock", SendMessageOptions.DontRequireReceiver);
+        mCurrentBlock.gameObject.SendMessage("ResetBlock", SendMessageOptions.DontRequireReceiver);
 
         // snapFirst and usePrevious are both true, so the camera is placed on the previous
         // transition at once and the block is rebuilt in place.

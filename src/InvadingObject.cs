@@ -262,6 +262,7 @@ public class InvadingObject : BlockObject
 				// the sweep ends, which is what sets EnterComplete.
 				completeEvent.time = InvadingClipOverride.length;
 				InvadingClipOverride.AddEvent(completeEvent);
+				TileEventAnimationManager.Singleton.AddAnimation(eventKey);
 			}
 		}
 		else
@@ -274,6 +275,7 @@ public class InvadingObject : BlockObject
 				completeEvent.messageOptions = SendMessageOptions.DontRequireReceiver;
 				completeEvent.time = InvadingAnimation.clip.length;
 				InvadingAnimation.clip.AddEvent(completeEvent);
+				TileEventAnimationManager.Singleton.AddAnimation(eventKey);
 			}
 		}
 		
@@ -293,6 +295,7 @@ public class InvadingObject : BlockObject
 					// Converts a frame number to seconds, e.g. frame 30 at 30 fps fires at 1.0 s.
 					linkEvent.time = linkObject.AnimationFrameNumber * (1f / InvadingClipOverride.frameRate);
 					InvadingClipOverride.AddEvent(linkEvent);
+					TileEventAnimationManager.Singleton.AddAnimation(linkKey);
 				}
 			}
 			else
@@ -305,6 +308,7 @@ public class InvadingObject : BlockObject
 					linkEvent.messageOptions = SendMessageOptions.DontRequireReceiver;
 					linkEvent.time = linkObject.AnimationFrameNumber * (1f / InvadingAnimation.clip.frameRate);
 					InvadingAnimation.clip.AddEvent(linkEvent);
+					TileEventAnimationManager.Singleton.AddAnimation(linkKey);
 				}
 			}
 			linkIndex++;
@@ -361,6 +365,12 @@ public class InvadingObject : BlockObject
 		// Activated is set to false first so the true-edge logic runs again, counting the invader
 		// and rewinding links.
 		GameGrid = grid;
+		// The particle still playing is released before Activated fetches a new one.
+		if(mParticlePlaying)
+		{
+			mParticlePlaying = false;
+			ParticleEffectManager.Singleton.SetEffectUnused(mActiveParticle);
+		}
 		Activated = false;
 		Activated = StartActivated;
 		mLastTime = -1f;
@@ -373,12 +383,6 @@ public class InvadingObject : BlockObject
 		RemainingDelay = Delay;
 		mEntering = false;
 		mEnterComplete = false;
-		
-		if(mParticlePlaying)
-		{
-			mParticlePlaying = false;
-			ParticleEffectManager.Singleton.SetEffectUnused(mActiveParticle);
-		}
 		
 		if(InvaderMaterialOriginal != null)
 		{

@@ -110,7 +110,7 @@ public class ObjectMoveItem : Item
 
 	bool mEffectOffsetStored = false;
 	Vector3 mEffectChildOffset;
-	public override bool UseItem(Tile t, List<int> itemIndexes)
+	public override bool UseItem(Tile t, List<int> itemIndexes, bool usesCost)
 	{
 		if (Blueprint == null)
 		{
@@ -131,12 +131,18 @@ public class ObjectMoveItem : Item
 			// Rotated 180 degrees more than in the BlockObject overload.
 			gameObject.SetActiveRecursively(true);
 
-			PlayerStatus.Singleton.ItemUsed(this);
+			if (usesCost)
+			{
+				PlayerStatus.Singleton.ItemUsed(this);
+			}
 			
 			StartPosition = GameGrid.CampaignBlock.gameObject.transform.TransformPoint(StartPositionOffset);
 			TargetPosition = GameGrid.CampaignBlock.gameObject.transform.TransformPoint(EndPositionOffset);
 			
-			LevelStats.Singleton.ItemUsed(Blueprint.ItemType);
+			if (usesCost)
+			{
+				LevelStats.Singleton.ItemUsed(Blueprint.ItemType);
+			}
 			
 			transform.rotation = GameGrid.CampaignBlock.gameObject.transform.rotation;
 			//rotate for "uvs"

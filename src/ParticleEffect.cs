@@ -66,7 +66,7 @@ public class ParticleEffect : MonoBehaviour
 			}
 		}
 		gameObject.SetActiveRecursively(true);
-		if(RemainingDuration > 0)
+		if(DefaultDuration > 0)
 		{
 			SetDuration(DefaultDuration);
 		}

@@ -947,24 +947,23 @@ public class PlayerStatus : MonoBehaviour
             return;
         }
 
-        // gridIndex 0 takes the no-tile path, the same as negative values, so tile 0 cannot be the
-        // target.
         Item item = ItemManager.Singleton.GetItem(itemName);
+        bool used;
 
         // Determine the gridIndex etc
-        if (gridIndex > 0)
+        if (gridIndex >= 0)
         {
-            item.UseItem(GridManager.Singleton.CurrentGrid.GridTiles[gridIndex],
+            used = item.UseItem(GridManager.Singleton.CurrentGrid.GridTiles[gridIndex],
                 CursorManager.Singleton.GetCursorIndexes(bp.CursorBlueprint, GridManager.Singleton.CurrentGrid.GridTiles[gridIndex]),
                 useCost);
         }
         else
         {
-            item.UseItem(useCost);
+            used = item.UseItem(useCost);
         }
 
-        // If it is not updating any more - release it
-        if (item.Updating == false)
+        // A used item that is not updating has released itself; one not used is released here.
+        if (item.Updating == false && used == false)
         {
             ItemManager.Singleton.SetItemUnused(item);
         }

@@ -1463,7 +1463,7 @@ public class Tile : MonoBehaviour
 		
 		// The invader's side maps to the struggle state and animation that face it. Example: an
 		// attacker below (Down) gives StruggleResistN.
-		if ( mTileState == TileState.None || mTileState == TileState.None )
+		if ( mTileState == TileState.None || mTileState == TileState.Idle )
 		{
 			switch ( dir )
 			{

@@ -1,0 +1,147 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The boss level Campaign_02_05 (the gorilla, then the T-Rex) and the survival level
+/// TownHallSurvival, whose skirmish blocks come at random: seed 1 gives Skirmish01 then Skirmish02.
+/// </summary>
+public class BossAndSurvivalTests : SceneTest
+{
+	/// <summary>
+	/// Zombies infect and tiles drop at random: a fixed seed gives each test the same play.
+	/// </summary>
+	public BossAndSurvivalTests()
+	{
+		UnityEngine.Random.seed = 1;
+	}
+
+	private int Zombies()
+	{
+		int count = 0;
+		foreach (Tile tile in Grid.GridTiles)
+		{
+			if (tile != null && tile.TileType == "ZombieTile")
+			{
+				count++;
+			}
+		}
+		return count;
+	}
+
+	/// <summary>
+	/// Whether the menu's enter clip holds it on screen.
+	/// </summary>
+	private static bool Shown(GameObject menu, AnimationClip enterClip)
+	{
+		return menu.animation.IsPlaying(enterClip.name);
+	}
+
+	/// <summary>
+	/// The text of a value of a block score panel.
+	/// </summary>
+	private static string PanelText(string panel, string value)
+	{
+		foreach (GameObject go in EngineHost.AllGameObjects())
+		{
+			if (go.name == panel)
+			{
+				return go.transform.Find(value).GetComponent<TextMesh>().text;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Clears Skirmish01 (zombies in cells 27 and 8) with its grenade and sniper.
+	/// </summary>
+	private void ClearFirstSkirmish()
+	{
+		Play("TownHallSurvival", "seconds 3");
+		Assert.Equal("Skirmish01", GridManager.Singleton.CurrentBlock.name);
+		Run("key Alpha1", "tile 27", "down", "up", "seconds 1", "key Alpha2", "tile 8", "down", "up", "seconds 4");
+	}
+
+	[Fact]
+	public void GorillaGroundPoundsWhenHurtDownTo800()
+	{
+		Play("Campaign_02_05", "seconds 3", "key Alpha2", "tile 8", "down", "up", "seconds 2");
+		Tile gorilla = Grid.GridTiles[8];
+		Assert.Equal(900f, gorilla.CurrentHealth);
+		Assert.Equal(1, Zombies());
+
+		// The grenade's 100 brings it to 800: the pound infects 10% of the 31 survivors, rounded up.
+		Run("key Alpha1", "tile 8", "down", "up", "seconds 3");
+		Assert.Equal(800f, gorilla.CurrentHealth);
+		Assert.Equal(5, Zombies());
+		Assert.Equal("gorilla_idle_hurt", gorilla.IdleAnimationClips[0].name);
+	}
+
+	/// <summary>
+	/// The gorilla block is skipped as the game's skip does; the T-Rex comes in with the camera
+	/// move and infects a survivor of its ring after three or four player actions (four with seed
+	/// 1: the cop east of it, in cell 16).
+	/// </summary>
+	[Fact]
+	public void TRexComesInAndInfectsItsRing()
+	{
+		Play("Campaign_02_05", "seconds 3");
+		GridManager.Singleton.CompleteCityBlock();
+		Run("seconds 1.5");
+		Assert.Equal("TRexTile01", Grid.GridTiles[14].TileType);
+		foreach (int body in new int[] { 15, 20, 21 })
+		{
+			Assert.Equal("InvisibleZombieTileInvulnerable", Grid.GridTiles[body].TileType);
+		}
+
+		for (int move = 0; move < 4; move++)
+		{
+			Assert.Equal("CopTile", Grid.GridTiles[16].TileType);
+			Run("tile 0", "down", "up", "tile 1", "down", "up", "seconds 0.4");
+		}
+		Run("seconds 2");
+		Assert.Equal("ZombieTile", Grid.GridTiles[16].TileType);
+	}
+
+	[Fact]
+	public void SkirmishBlocksComeToTheCameraStopsWithTheirItems()
+	{
+		ClearFirstSkirmish();
+		CampaignBlock block = GridManager.Singleton.CurrentBlock;
+		Assert.Equal("Skirmish02", block.name);
+		Assert.Equal(LevelKit.BlockSpacing, block.transform.position.x);
+		Assert.Equal(1, PlayerStatus.Singleton.GetUseableItemCount("Lightning00"));
+		Assert.Equal(1, PlayerStatus.Singleton.GetUseableItemCount("Cure00"));
+	}
+
+	[Fact]
+	public void SecondStopScorePanelShowsTheFirstBlock()
+	{
+		ClearFirstSkirmish();
+		Assert.Equal("2", PanelText("SurvivalStop02", "ZombiesKilled"));
+		Assert.Equal("500", PanelText("SurvivalStop02", "VictoryBonus"));
+		Assert.Equal("1", PanelText("SurvivalStop02", "Round"));
+	}
+
+	/// <summary>
+	/// Skirmish02 is won by curing the zombie of cell 7 and surrounding the one of cell 21 with
+	/// civilians (swapping cells 9 and 15).
+	/// </summary>
+	[Fact]
+	public void WinningBothSkirmishesOpensTheSurvivalVictoryMenu()
+	{
+		ClearFirstSkirmish();
+		Run("button Cure00Button", "tile 7", "down", "up", "seconds 1", "tile 9", "down", "up", "tile 15", "down", "up", "seconds 5");
+		GameMenuManager menus = GameMenuManager.Singleton;
+		Assert.True(Shown(menus.SurvivalVictoryMenu, menus.SurvivalVictoryEnterClip));
+	}
+
+	[Fact]
+	public void LosingASkirmishOpensTheSurvivalFailureMenuAndScore()
+	{
+		Play("TownHallSurvival", "seconds 30");
+		GameMenuManager menus = GameMenuManager.Singleton;
+		Assert.True(Shown(menus.SurvivalFailureMenu, menus.SurvivalFailureEnterClip));
+		Assert.True(Shown(menus.SurvivalFailureScore, menus.SurvivalFailureScoreEnterClip));
+		Assert.Equal("1", PanelText("SurvivalFailureScore", "Round"));
+	}
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Rules of the camera moves, the transition controls and the block restart.
+/// </summary>
+public class CameraAndMenuRulesTests : SceneTest
+{
+	[Fact]
+	public void CameraMoveEndsOnTheTurnedBlocksRotation()
+	{
+		EngineHost.LoadScene("Campaign_01_01");
+		GridManager.Singleton.BlockTransitions[1].Transitions[0].transform.eulerAngles = new Vector3(0f, 90f, 0f);
+		// Clears the first block (as in the smoke test, then a grenade on cell 27) and moves on.
+		Run("seconds 3", "tile 14", "down", "up", "tile 15", "down", "up", "seconds 2",
+			"key Alpha1", "tile 27", "down", "up", "seconds 6");
+		Assert.Equal("Block02", GridManager.Singleton.CurrentBlock.name);
+		Assert.Equal(90f, CameraDolly.Singleton.transform.eulerAngles.y, 3);
+	}
+
+	[Fact]
+	public void ObjectEnableStepShowsItsObject()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		// The bug window's control, started by the HUD's bug button.
+		Transform button = PlayerStatus.Singleton.PauseButton.transform.parent.Find("BugButton");
+		CameraTransitionControl control = button.GetComponent<CameraTransitionEvent>().DuringTransitionControls[0];
+		TransitionControlData show = Scenes.Data(new TransitionControlData());
+		show.ControlType = TransitionControlType.ObjectEnable;
+		control.ControlData = new TransitionControlData[] { show, control.ControlData[0] };
+		control.PreTransitionEnabled = false;
+		Run("button BugButton", "seconds 1");
+		Assert.True(control.gameObject.active);
+	}
+
+	[Fact]
+	public void RestartedBlockRunsItsShuffleAgain()
+	{
+		EngineHost.LoadScene("Campaign_01_01");
+		GameObject block = GridManager.Singleton.BlockTransitions[0].Transitions[0].gameObject;
+		Scenes.Add<BalanceColumnsScript>(block);
+		C0103_Block00 shuffle = Scenes.Add<C0103_Block00>(block);
+		shuffle.ShuffleDelay = 2f;
+		Run("seconds 3", "button PauseButton", "seconds 1", "button PauseMenu_RestartBlock", "seconds 1");
+		Assert.True(shuffle.enabled);
+	}
+}

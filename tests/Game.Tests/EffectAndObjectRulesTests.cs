@@ -1,0 +1,59 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Rules of the pooled effects and the block objects: attached effects time out, an invader's clip
+/// events are added once, and an invader keeps the particle it shows from the start.
+/// </summary>
+public class EffectAndObjectRulesTests : SceneTest
+{
+	[Fact]
+	public void AttachedEffectEndsAfterItsDefaultDuration()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		ParticleEffect effect = ParticleEffectManager.Singleton.GetEffect("Struggle");
+		effect.DefaultDuration = 1f;
+		effect.Activate(Grid.GridTiles[0]);
+		Run("seconds 2");
+		Assert.False(effect.gameObject.active);
+	}
+
+	[Fact]
+	public void InvaderSweepEndsOnceAfterTheLevelIsReloaded()
+	{
+		Play("Campaign_02_05", "seconds 1");
+		Play("Campaign_02_05", "seconds 1");
+		C0205B04_Script script = Object.FindObjectOfType(typeof(C0205B04_Script)) as C0205B04_Script;
+		SweepCounter counter = script.Invader.gameObject.AddComponent<SweepCounter>();
+		// What the block script does when its boss falls.
+		script.Invader.Activated = true;
+		script.Invader.ForcePlay();
+		Run("seconds 3");
+		Assert.Equal(1, counter.Count);
+	}
+
+	[Fact]
+	public void InvaderActiveFromTheStartKeepsItsParticleThroughARestart()
+	{
+		EngineHost.LoadScene("Campaign_01_01");
+		CampaignBlock block = GridManager.Singleton.BlockTransitions[0].Transitions[0].GetComponent<CampaignBlock>();
+		GameObject sweeper = Scenes.Obj("Sweeper", block.gameObject);
+		InvadingObject invader = Scenes.Add<InvadingObject>(sweeper);
+		invader.InvadingAnimation = Scenes.Anim(sweeper, Scenes.Clip("sweep", 2f));
+		invader.ParticleEffectName = "Explosion";
+		invader.Delay = 60f;
+		block.ManualAddBlockObjects = LevelKit.Append(block.ManualAddBlockObjects, invader);
+		Run("seconds 3", "button PauseButton", "seconds 1", "button PauseMenu_RestartBlock", "seconds 2");
+		Assert.Single(sweeper.GetComponentsInChildren<ParticleEffect>());
+	}
+
+	private class SweepCounter : MonoBehaviour
+	{
+		public int Count;
+
+		private void InvasionAnimationComplete()
+		{
+			Count++;
+		}
+	}
+}

@@ -1,0 +1,95 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Items used as the game uses them: instant items from the chests and the pillar slam, items a
+/// tile's lifetime fires at its cell.
+/// </summary>
+public class ItemRulesTests : SceneTest
+{
+	private BlockStats Stats
+	{
+		get { return GlobalStats.BlockStats[GlobalStats.CurrentBlockIndex]; }
+	}
+
+	[Fact]
+	public void InstantDropHitsCellZero()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		PlayerStatus.Singleton.UseInstantItem(0, "FallingExploda", false);
+		Run("seconds 0.5");
+		Assert.Equal(1, Stats.SurvivorsLost);
+	}
+
+	[Fact]
+	public void InstantItemGoesBackToThePoolOnce()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		PlayerStatus.Singleton.UseInstantItem(-1, "Cure00", false);
+		Assert.NotSame(ItemManager.Singleton.GetItem("Cure00"), ItemManager.Singleton.GetItem("Cure00"));
+	}
+
+	[Fact]
+	public void InstantAirStrikeSweepsItsRow()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		PlayerStatus.Singleton.UseInstantItem(14, "AirStrike00", false);
+		Run("frames 1");
+		Assert.Equal(0, Stats.SurvivorsLost);
+		Run("seconds 2");
+		Assert.Equal(6, Stats.SurvivorsLost);
+	}
+
+	[Fact]
+	public void InstantItemHitsItsCellWhileTheCursorIsElsewhere()
+	{
+		// The sniper readied over cell 20 holds the single-cell cursor the drop also uses.
+		Play("Campaign_01_01", "seconds 3", "key Alpha2", "tile 20", "frames 2");
+		PlayerStatus.Singleton.UseInstantItem(3, "FallingExploda", false);
+		Run("seconds 0.5");
+		Assert.Equal(1, Stats.SurvivorsLost);
+	}
+
+	[Fact]
+	public void LifetimeDropFallsOnTheTilesCell()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		Expire(14, "Molotov00");
+		Run("seconds 0.3");
+		Vector3 cell = Grid.GetPositionFromIndex(14);
+		Vector3 drop = Fired("Molotov00").transform.position;
+		Assert.Equal(new Vector2(cell.x, cell.z), new Vector2(drop.x, drop.z));
+	}
+
+	[Fact]
+	public void LifetimeLightningStrikesTheTilesCell()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		Expire(14, "Lightning00");
+		Run("seconds 0.3");
+		Assert.Equal(Grid.GetPositionFromIndex(14), Fired("Lightning00").transform.position);
+	}
+
+	/// <summary>
+	/// Gives the tile of the cell a lifetime that ends at once and fires the item at its cell.
+	/// </summary>
+	private void Expire(int index, string item)
+	{
+		TileLifetime lifetime = Grid.GridTiles[index].gameObject.AddComponent<TileLifetime>();
+		lifetime.Lifetime = 0.1f;
+		lifetime.SetLifetime(0.1f);
+		lifetime.LifetimeInstantItem = item;
+	}
+
+	private static Item Fired(string itemType)
+	{
+		foreach (Item item in Object.FindObjectsOfType(typeof(Item)))
+		{
+			if (item.gameObject.active && item.ItemType == itemType)
+			{
+				return item;
+			}
+		}
+		return null;
+	}
+}

@@ -1,0 +1,107 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Tile events as the tiles run them on the frame loop: a zombie's attack, the conversion of its
+/// victim and the rise of the new zombie; a stun cutting an attack short; a sound cue's lifetime.
+/// </summary>
+public class TileEventTests : SceneTest
+{
+	/// <summary>
+	/// Steps one frame at a time until the test holds (at most the seconds given).
+	/// </summary>
+	private void StepUntil(Func<bool> done, float seconds)
+	{
+		for (float t = 0f; t < seconds && !done(); t += EngineHost.FrameStep)
+		{
+			EngineHost.Step(1);
+		}
+		Assert.True(done());
+	}
+
+	/// <summary>
+	/// The zombie's attack plays its clip, infects at its end, calls back once and ends; its victim
+	/// plays its conversion, is replaced by a zombie that plays its rise, then idles.
+	/// </summary>
+	[Fact]
+	public void AttackConvertsANeighbourThatRisesAsAZombie()
+	{
+		UnityEngine.Random.seed = 3;
+		Play("Campaign_01_01", "seconds 1");
+		Tile zombie = Grid.GridTiles[27];
+		TileEvent attack = zombie.GetEventByName("Attack");
+		int calls = 0;
+		Tile victim = null;
+		attack.Callback = delegate
+		{
+			calls++;
+			victim = Array.Find(Grid.GridTiles, t => t != null && t.ActiveEvent is InfectedByEvent);
+		};
+
+		StepUntil(() => zombie.ActiveEvent == attack, 8f);
+		float start = Time.time;
+		StepUntil(() => calls == 1, 1f);
+		Assert.InRange(Time.time - start, 0.45f, 0.7f);
+		Assert.Null(zombie.ActiveEvent);
+		Assert.False(attack.enabled);
+
+		int cell = victim.GridIndex;
+		StepUntil(() => Grid.GridTiles[cell].TileType == "ZombieTile", 1f);
+		Assert.Equal("Rise", Grid.GridTiles[cell].ActiveEvent.TileEventName);
+		Run("seconds 1");
+		Assert.Null(Grid.GridTiles[cell].ActiveEvent);
+		Assert.True(Grid.GridTiles[cell].animation.IsPlaying("zombie_idle"));
+		Assert.Equal(1, calls);
+	}
+
+	/// <summary>
+	/// A stun, as the lightning item starts it, cuts the attack short: no callback, no infection;
+	/// two player actions end the stun, and the infection cycle starts over rather than attacking.
+	/// </summary>
+	[Fact]
+	public void StunInterruptsAnAttackUntilTwoActionsEndIt()
+	{
+		UnityEngine.Random.seed = 3;
+		Play("Campaign_01_01", "seconds 1");
+		Tile zombie = Grid.GridTiles[27];
+		TileEvent attack = zombie.GetEventByName("Attack");
+		bool called = false;
+		attack.Callback = delegate { called = true; };
+		StepUntil(() => zombie.ActiveEvent == attack, 8f);
+
+		TileEvent stun = zombie.GetEventByName("Stun");
+		stun.DoEvent();
+		Run("seconds 2");
+		Assert.False(called);
+		Assert.Same(stun, zombie.ActiveEvent);
+		Assert.True(zombie.TileInfection.InfectionPaused);
+		Assert.Null(Array.Find(Grid.GridTiles, t => t != null && t.ActiveEvent is InfectedByEvent));
+
+		Run("tile 0", "down", "up", "tile 1", "down", "up", "seconds 1");
+		Assert.Same(stun, zombie.ActiveEvent);
+		Run("tile 0", "down", "up", "tile 1", "down", "up");
+		StepUntil(() => zombie.ActiveEvent != stun, 1f);
+		Run("frames 5");
+		Assert.Null(zombie.ActiveEvent);
+		Assert.False(zombie.TileInfection.InfectionPaused);
+	}
+
+	/// <summary>
+	/// A cue plays for its clip's length (1 s here), then goes back to the pool, inactive. Asked
+	/// for with onlyOne while it plays, the same cue comes back.
+	/// </summary>
+	[Fact]
+	public void CuePlaysForItsClipThenGoesInactive()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		float start = Time.time;
+		GameObject listener = LevelAudioListener.Singleton.gameObject;
+		GameObject cue = AudioSourceCueManager.Singleton.GetCue("Victory", listener, true);
+		Run("seconds 0.5");
+		Assert.Same(cue, AudioSourceCueManager.Singleton.GetCue("Victory", listener, true));
+		Assert.True(cue.audio.isPlaying);
+		StepUntil(() => !cue.active, 1f);
+		Assert.InRange(Time.time - start, 0.95f, 1.1f);
+	}
+}
