@@ -11,9 +11,10 @@ public class CameraAndMenuRulesTests : SceneTest
 	{
 		EngineHost.LoadScene("Campaign_01_01");
 		GridManager.Singleton.BlockTransitions[1].Transitions[0].transform.eulerAngles = new Vector3(0f, 90f, 0f);
-		// Clears the first block (as in the smoke test, then a grenade on cell 27) and moves on.
-		Run("seconds 3", "tile 14", "down", "up", "tile 15", "down", "up", "seconds 2",
-			"key Alpha1", "tile 27", "down", "up", "seconds 6");
+		// Clears the first block (the swap, then a grenade on cell 27) and moves on.
+		Run("seconds 3");
+		Run(mSwap);
+		Run("key Alpha1", "tile 27", "down", "up", "seconds 6");
 		Assert.Equal("Block02", GridManager.Singleton.CurrentBlock.name);
 		Assert.Equal(90f, CameraDolly.Singleton.transform.eulerAngles.y, 3);
 	}

@@ -13,8 +13,6 @@ public class GridTests : SceneTest
 	/// </summary>
 	private static readonly string[] mFirstBlock = new string[] { "CSPLSC", "LPZPCL", "SCSPLS", "CLCSCP", "PCLZSL", "LSCCPC" };
 
-	private static readonly string[] mSwap = new string[] { "tile 14", "down", "up", "tile 15", "down", "up", "seconds 2" };
-
 	private static BlockStats Stats
 	{
 		get { return GlobalStats.BlockStats[GlobalStats.CurrentBlockIndex]; }

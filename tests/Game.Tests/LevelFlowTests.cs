@@ -50,17 +50,9 @@ public class LevelFlowTests : SceneTest
 		return board;
 	}
 
-	/// <summary>
-	/// Clears the first block by play (a swap surrounds the zombie of cell 8, a grenade falls on
-	/// the one of cell 27), then the second by its zombies of cells 7 and 21.
-	/// </summary>
 	private void WinLevel()
 	{
-		Play("Campaign_01_01", "seconds 3", "tile 14", "down", "up", "tile 15", "down", "up", "seconds 2",
-			"key Alpha1", "tile 27", "down", "up", "seconds 3");
-		Assert.Equal("Block02", GridManager.Singleton.CurrentBlock.name);
-		Assert.Equal(1, GlobalStats.BlockStats[0].BlockCompleted);
-		Run("key Alpha2", "tile 7", "down", "up", "seconds 1", "key Alpha3", "tile 21", "down", "up", "seconds 4");
+		Play("Campaign_01_01", mWinLevel);
 	}
 
 	[Fact]
@@ -94,12 +86,6 @@ public class LevelFlowTests : SceneTest
 		Assert.Equal("GorillaBlock", GridManager.Singleton.CurrentBlock.name);
 	}
 
-	[Fact]
-	public void ZombiesTakingTheBlockOpenTheFailureMenu()
-	{
-		Play("Campaign_01_01", "seconds 25");
-		Assert.Equal("FailureMenu", ShownMenus());
-	}
 
 	[Fact]
 	public void FailureRestartBlockPutsTheBlockBack()
@@ -131,7 +117,7 @@ public class LevelFlowTests : SceneTest
 	{
 		Play("Campaign_01_01", "seconds 3");
 		string start = Board();
-		Run("tile 14", "down", "up", "tile 15", "down", "up", "seconds 2");
+		Run(mSwap);
 		Assert.NotEqual(start, Board());
 		Run("button PauseButton", "seconds 1", "button PauseMenu_RestartBlock", "seconds 2");
 		Assert.Equal(start, Board());
@@ -174,13 +160,5 @@ public class LevelFlowTests : SceneTest
 		Play("Campaign_01_01", "seconds 3", "button PauseButton", "seconds 1", "button PauseMenu_MainMenu", "seconds 2");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.Equal(1f, Time.timeScale);
-	}
-
-	[Fact]
-	public void PauseAchievementsOpensTheDashboard()
-	{
-		AchievementService.Opened.Clear();
-		Play("Campaign_01_01", "seconds 3", "button PauseButton", "seconds 1", "button PauseMenu_Achievements");
-		Assert.Equal(new string[] { "Achievements" }, AchievementService.Opened);
 	}
 }

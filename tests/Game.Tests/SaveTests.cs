@@ -8,18 +8,6 @@ using Xunit;
 /// </summary>
 public class SaveTests : SceneTest
 {
-	/// <summary>
-	/// Campaign_01_01 won: the swap and the grenade clear the first block, the sniper and the
-	/// molotov the second.
-	/// </summary>
-	private static readonly string[] mWinLevel = new string[]
-	{
-		"seconds 3", "tile 14", "down", "up", "tile 15", "down", "up", "seconds 2",
-		"key Alpha1", "tile 27", "down", "up", "seconds 4",
-		"key Alpha2", "tile 7", "down", "up", "seconds 3",
-		"key Alpha3", "tile 21", "down", "up", "seconds 3"
-	};
-
 	public SaveTests()
 	{
 		Clean();

@@ -9,6 +9,23 @@ using Xunit;
 /// </summary>
 public abstract class SceneTest : IDisposable
 {
+	/// <summary>
+	/// Campaign_01_01: the tap-select swap of cells 14 and 15, which surrounds the zombie of cell 8.
+	/// </summary>
+	protected static readonly string[] mSwap = new string[] { "tile 14", "down", "up", "tile 15", "down", "up", "seconds 2" };
+
+	/// <summary>
+	/// Campaign_01_01 won from its start with Random.seed 1: the swap and the grenade clear the
+	/// first block, the sniper and the molotov the second.
+	/// </summary>
+	protected static readonly string[] mWinLevel = new string[]
+	{
+		"seconds 3", "tile 14", "down", "up", "tile 15", "down", "up", "seconds 2",
+		"key Alpha1", "tile 27", "down", "up", "seconds 4",
+		"key Alpha2", "tile 7", "down", "up", "seconds 3",
+		"key Alpha3", "tile 21", "down", "up", "seconds 3"
+	};
+
 	protected StringWriter mOutput = new StringWriter();
 	protected HostConsole mHost;
 
