@@ -37,14 +37,13 @@ public class AudioSourceCueManager : MonoBehaviour
 	/// </summary>
 	public GameObject GetCue(string cue, Vector3 pos)
 	{
-		AudioSourceCue cueSource = StartCue(cue, null);
-		if (cueSource == null)
+		GameObject cueObject = StartCue(cue, null);
+		if (cueObject != null)
 		{
-			return null;
+			cueObject.transform.position = pos;
 		}
 
-		cueSource.transform.position = pos;
-		return cueSource.gameObject;
+		return cueObject;
 	}
 
 	public GameObject GetCue(string cue, GameObject attachTo)
@@ -70,13 +69,7 @@ public class AudioSourceCueManager : MonoBehaviour
 			}
 		}
 
-		AudioSourceCue cueSource = StartCue(cue, attachTo.transform);
-		if (cueSource == null)
-		{
-			return null;
-		}
-
-		return cueSource.gameObject;
+		return StartCue(cue, attachTo.transform);
 	}
 
 	/// <summary>
@@ -91,8 +84,9 @@ public class AudioSourceCueManager : MonoBehaviour
 
 	/// <summary>
 	/// Takes an inactive cue object from the pool, or builds one, and starts the clip on it.
+	/// Null for an unknown cue.
 	/// </summary>
-	private AudioSourceCue StartCue(string cue, Transform parent)
+	private GameObject StartCue(string cue, Transform parent)
 	{
 		AudioClip clip = null;
 		foreach (AudioClip c in Cues)
@@ -137,6 +131,6 @@ public class AudioSourceCueManager : MonoBehaviour
 		cueSource.audio.clip = clip;
 		cueSource.audio.Play();
 
-		return cueSource;
+		return cueSource.gameObject;
 	}
 }

@@ -11,7 +11,6 @@ public class BlockObject : MonoBehaviour
 	public int NumBuildAtLoad;
 	public bool RequiresItem;
 	public CursorTypeTransform[] CursorTypeTransforms;
-	public AnimationClip EnterAnimation;
 
 	protected GameGrid mGameGrid;
 	protected bool mDeathStarted = false;
@@ -47,18 +46,13 @@ public class BlockObject : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Takes the object from the pool: activates and resets it for its grid, then plays
-	/// EnterAnimation when asked and one is set.
+	/// Takes the object from the pool: activates and resets it for its grid. No block object has
+	/// an enter animation, so playEnterAnim changes nothing.
 	/// </summary>
 	public void SetUsed(bool playEnterAnim)
 	{
 		gameObject.SetActiveRecursively(true);
 		ResetObject(mGameGrid);
-
-		if (playEnterAnim && EnterAnimation != null && animation != null)
-		{
-			animation.Play(EnterAnimation.name);
-		}
 	}
 
 	public void SetUnused()

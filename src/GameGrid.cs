@@ -6,8 +6,8 @@ using System.Collections.Generic;
 /// NumberOfColumns + column; row 0 is the far edge, tiles fall towards the last row and new ones
 /// come in above row 0), with its off-map attackers, block objects and rules. A connected group
 /// of zombie tiles is surrounded when every cell around it on the board holds a living
-/// survivor-side tile or a wildcard (the board edge counts as held). GridManager creates one per
-/// block and ticks it by hand.
+/// survivor-side tile or a wildcard, the survivor-side ones of one MatchType (the board edge counts
+/// as held). GridManager creates one per block and ticks it by hand.
 /// </summary>
 public class GameGrid
 {
@@ -231,7 +231,7 @@ public class GameGrid
 	/// <summary>
 	/// Builds the board (InitialTiles, then the StartingTiles counts in random cells, the rest by
 	/// weight), wakes the block objects, sets the off-map timers, runs the grid actions due at
-	/// start and sets up victory and defeat. Positions come from the block's transform (pos).
+	/// start and sets up victory and defeat. Positions come from the block's transform, not pos.
 	/// </summary>
 	public void LoadCityBlock(GameObject block, BlockBlueprint bp, Vector3 pos)
 	{
@@ -330,14 +330,9 @@ public class GameGrid
 
 		foreach (BlockObject obj in mBlockObjects)
 			obj.StopObject();
-		foreach (BlockObject obj in mRewardObjects)
-		{
-			BlockObjectManager.Singleton.SetBlockObjectUnused(obj);
-			PlayerStatus.Singleton.ReleaseItemReservation();
-		}
+		TakeAllRewards();
 		foreach (BlockObject obj in mOpenedRewards)
 			BlockObjectManager.Singleton.SetBlockObjectUnused(obj);
-		mRewardObjects.Clear();
 		mOpenedRewards.Clear();
 
 		// No respawn counter starts for the attackers released here.
@@ -521,14 +516,7 @@ public class GameGrid
 	/// </summary>
 	public Tile GetTileFromOffset(Tile origin, int x, int y)
 	{
-		if (origin == null || origin.GridIndex < 0 || origin.GridIndex >= mTiles.Length)
-			return null;
-
-		int row = origin.GridIndex / mColumns + y;
-		int col = origin.GridIndex % mColumns + x;
-		if (row < 0 || row >= mRows || col < 0 || col >= mColumns)
-			return null;
-		return mTiles[row * mColumns + col];
+		return origin == null ? null : GetTileAtIndex(GetIndexAtOffset(origin.GridIndex, x, y));
 	}
 
 	/// <summary>
@@ -569,12 +557,7 @@ public class GameGrid
 
 	public void FindTiles(ref List<int> indexes, List<string> types)
 	{
-		indexes.Clear();
-		for (int i = 0; i < mTiles.Length; i++)
-		{
-			if (mTiles[i] != null && types.Contains(mTiles[i].TileType))
-				indexes.Add(i);
-		}
+		CollectTiles(indexes, types, true);
 	}
 
 	/// <summary>
@@ -600,10 +583,18 @@ public class GameGrid
 	/// </summary>
 	public void FindTilesExcluding(ref List<int> indexes, List<string> types)
 	{
+		CollectTiles(indexes, types, false);
+	}
+
+	/// <summary>
+	/// Clears the list, then adds every occupied cell whose type is (or, listed false, is not) listed.
+	/// </summary>
+	private void CollectTiles(List<int> indexes, List<string> types, bool listed)
+	{
 		indexes.Clear();
 		for (int i = 0; i < mTiles.Length; i++)
 		{
-			if (mTiles[i] != null && !types.Contains(mTiles[i].TileType))
+			if (mTiles[i] != null && types.Contains(mTiles[i].TileType) == listed)
 				indexes.Add(i);
 		}
 	}
@@ -621,10 +612,22 @@ public class GameGrid
 	/// </summary>
 	private int GetIndexAtDirection(int index, InfectDirection direction)
 	{
-		int row = index / mColumns + (direction == InfectDirection.Down ? 1 : direction == InfectDirection.Up ? -1 : 0);
-		int col = index % mColumns + (direction == InfectDirection.Right ? 1 : direction == InfectDirection.Left ? -1 : 0);
-		if (index < 0 || index >= mTiles.Length || direction == InfectDirection.None || direction == InfectDirection.All
-			|| row < 0 || row >= mRows || col < 0 || col >= mColumns)
+		int x = direction == InfectDirection.Right ? 1 : direction == InfectDirection.Left ? -1 : 0;
+		int y = direction == InfectDirection.Down ? 1 : direction == InfectDirection.Up ? -1 : 0;
+		return x == 0 && y == 0 ? -1 : GetIndexAtOffset(index, x, y);
+	}
+
+	/// <summary>
+	/// The cell x columns right and y rows down of a cell, -1 when either is off the board.
+	/// </summary>
+	private int GetIndexAtOffset(int index, int x, int y)
+	{
+		if (index < 0 || index >= mTiles.Length)
+			return -1;
+
+		int row = index / mColumns + y;
+		int col = index % mColumns + x;
+		if (row < 0 || row >= mRows || col < 0 || col >= mColumns)
 			return -1;
 		return row * mColumns + col;
 	}
@@ -731,15 +734,14 @@ public class GameGrid
 			return false;
 
 		int zombies = 0;
-		int others = 0;
-		string matchType = null;
-		bool mixed = false;
+		List<Tile> capturers = new List<Tile>(4);
 		foreach (InfectDirection dir in mDirections)
 		{
-			if (GetIndexAtDirection(index, dir) < 0)
+			int n = GetIndexAtDirection(index, dir);
+			if (n < 0)
 				continue;
 
-			Tile s = GetTileAtDirectionIndex(index, dir);
+			Tile s = mTiles[n];
 			if (s == null || s.CurrentHealth <= 0f || (!s.Blueprint.MatchWildCard && GlobalData.TileSkipTypes.Contains(s.TileType)))
 				return false;
 			if (s.Blueprint.MatchWildCard)
@@ -747,22 +749,13 @@ public class GameGrid
 
 			if (s.Blueprint.IsZombie)
 				zombies++;
-			else
-				others++;
-
-			if (matchType == null)
-				matchType = s.MatchType;
-			else if (matchType != s.MatchType)
-				mixed = true;
+			capturers.Add(s);
 		}
 
-		if ((zombies > 0 && others > 0) || zombies + others == 0)
+		if ((zombies > 0 && zombies < capturers.Count) || capturers.Count == 0)
 			return false;
 
-		if (zombies > 0)
-			captureType = "Zombie";
-		else if (!mixed)
-			captureType = matchType;
+		captureType = zombies > 0 ? "Zombie" : GetSurroundType(capturers);
 		return true;
 	}
 

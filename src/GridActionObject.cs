@@ -15,7 +15,7 @@ public class GridActionObject : MonoBehaviour
 	/// </summary>
 	public bool DoAction(GameGrid grid, int index)
 	{
-		if (index < 0 || index >= grid.GridTiles.Length || grid.GridTiles[index] == null)
+		if (grid.GetTileAtIndex(index) == null)
 		{
 			return false;
 		}
@@ -30,13 +30,7 @@ public class GridActionObject : MonoBehaviour
 	public int ChooseIndex(GameGrid grid)
 	{
 		List<int> occupied = new List<int>(grid.GridTiles.Length);
-		for (int i = 0; i < grid.GridTiles.Length; i++)
-		{
-			if (grid.GridTiles[i] != null)
-			{
-				occupied.Add(i);
-			}
-		}
+		grid.FindTilesExcluding(ref occupied, new List<string>());
 
 		if (occupied.Count == 0)
 		{

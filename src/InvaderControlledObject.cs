@@ -13,33 +13,9 @@ public class InvaderControlledObject : MonoBehaviour
 
 	public void InvaderUpdate(GameGrid grid, int frame)
 	{
-		if (frame == 0)
-		{
-			// The start pose is the opposite of the action.
-			switch (ControlType)
-			{
-				case InvaderControlType.ObjectEnable:
-					gameObject.SetActiveRecursively(false);
-					break;
-
-				case InvaderControlType.ObjectDisable:
-					gameObject.SetActiveRecursively(true);
-					break;
-
-				case InvaderControlType.AnimationPlay:
-					if (animation)
-						animation.Stop();
-					break;
-
-				case InvaderControlType.AnimationStop:
-					if (animation)
-						animation.Play();
-					break;
-			}
-			return;
-		}
-
-		if (frame != ControlFrame)
+		// Frame 0 does the opposite of the action, as the start pose.
+		bool startPose = frame == 0;
+		if (!startPose && frame != ControlFrame)
 		{
 			return;
 		}
@@ -47,25 +23,21 @@ public class InvaderControlledObject : MonoBehaviour
 		switch (ControlType)
 		{
 			case InvaderControlType.ObjectEnable:
-				gameObject.SetActiveRecursively(true);
-				break;
-
 			case InvaderControlType.ObjectDisable:
-				gameObject.SetActiveRecursively(false);
+				gameObject.SetActiveRecursively((ControlType == InvaderControlType.ObjectEnable) != startPose);
 				break;
 
 			case InvaderControlType.AnimationPlay:
-				if (animation)
-					animation.Play();
-				break;
-
 			case InvaderControlType.AnimationStop:
-				if (animation)
+				if (animation && (ControlType == InvaderControlType.AnimationPlay) != startPose)
+					animation.Play();
+				else if (animation)
 					animation.Stop();
 				break;
 
 			case InvaderControlType.Script:
-				gameObject.SendMessage(ScriptName, SendMessageOptions.DontRequireReceiver);
+				if (!startPose)
+					gameObject.SendMessage(ScriptName, SendMessageOptions.DontRequireReceiver);
 				break;
 		}
 	}

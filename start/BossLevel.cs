@@ -101,15 +101,13 @@ public static class BossLevel
 	/// </summary>
 	private static GameObject BossTile<T>(string type, string look, float health) where T : InfectOtherEvent
 	{
-		GameObject tileObject = LevelKit.TileBase(type, true, true);
+		GameObject tileObject = LevelKit.ZombieBase(type);
 		Tile tile = tileObject.GetComponent<Tile>();
-		tile.Blueprint.PlayerCanMove = false;
 		tile.Blueprint.NumBuildAtLoad = 1;
 		tile.Blueprint.StartingHealth = health;
 		tile.Blueprint.MaximumHealth = health;
 		tile.Blueprint.Points = 1000;
 		tile.Blueprint.DamageWhenSurrounded = true;
-		tile.Blueprint.DamageImmunities.Add("DefaultZombie");
 		tile.AllowAutoKill = false;
 		tile.IdleAnimationClips = new AnimationClip[] { Scenes.Clip(look + "_idle", 2f, WrapMode.Loop) };
 		tileObject.animation.AddClip(tile.IdleAnimationClips[0], tile.IdleAnimationClips[0].name);

@@ -123,7 +123,6 @@ public class HostConsole
 
 			if (go.GetComponent<MenuButtonCallback>() != null && InShownMenu(go))
 			{
-				go.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
 				go.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
 				go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
 				go.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
@@ -211,24 +210,15 @@ public class HostConsole
 			mOut.WriteLine(items);
 		}
 
-		List<string> menus = ShownMenus(GameMenuManager.Singleton);
-		mOut.WriteLine("menus: " + (menus.Count == 0 ? "none" : string.Join(", ", menus.ToArray())));
-	}
-
-	/// <summary>
-	/// The names of the menus on screen.
-	/// </summary>
-	private static List<string> ShownMenus(GameMenuManager menus)
-	{
-		List<string> shown = new List<string>();
-		foreach (KeyValuePair<GameObject, AnimationClip> menu in Menus(menus))
+		List<string> menus = new List<string>();
+		foreach (KeyValuePair<GameObject, AnimationClip> menu in Menus(GameMenuManager.Singleton))
 		{
 			if (IsShown(menu.Key, menu.Value))
 			{
-				shown.Add(menu.Key.name);
+				menus.Add(menu.Key.name);
 			}
 		}
-		return shown;
+		mOut.WriteLine("menus: " + (menus.Count == 0 ? "none" : string.Join(", ", menus.ToArray())));
 	}
 
 	/// <summary>

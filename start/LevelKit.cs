@@ -9,9 +9,6 @@ using UnityEngine;
 /// </summary>
 public static class LevelKit
 {
-	public const int Rows = 6;
-	public const int Columns = 6;
-
 	/// <summary>
 	/// Blocks stand this far apart along x, one camera stop each.
 	/// </summary>
@@ -56,7 +53,6 @@ public static class LevelKit
 		grid.GameModeType = mode;
 		grid.LevelCompleteMenuType = menuType;
 		grid.NextLevelName = nextLevel;
-		grid.LevelMusicCue = "LevelMusic";
 		grid.StartDelay = 1f;
 		grid.BlockTransitions = transitions;
 
@@ -69,7 +65,6 @@ public static class LevelKit
 		grid.DefaultTimeBonusDataSet = new TimeBonusData[] { fast, slow };
 
 		SurvivorBonusData flawless = new SurvivorBonusData();
-		flawless.SurvivorLostPar = 0;
 		flawless.BonusMult = 2f;
 		SurvivorBonusData some = new SurvivorBonusData();
 		some.SurvivorLostPar = 3;
@@ -82,16 +77,15 @@ public static class LevelKit
 	/// The camera dolly that travels from block to block, with the main camera looking down on the
 	/// 6x6 grid of the block it stops at, and the camera the item bar is read through.
 	/// </summary>
-	public static Camera Cameras()
+	private static Camera Cameras()
 	{
 		GameObject dolly = Scenes.Obj("CameraDolly", null);
 		Scenes.Add<CameraDolly>(dolly);
 		Scenes.Add<AudioSource>(dolly);
 
-		GameObject cameraObject = Scenes.Obj("Main Camera", dolly, new Vector3(0f, 10f, -3f));
+		GameObject cameraObject = Scenes.MainCamera(dolly).gameObject;
+		cameraObject.transform.localPosition = new Vector3(0f, 10f, -3f);
 		cameraObject.transform.localEulerAngles = new Vector3(90f, 0f, 0f);
-		cameraObject.tag = "MainCamera";
-		Scenes.Add<Camera>(cameraObject);
 
 		GameObject listener = Scenes.Obj("LevelAudioListener", cameraObject);
 		Scenes.Add<LevelAudioListener>(listener);
@@ -106,7 +100,7 @@ public static class LevelKit
 	/// <summary>
 	/// The managers a level holds, with the prefabs they pool.
 	/// </summary>
-	public static void Managers(GameObject[] tiles, GameObject[] blockObjects)
+	private static void Managers(GameObject[] tiles, GameObject[] blockObjects)
 	{
 		GameObject managers = Scenes.Obj("Managers", null);
 
@@ -233,7 +227,7 @@ public static class LevelKit
 	/// The player's status with its EZ GUI item bar (a scroll list of item buttons, the cancel
 	/// and pause buttons) and the cues it plays.
 	/// </summary>
-	public static PlayerStatus Hud(Camera itemCamera)
+	private static PlayerStatus Hud(Camera itemCamera)
 	{
 		// The interface stands out of the cameras' sight: nothing lays it out here, so its
 		// colliders must not catch the rays cast at the board.
@@ -266,7 +260,7 @@ public static class LevelKit
 	/// <summary>
 	/// A prefab of an item bar button; its copies stand where it stands.
 	/// </summary>
-	public static UIListButton ListButton(string name)
+	private static UIListButton ListButton(string name)
 	{
 		GameObject buttonObject = EngineHost.CreatePrefab(name);
 		buttonObject.transform.position = OutOfSight;
@@ -277,7 +271,7 @@ public static class LevelKit
 	/// <summary>
 	/// An EZ GUI button that calls the method on the script when pressed.
 	/// </summary>
-	public static UIButton Button(string name, GameObject parent, MonoBehaviour script, string method)
+	private static UIButton Button(string name, GameObject parent, MonoBehaviour script, string method)
 	{
 		UIButton button = Scenes.Add<UIButton>(Scenes.Obj(name, parent));
 		button.scriptWithMethodToInvoke = script;
@@ -292,7 +286,7 @@ public static class LevelKit
 	/// The in-game menus. They slide in and out with their clips (held at their last pose), and
 	/// their MenuButtonCallback buttons, named after their callbacks, message GameMenuManager.
 	/// </summary>
-	public static GameMenuManager Menus()
+	private static void Menus()
 	{
 		GameObject root = Scenes.Obj("MenuRoot", null, OutOfSight);
 		GameMenuManager menus = Scenes.Add<GameMenuManager>(Scenes.Obj("GameMenuManager", null));
@@ -323,7 +317,6 @@ public static class LevelKit
 			"SurvivalFailure_MainMenu", "SurvivalFailure_Achievements", "SurvivalFailure_Leaderboards");
 		menus.SurvivalFailureScore = Menu("SurvivalFailureScore", root, out menus.SurvivalFailureScoreEnterClip, out menus.SurvivalFailureScoreExitClip);
 		menus.SurvivalFailureScoreText = ScorePanel(menus.SurvivalFailureScore, true);
-		return menus;
 	}
 
 	private static AnimationClip MenuClip(string name)
@@ -384,7 +377,7 @@ public static class LevelKit
 	/// the button starts a transition event whose control shows the window's object again and
 	/// calls OpenBugWindow on it.
 	/// </summary>
-	public static void BugReport(GameObject hud)
+	private static void BugReport(GameObject hud)
 	{
 		GameObject window = Scenes.Obj("SubmitBug", null);
 		SubmitBug bug = Scenes.Add<SubmitBug>(window);
@@ -408,13 +401,22 @@ public static class LevelKit
 
 	#region Blocks
 	/// <summary>
+	/// A camera stop at the x of its place.
+	/// </summary>
+	public static CameraTransitionObject Stop(string name, int place)
+	{
+		GameObject stopObject = Scenes.Obj(name, null, new Vector3(place * BlockSpacing, 0f, 0f));
+		CameraTransitionObject stop = Scenes.Add<CameraTransitionObject>(stopObject);
+		stop.CameraMoveToTime = 1f;
+		return stop;
+	}
+
+	/// <summary>
 	/// A city block: the camera stop and the block with its blueprint, at the x of its place.
 	/// </summary>
 	public static CampaignBlock Block(string name, int place, BlockBlueprint blueprint)
 	{
-		GameObject blockObject = Scenes.Obj(name, null, new Vector3(place * BlockSpacing, 0f, 0f));
-		CameraTransitionObject stop = Scenes.Add<CameraTransitionObject>(blockObject);
-		stop.CameraMoveToTime = 1f;
+		GameObject blockObject = Stop(name, place).gameObject;
 		CampaignBlock block = Scenes.Add<CampaignBlock>(blockObject);
 		block.Blueprint = blueprint;
 		block.CameraMoveToTime = 1f;
@@ -435,20 +437,16 @@ public static class LevelKit
 	}
 
 	/// <summary>
-	/// A 6x6 blueprint from its rows (one letter a cell, see TileType), cleared when no enemy is
-	/// left and lost at 60% enemies (unless the level sets less), with weights for the survivors
-	/// that drop in.
+	/// A 6x6 blueprint from its rows (one letter a cell, see TileType), with weights for the
+	/// survivors that drop in. As blueprints are by default, it is cleared when no enemy is left and
+	/// lost at 60% enemies (unless the level sets less).
 	/// </summary>
 	public static BlockBlueprint Blueprint(params string[] rows)
 	{
 		BlockBlueprint blueprint = Scenes.Data(new BlockBlueprint());
-		blueprint.NumRows = Rows;
-		blueprint.NumColumns = Columns;
+		blueprint.NumRows = 6;
+		blueprint.NumColumns = 6;
 		blueprint.GridPositionX = -6;
-		blueprint.GridPositionY = -2;
-		blueprint.LossPercent = 0.6f;
-		blueprint.VictoryCondition = VictoryConditionEnum.EnemyCleared;
-		blueprint.DefeatCondition = DefeatConditionEnum.EnemyPercent;
 		foreach (string type in new string[] { "CivTile", "CopTile", "ScienceTile", "SoldierTile" })
 		{
 			TileWeight weight = new TileWeight();
@@ -460,10 +458,6 @@ public static class LevelKit
 		{
 			for (int col = 0; col < rows[row].Length; col++)
 			{
-				if (rows[row][col] == '.')
-				{
-					continue;
-				}
 				InitialTilePosition cell = new InitialTilePosition();
 				cell.Row = row + 1;
 				cell.Column = col + 1;
@@ -513,7 +507,7 @@ public static class LevelKit
 	/// A treasure chest beside the grid, opened by a double touch or a swipe; its one reward is
 	/// given when the chest's open event has played.
 	/// </summary>
-	public static PlacedTreasureBlockObject Chest(CampaignBlock block, Vector3 localPosition, TreasureType rewardType, string rewardId)
+	public static void Chest(CampaignBlock block, Vector3 localPosition, TreasureType rewardType, string rewardId)
 	{
 		GameObject chestObject = Scenes.Obj("TreasureChest", block.gameObject, localPosition);
 		Scenes.Model(chestObject, "ChestMesh", "ChestClosed");
@@ -537,13 +531,13 @@ public static class LevelKit
 		TouchControl touch = Scenes.Add<TouchControl>(chestObject);
 		touch.BlockObject = chest;
 		block.ManualAddBlockObjects = Append(block.ManualAddBlockObjects, chest);
-		return chest;
 	}
 
 	/// <summary>
-	/// The arrow shown where an off-map zombie is heading.
+	/// The arrow shown where an off-map zombie is heading, of the type their aggression asks for by
+	/// default.
 	/// </summary>
-	public static GameObject InvasionArrow()
+	private static GameObject InvasionArrow()
 	{
 		GameObject arrow = EngineHost.CreatePrefab("InvasionX");
 		Scenes.Model(arrow, "ArrowMesh", "InvasionArrow");
@@ -624,18 +618,30 @@ public static class LevelKit
 	}
 
 	/// <summary>
+	/// What zombie tiles share: a zombie's tile that the player can't move and zombies don't hurt.
+	/// </summary>
+	public static GameObject ZombieBase(string type)
+	{
+		GameObject tileObject = TileBase(type, true, true);
+		Tile tile = tileObject.GetComponent<Tile>();
+		tile.Blueprint.PlayerCanMove = false;
+		tile.Blueprint.DamageImmunities.Add("DefaultZombie");
+		return tileObject;
+	}
+
+	/// <summary>
 	/// The tile's default death: its death clip plays, then the grid takes the tile away.
 	/// </summary>
-	public static DeathEvent Death(GameObject tileObject, string look)
+	public static void Death(GameObject tileObject, string look)
 	{
-		return Event<DeathEvent>(tileObject, "Death", Scenes.Clip(look + "_death", 0.5f));
+		Event<DeathEvent>(tileObject, "Death", Scenes.Clip(look + "_death", 0.5f));
 	}
 
 	/// <summary>
 	/// A survivor: it is hurt by hits, attacks toward a zombie it helps surround, and turns into
 	/// the infector's tile when a zombie infects it.
 	/// </summary>
-	public static GameObject SurvivorTile(string type)
+	private static GameObject SurvivorTile(string type)
 	{
 		GameObject tileObject = TileBase(type, false, true);
 		Death(tileObject, "survivor");
@@ -651,8 +657,7 @@ public static class LevelKit
 		{
 			Event<SurroundEvent>(tileObject, "Surround" + side, Scenes.Clip("survivor_attack", 0.5f)).SurroundDirection = side;
 		}
-		InfectedByEvent infected = Event<InfectedByEvent>(tileObject, "Infected", Scenes.Clip("survivor_infected", 0.5f));
-		infected.InfectionTypeString = "Zombie";
+		Event<InfectedByEvent>(tileObject, "Infected", Scenes.Clip("survivor_infected", 0.5f)).InfectionTypeString = "Zombie";
 		Event<TileEnterEvent>(tileObject, "Rescued", Scenes.Clip("survivor_enter", 0.3f)).EnterTileTypes = new string[] { "ZombieTile" };
 		return tileObject;
 	}
@@ -661,14 +666,11 @@ public static class LevelKit
 	/// A zombie: every four to six seconds it attacks a survivor beside it and infects it.
 	/// Items stun it, and a zombie that takes a survivor's place plays its entry clip.
 	/// </summary>
-	public static GameObject ZombieTile()
+	private static GameObject ZombieTile()
 	{
-		GameObject tileObject = TileBase("ZombieTile", true, true);
+		GameObject tileObject = ZombieBase("ZombieTile");
 		Death(tileObject, "zombie");
-		Tile tile = tileObject.GetComponent<Tile>();
-		tile.Blueprint.PlayerCanMove = false;
-		tile.Blueprint.DamageWhenSurrounded = true;
-		tile.Blueprint.DamageImmunities.Add("DefaultZombie");
+		tileObject.GetComponent<Tile>().Blueprint.DamageWhenSurrounded = true;
 		Infection(tileObject, 4f, 6f);
 		Event<InfectOtherEvent>(tileObject, "Attack", Scenes.Clip("zombie_attack", 0.5f)).InfectDirection = InfectDirection.All;
 		Event<DamageEvent>(tileObject, "Hit", Scenes.Clip("zombie_hit", 0.3f));
@@ -681,26 +683,20 @@ public static class LevelKit
 	/// <summary>
 	/// A zombie's reaction when survivors close in around it, whichever side they come from.
 	/// </summary>
-	public static SurroundEvent Cornered(GameObject tileObject, string look)
+	public static void Cornered(GameObject tileObject, string look)
 	{
-		SurroundEvent cornered = Event<SurroundEvent>(tileObject, "Cornered", Scenes.Clip(look + "_cornered", 0.5f));
-		cornered.SurroundDirection = InfectDirection.All;
-		return cornered;
+		Event<SurroundEvent>(tileObject, "Cornered", Scenes.Clip(look + "_cornered", 0.5f)).SurroundDirection = InfectDirection.All;
 	}
 
 	/// <summary>
 	/// The zombie that comes from off the map: it idles there, walks to its cell's side and
 	/// infects it, unless a zombie stands in the way.
 	/// </summary>
-	public static GameObject OffmapZombieTile()
+	private static GameObject OffmapZombieTile()
 	{
-		GameObject tileObject = TileBase("OffmapZombieTile", true, true);
+		GameObject tileObject = ZombieBase("OffmapZombieTile");
 		Death(tileObject, "zombie");
-		Tile tile = tileObject.GetComponent<Tile>();
-		tile.Blueprint.PlayerCanMove = false;
-		tile.Blueprint.DamageImmunities.Add("DefaultZombie");
 		TileOffmapAggression aggression = Scenes.Add<TileOffmapAggression>(tileObject);
-		aggression.DefaultInvasionArrowType = "InvasionX";
 		aggression.DefaultIdleClip = Scenes.Clip("offmap_idle", 2f, WrapMode.Loop);
 		aggression.DefaultBlockedIdle = Scenes.Clip("offmap_blocked", 2f, WrapMode.Loop);
 		aggression.DefaultMoveClip = Scenes.Clip("offmap_walk", 1f, WrapMode.Loop);
@@ -715,7 +711,7 @@ public static class LevelKit
 	/// The infection of a zombie tile: it attacks a neighbour every minTime to maxTime seconds,
 	/// when both are positive, and the survivor it infects becomes a ZombieTile.
 	/// </summary>
-	public static TileInfection Infection(GameObject tileObject, float minTime, float maxTime)
+	public static void Infection(GameObject tileObject, float minTime, float maxTime)
 	{
 		TileInfection infection = Scenes.Add<TileInfection>(tileObject);
 		infection.InfectionMinTime = minTime;
@@ -728,7 +724,6 @@ public static class LevelKit
 		infection.WestStruggle = Scenes.Clip("zombie_struggle_w", 1f, WrapMode.Loop);
 		infection.EastStruggle = Scenes.Clip("zombie_struggle_e", 1f, WrapMode.Loop);
 		infection.CountdownBeginAudioCue = "ZombieGroan";
-		return infection;
 	}
 
 	/// <summary>
@@ -748,7 +743,7 @@ public static class LevelKit
 	/// <summary>
 	/// An item of each kind the game has, with its elements, menu button and cursor.
 	/// </summary>
-	public static GameObject[] Items()
+	private static GameObject[] Items()
 	{
 		List<GameObject> items = new List<GameObject>();
 

@@ -14,10 +14,7 @@ public static class Scenes
 	/// <summary>
 	/// Assets outlive scene loads as the engine's do, so each name gives the same asset every time.
 	/// </summary>
-	private static Dictionary<string, AnimationClip> mClips = new Dictionary<string, AnimationClip>();
-	private static Dictionary<string, AudioClip> mSounds = new Dictionary<string, AudioClip>();
-	private static Dictionary<string, Material> mMaterials = new Dictionary<string, Material>();
-	private static Dictionary<string, Mesh> mMeshes = new Dictionary<string, Mesh>();
+	private static Dictionary<string, UnityEngine.Object> mAssets = new Dictionary<string, UnityEngine.Object>();
 	#endregion
 
 	/// <summary>
@@ -41,12 +38,8 @@ public static class Scenes
 	/// </summary>
 	private static void BuildLogin()
 	{
-		GameObject cameraObject = Obj("Main Camera", null);
-		cameraObject.tag = "MainCamera";
-		Add<Camera>(cameraObject);
-
-		GameObject page = Obj("PasswordPage", null);
-		Add<PasswordPage>(page);
+		MainCamera(null);
+		Add<PasswordPage>(Obj("PasswordPage", null));
 	}
 
 	/// <summary>
@@ -56,10 +49,7 @@ public static class Scenes
 	/// </summary>
 	private static void BuildMainMenu()
 	{
-		GameObject cameraObject = Obj("Main Camera", null);
-		cameraObject.tag = "MainCamera";
-		Add<Camera>(cameraObject);
-
+		MainCamera(null);
 		GameObject menu = Obj("MainMenu", null);
 		MainMenuIPad mainMenu = Add<MainMenuIPad>(menu);
 		mainMenu.LoadingText = Add<TextMesh>(Obj("LoadingText", menu));
@@ -77,6 +67,16 @@ public static class Scenes
 	#endregion
 
 	#region Objects
+	/// <summary>
+	/// The camera that Camera.main finds, under parent when one is given.
+	/// </summary>
+	public static Camera MainCamera(GameObject parent)
+	{
+		GameObject cameraObject = Obj("Main Camera", parent);
+		cameraObject.tag = "MainCamera";
+		return Add<Camera>(cameraObject);
+	}
+
 	/// <summary>
 	/// A new object of the scene, under parent when one is given.
 	/// </summary>
@@ -167,6 +167,24 @@ public static class Scenes
 
 	#region Assets
 	/// <summary>
+	/// The asset of that type and name, made blank the first time it is asked for (then true).
+	/// </summary>
+	private static bool Asset<T>(string name, out T asset) where T : UnityEngine.Object, new()
+	{
+		string key = typeof(T).Name + "/" + name;
+		UnityEngine.Object found;
+		if (mAssets.TryGetValue(key, out found))
+		{
+			asset = (T)found;
+			return false;
+		}
+		asset = new T();
+		asset.name = name;
+		mAssets[key] = asset;
+		return true;
+	}
+
+	/// <summary>
 	/// A placeholder animation clip of that name and length.
 	/// </summary>
 	public static AnimationClip Clip(string name, float length)
@@ -177,13 +195,10 @@ public static class Scenes
 	public static AnimationClip Clip(string name, float length, WrapMode wrapMode)
 	{
 		AnimationClip clip;
-		if (!mClips.TryGetValue(name, out clip))
+		if (Asset(name, out clip))
 		{
-			clip = new AnimationClip();
-			clip.name = name;
 			clip.length = length;
 			clip.wrapMode = wrapMode;
-			mClips[name] = clip;
 		}
 		return clip;
 	}
@@ -198,10 +213,7 @@ public static class Scenes
 		{
 			animation.AddClip(clip, clip.name);
 		}
-		if (clips.Length > 0)
-		{
-			animation.clip = clips[0];
-		}
+		animation.clip = clips[0];
 		return animation;
 	}
 
@@ -211,12 +223,9 @@ public static class Scenes
 	public static AudioClip Sound(string name, float length)
 	{
 		AudioClip sound;
-		if (!mSounds.TryGetValue(name, out sound))
+		if (Asset(name, out sound))
 		{
-			sound = new AudioClip();
-			sound.name = name;
 			sound.length = length;
-			mSounds[name] = sound;
 		}
 		return sound;
 	}
@@ -224,31 +233,19 @@ public static class Scenes
 	public static Material Mat(string name)
 	{
 		Material material;
-		if (!mMaterials.TryGetValue(name, out material))
-		{
-			material = new Material();
-			material.name = name;
-			mMaterials[name] = material;
-		}
+		Asset(name, out material);
 		return material;
 	}
 
 	/// <summary>
 	/// An empty mesh with a renderer showing the material.
 	/// </summary>
-	public static MeshRenderer Model(GameObject go, string meshName, string materialName)
+	public static void Model(GameObject go, string meshName, string materialName)
 	{
 		Mesh mesh;
-		if (!mMeshes.TryGetValue(meshName, out mesh))
-		{
-			mesh = new Mesh();
-			mesh.name = meshName;
-			mMeshes[meshName] = mesh;
-		}
+		Asset(meshName, out mesh);
 		Add<MeshFilter>(go).mesh = mesh;
-		MeshRenderer meshRenderer = Add<MeshRenderer>(go);
-		meshRenderer.sharedMaterial = Mat(materialName);
-		return meshRenderer;
+		Add<MeshRenderer>(go).sharedMaterial = Mat(materialName);
 	}
 
 	/// <summary>

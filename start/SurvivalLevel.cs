@@ -26,14 +26,10 @@ public static class SurvivalLevel
 			"SLPCSC",
 			"CCSLPS"), "Lightning00", "Cure00");
 
-		GameObject firstStopObject = Scenes.Obj("SurvivalStop01", null, Vector3.zero);
-		CameraTransitionObject firstStop = Scenes.Add<CameraTransitionObject>(firstStopObject);
-		firstStop.CameraMoveToTime = 1f;
-		GameObject secondStopObject = Scenes.Obj("SurvivalStop02", null, new Vector3(LevelKit.BlockSpacing, 0f, 0f));
-		CameraTransitionObject secondStop = Scenes.Add<CameraTransitionObject>(secondStopObject);
-		secondStop.CameraMoveToTime = 1f;
+		CameraTransitionObject firstStop = LevelKit.Stop("SurvivalStop01", 0);
+		CameraTransitionObject secondStop = LevelKit.Stop("SurvivalStop02", 1);
 		// No level total here: the block end stats of survival are not totalled.
-		LevelKit.ScorePanel(secondStopObject, false);
+		LevelKit.ScorePanel(secondStop.gameObject, false);
 
 		GridManager grid = LevelKit.Grid(GameModeType.SurvivorBase, LevelCompleteMenuType.SurvivalComplete, string.Empty, new CameraTransitionGroup[]
 		{
@@ -61,7 +57,6 @@ public static class SurvivalLevel
 		SkirmishBlockData data = Scenes.Data(new SkirmishBlockData());
 		data.Block = block;
 		data.MinBlock = 0;
-		data.MaxBlock = 50;
 		return data;
 	}
 }

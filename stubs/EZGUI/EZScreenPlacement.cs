@@ -11,8 +11,7 @@ public class EZScreenPlacement : MonoBehaviour
 	public enum HORIZONTAL_ALIGN
 	{
 		LEFT,
-		RIGHT,
-		CENTER
+		RIGHT
 	}
 
 	public enum VERTICAL_ALIGN

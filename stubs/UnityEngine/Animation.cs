@@ -38,13 +38,13 @@ namespace UnityEngine
 					{
 						if (c != null && !mStates.ContainsKey(c.name))
 						{
-							mStates[c.name] = new AnimationState(c, c.name);
+							mStates[c.name] = new AnimationState(c);
 						}
 					}
 				}
 				if (clip != null && !mStates.ContainsKey(clip.name))
 				{
-					mStates[clip.name] = new AnimationState(clip, clip.name);
+					mStates[clip.name] = new AnimationState(clip);
 				}
 				return mStates;
 			}
@@ -87,7 +87,7 @@ namespace UnityEngine
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			mClips.Add(clip);
-			States[newName] = new AnimationState(clip, newName);
+			States[newName] = new AnimationState(clip);
 		}
 
 		#region Play and stop
@@ -125,24 +125,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public bool Play(string animation, PlayMode mode)
-		{
-			return Play(animation);
-		}
-
-		/// <summary>
-		/// No blending here: the same as Play.
-		/// </summary>
-		public void CrossFade(string animation)
-		{
-			Play(animation);
-		}
-
-		public void CrossFade(string animation, float fadeLength)
-		{
-			Play(animation);
-		}
-
 		/// <summary>
 		/// Stops and rewinds every state.
 		/// </summary>
@@ -161,13 +143,6 @@ namespace UnityEngine
 			{
 				state.Stop();
 			}
-		}
-
-		/// <summary>
-		/// Poses the object at the current times: nothing to do without meshes.
-		/// </summary>
-		public void Sample()
-		{
 		}
 		#endregion
 

@@ -28,7 +28,6 @@ namespace UnityEngine
 		public float frameRate
 		{
 			get { return mFrameRate; }
-			set { mFrameRate = value; }
 		}
 
 		public WrapMode wrapMode

@@ -9,7 +9,6 @@ namespace UnityEngine
 	/// </summary>
 	public class AnimationState
 	{
-		string mName;
 		AnimationClip mClip;
 		float mTime;
 		float mSpeed = 1f;
@@ -21,16 +20,10 @@ namespace UnityEngine
 		/// </summary>
 		internal bool mFresh;
 
-		internal AnimationState(AnimationClip clip, string name)
+		internal AnimationState(AnimationClip clip)
 		{
 			mClip = clip;
-			mName = name;
 			mWrapMode = clip.wrapMode;
-		}
-
-		public string name
-		{
-			get { return mName; }
 		}
 
 		public float length
@@ -65,12 +58,6 @@ namespace UnityEngine
 				}
 				mEnabled = value;
 			}
-		}
-
-		public WrapMode wrapMode
-		{
-			get { return mWrapMode; }
-			set { mWrapMode = value; }
 		}
 
 		/// <summary>

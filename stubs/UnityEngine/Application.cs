@@ -8,7 +8,6 @@ namespace UnityEngine
 	public sealed class Application
 	{
 		internal static string mLoadedLevelName = string.Empty;
-		private static bool mRunInBackground;
 
 		public static string loadedLevelName
 		{
@@ -23,10 +22,12 @@ namespace UnityEngine
 			get { return EngineHost.mPendingLevel != null; }
 		}
 
+		/// <summary>
+		/// Nothing is kept: the game always runs here.
+		/// </summary>
 		public static bool runInBackground
 		{
-			get { return mRunInBackground; }
-			set { mRunInBackground = value; }
+			set { }
 		}
 
 		public static void LoadLevel(string name)

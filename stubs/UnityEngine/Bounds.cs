@@ -18,24 +18,6 @@ namespace UnityEngine
 		}
 
 		#region Properties
-		public Vector3 center
-		{
-			get { return mCenter; }
-			set { mCenter = value; }
-		}
-
-		public Vector3 size
-		{
-			get { return mExtents * 2f; }
-			set { mExtents = value * 0.5f; }
-		}
-
-		public Vector3 extents
-		{
-			get { return mExtents; }
-			set { mExtents = value; }
-		}
-
 		public Vector3 min
 		{
 			get { return mCenter - mExtents; }
@@ -82,12 +64,6 @@ namespace UnityEngine
 			return Vector3.Max(min, Vector3.Min(max, point));
 		}
 
-		public bool IntersectRay(Ray ray)
-		{
-			float distance;
-			return IntersectRay(ray, out distance);
-		}
-
 		/// <summary>
 		/// Slab test; distance is along the ray to the entry point (0 when the origin is inside).
 		/// </summary>
@@ -132,11 +108,6 @@ namespace UnityEngine
 		static float Axis(Vector3 v, int axis)
 		{
 			return axis == 0 ? v.x : (axis == 1 ? v.y : v.z);
-		}
-
-		public override string ToString()
-		{
-			return "Center: " + mCenter + ", Extents: " + mExtents;
 		}
 	}
 }

@@ -9,15 +9,6 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 
-		[SerializeField]
-		bool mEnabled = true;
-
-		public bool enabled
-		{
-			get { return mEnabled; }
-			set { mEnabled = value; }
-		}
-
 		/// <summary>
 		/// The Rigidbody on this object or the nearest parent that has one.
 		/// </summary>

@@ -1,12 +1,9 @@
 // Stand-in for the Unity engine (3.x API): Color.
-using System;
-
 namespace UnityEngine
 {
 	/// <summary>
 	/// An RGBA colour with components in [0, 1].
 	/// </summary>
-	[Serializable]
 	public struct Color
 	{
 		public float r;
@@ -22,14 +19,6 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = 1f;
-		}
-
 		public static Color white
 		{
 			get { return new Color(1f, 1f, 1f, 1f); }
@@ -38,11 +27,6 @@ namespace UnityEngine
 		public static Color black
 		{
 			get { return new Color(0f, 0f, 0f, 1f); }
-		}
-
-		public override string ToString()
-		{
-			return String.Format(System.Globalization.CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 		}
 	}
 }

@@ -35,7 +35,6 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return mGameObject.tag; }
-			set { mGameObject.tag = value; }
 		}
 
 		#region Components
@@ -63,22 +62,12 @@ namespace UnityEngine
 		{
 			return mGameObject.GetComponentsInChildren<T>();
 		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
-		{
-			return mGameObject.GetComponentsInChildren<T>(includeInactive);
-		}
 		#endregion
 
 		#region Messages
 		public void SendMessage(string methodName)
 		{
 			mGameObject.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			mGameObject.SendMessage(methodName, value);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)
@@ -101,11 +90,6 @@ namespace UnityEngine
 		public AudioSource audio
 		{
 			get { return mGameObject.audio; }
-		}
-
-		public Camera camera
-		{
-			get { return mGameObject.camera; }
 		}
 
 		public Collider collider

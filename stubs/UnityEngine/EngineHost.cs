@@ -11,7 +11,7 @@ namespace UnityEngine
 	public static class EngineHost
 	{
 		/// <summary>
-		/// A web server stand-in: the reply to a request (form is null for a GET).
+		/// A web server stand-in: the reply to a request.
 		/// </summary>
 		public delegate string WebHandler(string url, WWWForm form);
 
@@ -184,7 +184,6 @@ namespace UnityEngine
 				if (i.mButton >= 0)
 				{
 					Input.mMouseHeld[i.mButton] = i.mDown;
-					(i.mDown ? Input.mMouseDown : Input.mMouseUp)[i.mButton] = true;
 				}
 				else if (i.mText == null)
 				{

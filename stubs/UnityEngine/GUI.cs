@@ -11,7 +11,6 @@ namespace UnityEngine
 	/// </summary>
 	public sealed class GUI
 	{
-		private static GUISkin mSkin;
 		private static Vector2 mOffset;
 		private static Stack<Vector2> mGroups = new Stack<Vector2>();
 		private static int mControlId;
@@ -19,8 +18,7 @@ namespace UnityEngine
 
 		public static GUISkin skin
 		{
-			get { return mSkin; }
-			set { mSkin = value; }
+			set { }
 		}
 
 		#region Groups

@@ -215,11 +215,6 @@ namespace UnityEngine
 			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		}
 
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
 			SendMessage(methodName, null, options);
@@ -259,11 +254,6 @@ namespace UnityEngine
 		public AudioSource audio
 		{
 			get { return GetComponent<AudioSource>(); }
-		}
-
-		public Camera camera
-		{
-			get { return GetComponent<Camera>(); }
 		}
 
 		public Collider collider

@@ -7,7 +7,7 @@ namespace UnityEngine
 	public static class Gizmos
 	{
 		public static Color color = Color.white;
-		public static Matrix4x4 matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(1f, 1f, 1f));
+		public static Matrix4x4 matrix;
 
 		public static void DrawSphere(Vector3 center, float radius)
 		{

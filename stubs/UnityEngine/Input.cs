@@ -4,15 +4,13 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	/// <summary>
-	/// The state of the mouse and keyboard in this frame. "Down" and "Up" hold for the one frame in
-	/// which the press or release happened.
+	/// The state of the mouse and keyboard in this frame. A key is down for the one frame in which
+	/// it was pressed.
 	/// </summary>
 	public sealed class Input
 	{
 		internal static Vector3 mMousePosition;
 		internal static bool[] mMouseHeld = new bool[3];
-		internal static bool[] mMouseDown = new bool[3];
-		internal static bool[] mMouseUp = new bool[3];
 		internal static List<KeyCode> mKeysDown = new List<KeyCode>();
 
 		/// <summary>
@@ -28,16 +26,6 @@ namespace UnityEngine
 			return mMouseHeld[button];
 		}
 
-		public static bool GetMouseButtonDown(int button)
-		{
-			return mMouseDown[button];
-		}
-
-		public static bool GetMouseButtonUp(int button)
-		{
-			return mMouseUp[button];
-		}
-
 		public static bool GetKeyDown(KeyCode key)
 		{
 			return mKeysDown.Contains(key);
@@ -48,11 +36,6 @@ namespace UnityEngine
 		/// </summary>
 		internal static void EndFrame()
 		{
-			for (int i = 0; i < 3; i++)
-			{
-				mMouseDown[i] = false;
-				mMouseUp[i] = false;
-			}
 			mKeysDown.Clear();
 		}
 

@@ -22,7 +22,7 @@ namespace UnityEngine
 		/// </summary>
 		private const int mMaxDepth = 7;
 
-		internal static Object Copy(Object original, bool place, Vector3 position, Quaternion rotation)
+		internal static Object Copy(Object original)
 		{
 			Component component = original as Component;
 			GameObject source = component != null ? component.gameObject : original as GameObject;
@@ -44,8 +44,8 @@ namespace UnityEngine
 				CopyFields(c, map[c], c.GetType(), map, 0);
 			}
 			root.name = source.name + "(Clone)";
-			root.transform.position = place ? position : source.transform.position;
-			root.transform.rotation = place ? rotation : source.transform.rotation;
+			root.transform.position = source.transform.position;
+			root.transform.rotation = source.transform.rotation;
 			EngineHost.mHoldAwake--;
 			foreach (Component c in originals)
 			{

@@ -2,16 +2,12 @@
 namespace UnityEngine
 {
 	/// <summary>
-	/// A line through a list of points; keeps the points and colours set.
+	/// A line through a list of points; keeps the points set.
 	/// </summary>
 	public class LineRenderer : Renderer
 	{
 		[SerializeField]
 		Vector3[] mPositions = new Vector3[2];
-		[SerializeField]
-		Color mStartColor = Color.white;
-		[SerializeField]
-		Color mEndColor = Color.white;
 
 		public void SetVertexCount(int count)
 		{
@@ -25,8 +21,6 @@ namespace UnityEngine
 
 		public void SetColors(Color start, Color end)
 		{
-			mStartColor = start;
-			mEndColor = end;
 		}
 	}
 }

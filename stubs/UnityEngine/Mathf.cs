@@ -27,11 +27,6 @@ namespace UnityEngine
 			return (float)Math.Tan(f);
 		}
 
-		public static float Min(float a, float b)
-		{
-			return a < b ? a : b;
-		}
-
 		public static int Min(int a, int b)
 		{
 			return a < b ? a : b;
@@ -57,25 +52,7 @@ namespace UnityEngine
 			return (int)Math.Floor(f);
 		}
 
-		public static int RoundToInt(float f)
-		{
-			return (int)Math.Round(f);
-		}
-
 		public static float Clamp(float value, float min, float max)
-		{
-			if (value < min)
-			{
-				value = min;
-			}
-			else if (value > max)
-			{
-				value = max;
-			}
-			return value;
-		}
-
-		public static int Clamp(int value, int min, int max)
 		{
 			if (value < min)
 			{
@@ -91,11 +68,6 @@ namespace UnityEngine
 		public static float Clamp01(float value)
 		{
 			return Clamp(value, 0f, 1f);
-		}
-
-		public static float Lerp(float from, float to, float t)
-		{
-			return from + (to - from) * Clamp01(t);
 		}
 
 		public static float Repeat(float t, float length)

@@ -47,12 +47,7 @@ namespace UnityEngine
 		/// </summary>
 		public static Object Instantiate(Object original)
 		{
-			return InstanceCopier.Copy(original, false, Vector3.zero, Quaternion.identity);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return InstanceCopier.Copy(original, true, position, rotation);
+			return InstanceCopier.Copy(original);
 		}
 
 		/// <summary>
@@ -73,15 +68,6 @@ namespace UnityEngine
 				return;
 			}
 			EngineHost.QueueDestroy(obj, Time.time + t);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			if (obj == null)
-			{
-				return;
-			}
-			obj.DestroyNow();
 		}
 
 		/// <summary>

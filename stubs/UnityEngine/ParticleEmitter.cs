@@ -2,19 +2,15 @@
 namespace UnityEngine
 {
 	/// <summary>
-	/// Emits particles while <see cref="emit"/> is on; keeps the switches set, no particles are made.
+	/// Emits particles while <see cref="emit"/> is on; no particles are made.
 	/// </summary>
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
 
-		[SerializeField]
-		bool mEnabled = true;
-
 		public bool enabled
 		{
-			get { return mEnabled; }
-			set { mEnabled = value; }
+			set { }
 		}
 
 		public void ClearParticles()

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	/// <summary>
-	/// Ray casts against the world boxes of the enabled colliders of active objects, and the trigger
+	/// Ray casts against the world boxes of the colliders of active objects, and the trigger
 	/// messages sent each frame when a trigger starts or stops overlapping another collider.
 	/// </summary>
 	public static class Physics
@@ -34,7 +34,7 @@ namespace UnityEngine
 				float hitDistance;
 				if (box.IntersectRay(ray, out hitDistance) && hitDistance <= distance && !(hitDistance == 0f && box.Contains(ray.origin)))
 				{
-					hitInfo = new RaycastHit(c, ray.GetPoint(hitDistance), hitDistance);
+					hitInfo = new RaycastHit(c);
 					distance = hitDistance;
 					found = true;
 				}
@@ -45,7 +45,7 @@ namespace UnityEngine
 		/// <summary>
 		/// Called by the frame loop after FixedUpdate: sends OnTriggerEnter / OnTriggerExit (with the other
 		/// collider) to both objects of each pair that starts / stops overlapping. A pair whose collider was
-		/// disabled, deactivated or destroyed is dropped without a message.
+		/// deactivated or destroyed is dropped without a message.
 		/// </summary>
 		internal static void Simulate()
 		{
@@ -103,16 +103,13 @@ namespace UnityEngine
 			return Tuple.Create(b, a);
 		}
 
+		/// <summary>
+		/// Both colliders are live: a destroy asked by the first message waits for the end of the frame.
+		/// </summary>
 		static void Send(string message, Tuple<Collider, Collider> pair)
 		{
-			if (pair.Item1 != null && pair.Item2 != null)
-			{
-				pair.Item1.gameObject.SendMessage(message, pair.Item2, SendMessageOptions.DontRequireReceiver);
-			}
-			if (pair.Item1 != null && pair.Item2 != null)
-			{
-				pair.Item2.gameObject.SendMessage(message, pair.Item1, SendMessageOptions.DontRequireReceiver);
-			}
+			pair.Item1.gameObject.SendMessage(message, pair.Item2, SendMessageOptions.DontRequireReceiver);
+			pair.Item2.gameObject.SendMessage(message, pair.Item1, SendMessageOptions.DontRequireReceiver);
 		}
 
 		static List<Collider> ActiveColliders()
@@ -120,11 +117,7 @@ namespace UnityEngine
 			List<Collider> colliders = new List<Collider>();
 			foreach (Object found in Object.FindObjectsOfType(typeof(Collider)))
 			{
-				Collider c = (Collider)found;
-				if (c.enabled)
-				{
-					colliders.Add(c);
-				}
+				colliders.Add((Collider)found);
 			}
 			return colliders;
 		}

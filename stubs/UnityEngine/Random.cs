@@ -7,17 +7,14 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random mRandom = new System.Random();
-		static int mSeed;
 
 		/// <summary>
-		/// Restarts the sequence from this seed (reading gives the last seed set).
+		/// Restarts the sequence from this seed.
 		/// </summary>
 		public static int seed
 		{
-			get { return mSeed; }
 			set
 			{
-				mSeed = value;
 				mRandom = new System.Random(value);
 			}
 		}

@@ -7,14 +7,10 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		Collider mCollider;
-		Vector3 mPoint;
-		float mDistance;
 
-		internal RaycastHit(Collider collider, Vector3 point, float distance)
+		internal RaycastHit(Collider collider)
 		{
 			mCollider = collider;
-			mPoint = point;
-			mDistance = distance;
 		}
 
 		public Collider collider
@@ -36,16 +32,6 @@ namespace UnityEngine
 				Rigidbody body = mCollider.attachedRigidbody;
 				return body != null ? body.transform : mCollider.transform;
 			}
-		}
-
-		public Vector3 point
-		{
-			get { return mPoint; }
-		}
-
-		public float distance
-		{
-			get { return mDistance; }
 		}
 	}
 }

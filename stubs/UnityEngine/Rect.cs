@@ -1,12 +1,9 @@
 // Stand-in for the Unity engine (3.x API): Rect.
-using System;
-
 namespace UnityEngine
 {
 	/// <summary>
 	/// A screen rectangle (GUI coordinates: origin top-left, y down).
 	/// </summary>
-	[Serializable]
 	public struct Rect
 	{
 		public float x;
@@ -45,16 +42,6 @@ namespace UnityEngine
 		public bool Contains(Vector2 point)
 		{
 			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			return Contains(new Vector2(point.x, point.y));
-		}
-
-		public override string ToString()
-		{
-			return String.Format(System.Globalization.CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
 		}
 	}
 }

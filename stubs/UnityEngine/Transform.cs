@@ -145,11 +145,6 @@ namespace UnityEngine
 		{
 			get { return (object)mParent == null ? mLocalScale : Vector3.Scale(mParent.lossyScale, mLocalScale); }
 		}
-
-		public Vector3 up
-		{
-			get { return rotation * Vector3.up; }
-		}
 		#endregion
 
 		#region Conversions

@@ -1,12 +1,9 @@
 // Stand-in for the Unity engine (3.x API): Vector2.
-using System;
-
 namespace UnityEngine
 {
 	/// <summary>
 	/// A point or direction in 2D space (screen swipes).
 	/// </summary>
-	[Serializable]
 	public struct Vector2
 	{
 		public float x;
@@ -18,56 +15,16 @@ namespace UnityEngine
 			this.y = y;
 		}
 
-		public static Vector2 zero
-		{
-			get { return new Vector2(0f, 0f); }
-		}
-
-		public float magnitude
-		{
-			get { return (float)Math.Sqrt(x * x + y * y); }
-		}
-
 		public float sqrMagnitude
 		{
 			get { return x * x + y * y; }
 		}
 
 		#region Operators
-		public static Vector2 operator +(Vector2 a, Vector2 b)
-		{
-			return new Vector2(a.x + b.x, a.y + b.y);
-		}
-
-		public static Vector2 operator -(Vector2 a, Vector2 b)
-		{
-			return new Vector2(a.x - b.x, a.y - b.y);
-		}
-
-		public static Vector2 operator *(Vector2 a, float d)
-		{
-			return new Vector2(a.x * d, a.y * d);
-		}
-
-		public static Vector2 operator /(Vector2 a, float d)
-		{
-			return new Vector2(a.x / d, a.y / d);
-		}
-
 		public static implicit operator Vector2(Vector3 v)
 		{
 			return new Vector2(v.x, v.y);
 		}
-
-		public static implicit operator Vector3(Vector2 v)
-		{
-			return new Vector3(v.x, v.y, 0f);
-		}
 		#endregion
-
-		public override string ToString()
-		{
-			return String.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
-		}
 	}
 }

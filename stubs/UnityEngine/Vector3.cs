@@ -6,7 +6,6 @@ namespace UnityEngine
 	/// <summary>
 	/// A point or direction in 3D space.
 	/// </summary>
-	[Serializable]
 	public struct Vector3
 	{
 		public float x;
@@ -18,13 +17,6 @@ namespace UnityEngine
 			this.x = x;
 			this.y = y;
 			this.z = z;
-		}
-
-		public Vector3(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = 0f;
 		}
 
 		#region Constants
@@ -43,29 +35,14 @@ namespace UnityEngine
 			get { return new Vector3(0f, 1f, 0f); }
 		}
 
-		public static Vector3 down
-		{
-			get { return new Vector3(0f, -1f, 0f); }
-		}
-
 		public static Vector3 right
 		{
 			get { return new Vector3(1f, 0f, 0f); }
 		}
 
-		public static Vector3 left
-		{
-			get { return new Vector3(-1f, 0f, 0f); }
-		}
-
 		public static Vector3 forward
 		{
 			get { return new Vector3(0f, 0f, 1f); }
-		}
-
-		public static Vector3 back
-		{
-			get { return new Vector3(0f, 0f, -1f); }
 		}
 		#endregion
 
@@ -91,16 +68,6 @@ namespace UnityEngine
 		{
 			t = Mathf.Clamp01(t);
 			return new Vector3(from.x + (to.x - from.x) * t, from.y + (to.y - from.y) * t, from.z + (to.z - from.z) * t);
-		}
-
-		public static float Distance(Vector3 a, Vector3 b)
-		{
-			return (a - b).magnitude;
-		}
-
-		public static float Dot(Vector3 a, Vector3 b)
-		{
-			return a.x * b.x + a.y * b.y + a.z * b.z;
 		}
 
 		public static Vector3 Cross(Vector3 a, Vector3 b)
@@ -155,17 +122,7 @@ namespace UnityEngine
 			return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		}
 
-		public static Vector3 operator -(Vector3 a)
-		{
-			return new Vector3(-a.x, -a.y, -a.z);
-		}
-
 		public static Vector3 operator *(Vector3 a, float d)
-		{
-			return new Vector3(a.x * d, a.y * d, a.z * d);
-		}
-
-		public static Vector3 operator *(float d, Vector3 a)
 		{
 			return new Vector3(a.x * d, a.y * d, a.z * d);
 		}

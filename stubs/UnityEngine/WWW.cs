@@ -7,17 +7,13 @@ namespace UnityEngine
 	/// A web request. It is answered at the start of the next frame by the handler registered for its
 	/// address (EngineHost.RegisterServer); until then isDone is false.
 	/// </summary>
-	public sealed class WWW : IDisposable
+	public sealed class WWW
 	{
 		private string mUrl;
 		private WWWForm mForm;
 		private bool mIsDone;
 		private string mText = string.Empty;
 		private string mError;
-
-		public WWW(string url) : this(url, null)
-		{
-		}
 
 		/// <summary>
 		/// A POST of the form's fields to the url.

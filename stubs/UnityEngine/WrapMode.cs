@@ -2,13 +2,11 @@
 namespace UnityEngine
 {
 	/// <summary>
-	/// What a clip does at its end. Default takes the Animation's mode, and Once when that is Default too.
+	/// What a clip does at its end. Default takes the Animation's mode, and once when that is Default too.
 	/// </summary>
 	public enum WrapMode
 	{
 		Default = 0,
-		Once = 1,
-		Clamp = 1,
 		Loop = 2,
 		PingPong = 4,
 		ClampForever = 8
