@@ -46,10 +46,10 @@ public class BlockObject : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Takes the object from the pool: activates and resets it for its grid. No block object has
-	/// an enter animation, so playEnterAnim changes nothing.
+	/// Takes the object from the pool: activates and resets it for its grid. BlockObjectManager's
+	/// playEnterAnim is not handed on: no block object has an enter animation.
 	/// </summary>
-	public void SetUsed(bool playEnterAnim)
+	public void SetUsed()
 	{
 		gameObject.SetActiveRecursively(true);
 		ResetObject(mGameGrid);

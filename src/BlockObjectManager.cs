@@ -92,7 +92,7 @@ public class BlockObjectManager : MonoBehaviour
 
         newBlockObject.GameGrid = grid;
 		
-		newBlockObject.SetUsed(playEnterAnim);
+		newBlockObject.SetUsed();
 
 		return newBlockObject;
 	}

@@ -1695,7 +1695,7 @@ public class GameGrid
 	public void AddBlockObject(BlockObject obj)
 	{
 		obj.GameGrid = this;
-		obj.SetUsed(true);
+		obj.SetUsed();
 		mBlockObjects.Add(obj);
 	}
 
