@@ -73,6 +73,9 @@ public class HostConsole
 			case "load":
 				EngineHost.LoadScene(words[1]);
 				break;
+			case "seed":
+				UnityEngine.Random.seed = int.Parse(words[1]);
+				break;
 			default:
 				mOut.WriteLine("Unknown command: " + words[0]);
 				break;

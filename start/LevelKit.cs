@@ -240,6 +240,8 @@ public static class LevelKit
 
 		player.PauseButton = Button("PauseButton", hud, null, "");
 		player.CancelButton = Button("CancelButton", hud, player, "ClearItem");
+		// The debug skip: it completes the block on screen, as winning it does.
+		Button("SkipButton", hud, player, "SkipButtonPress");
 		player.ItemMenu = Scenes.Add<UIScrollList>(Scenes.Obj("ItemMenu", hud));
 		Scenes.Add<EZScreenPlacement>(player.ItemMenu.gameObject);
 		player.EmptyItemButton = ListButton("EmptyItemButton");
