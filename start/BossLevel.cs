@@ -72,11 +72,10 @@ public static class BossLevel
 		spawn.ControlData = new CinematicControlData[] { spawnCall };
 		Scenes.Add<CinematicTimelineObject>(trexGroup.gameObject).Controls = new CinematicControl[] { spawn };
 
-		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ActComplete, "TownHallSurvival", new CameraTransitionGroup[]
-		{
-			LevelKit.Group("BossTransition01", null, gorillaStop),
-			trexGroup
-		});
+		List<CameraTransitionGroup> groups = new List<CameraTransitionGroup>();
+		groups.Add(LevelKit.Group("BossTransition01", null, gorillaStop));
+		groups.Add(trexGroup);
+		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ActComplete, "TownHallSurvival", groups.ToArray());
 	}
 
 	/// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -38,10 +39,9 @@ public static class CampaignLevel
 
 		CameraTransitionObject firstStop = first.GetComponent<CameraTransitionObject>();
 		CameraTransitionObject secondStop = second.GetComponent<CameraTransitionObject>();
-		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ChapterComplete, "Campaign_02_05", new CameraTransitionGroup[]
-		{
-			LevelKit.Group("BlockTransition01", null, firstStop),
-			LevelKit.Group("BlockTransition02", firstStop, secondStop)
-		});
+		List<CameraTransitionGroup> groups = new List<CameraTransitionGroup>();
+		groups.Add(LevelKit.Group("BlockTransition01", null, firstStop));
+		groups.Add(LevelKit.Group("BlockTransition02", firstStop, secondStop));
+		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ChapterComplete, "Campaign_02_05", groups.ToArray());
 	}
 }

@@ -428,6 +428,18 @@ public static class LevelKit
 	}
 
 	/// <summary>
+	/// A city block after the level's last one: at the next place, with the transition group that
+	/// moves the camera to it from the last group's stop.
+	/// </summary>
+	public static CampaignBlock NextBlock(List<CameraTransitionGroup> groups, string name, BlockBlueprint blueprint)
+	{
+		CampaignBlock block = Block(name, groups.Count, blueprint);
+		CameraTransitionObject[] previous = groups[groups.Count - 1].Transitions;
+		groups.Add(Group(name + "Transition", previous[previous.Length - 1], block.GetComponent<CameraTransitionObject>()));
+		return block;
+	}
+
+	/// <summary>
 	/// A transition group: the camera stops of one step of the level.
 	/// </summary>
 	public static CameraTransitionGroup Group(string name, CameraTransitionObject previous, params CameraTransitionObject[] stops)

@@ -53,6 +53,7 @@ public class LevelFlowTests : SceneTest
 	private void WinLevel()
 	{
 		Play("Campaign_01_01", mWinLevel);
+		SkipRest();
 	}
 
 	[Fact]
@@ -71,7 +72,7 @@ public class LevelFlowTests : SceneTest
 	}
 
 	[Fact]
-	public void ClearingBothBlocksCompletesTheChapter()
+	public void ClearingTheBlocksCompletesTheChapter()
 	{
 		WinLevel();
 		Assert.Equal("ChapterCompleteMenu", ShownMenus());

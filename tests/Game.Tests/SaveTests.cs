@@ -50,6 +50,7 @@ public class SaveTests : SceneTest
 		Play("Campaign_01_01");
 		GridManager.Singleton.VictoryAchievement = victoryAchievement;
 		Run(mWinLevel);
+		SkipRest();
 	}
 
 	[Fact]

@@ -15,8 +15,8 @@ public abstract class SceneTest : IDisposable
 	protected static readonly string[] mSwap = new string[] { "tile 14", "down", "up", "tile 15", "down", "up", "seconds 2" };
 
 	/// <summary>
-	/// Campaign_01_01 won from its start with Random.seed 1: the swap and the grenade clear the
-	/// first block, the sniper and the molotov the second.
+	/// Campaign_01_01's first two blocks won from its start with Random.seed 1: the swap and the
+	/// grenade clear the first block, the sniper and the molotov the second.
 	/// </summary>
 	protected static readonly string[] mWinLevel = new string[]
 	{
@@ -51,6 +51,17 @@ public abstract class SceneTest : IDisposable
 		foreach (string command in commands)
 		{
 			mHost.Run(command);
+		}
+	}
+
+	/// <summary>
+	/// Completes the level's remaining blocks with the debug skip button, a block at a time.
+	/// </summary>
+	protected void SkipRest()
+	{
+		while (!GridManager.Singleton.GameEnd)
+		{
+			Run("button SkipButton", "seconds 2");
 		}
 	}
 
