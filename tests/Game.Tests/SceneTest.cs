@@ -65,6 +65,18 @@ public abstract class SceneTest : IDisposable
 		}
 	}
 
+	/// <summary>
+	/// Skips blocks with the debug skip button until the named block is on screen.
+	/// </summary>
+	protected void SkipTo(string blockName)
+	{
+		while (GridManager.Singleton.CurrentBlock == null || GridManager.Singleton.CurrentBlock.name != blockName)
+		{
+			Assert.False(GridManager.Singleton.GameEnd, "No block named " + blockName);
+			Run("button SkipButton", "seconds 2");
+		}
+	}
+
 	protected GameGrid Grid
 	{
 		get { return GridManager.Singleton.CurrentGrid; }
