@@ -12,10 +12,11 @@ using UnityEngine;
 public static class BossLevel
 {
 	/// <summary>
-	/// The cells of a 2x2 boss beside its anchor, and the ring around them it attacks.
+	/// The cells of a 2x2 boss beside its anchor, the bottom-left cell (where the gorilla's
+	/// direction choice expects it), and the ring around them it attacks.
 	/// </summary>
-	private static readonly int[] mBodyOffsets = new int[] { 1, 0, 0, 1, 1, 1 };
-	private static readonly int[] mRingOffsets = new int[] { -1, -1, 0, -1, 1, -1, 2, -1, -1, 0, 2, 0, -1, 1, 2, 1, -1, 2, 0, 2, 1, 2, 2, 2 };
+	private static readonly int[] mBodyOffsets = new int[] { 0, -1, 1, -1, 1, 0 };
+	private static readonly int[] mRingOffsets = new int[] { -1, -2, 0, -2, 1, -2, 2, -2, -1, -1, 2, -1, -1, 0, 2, 0, -1, 1, 0, 1, 1, 1, 2, 1 };
 
 	public static void Build()
 	{
@@ -25,6 +26,7 @@ public static class BossLevel
 		bodyTile.Blueprint.PlayerCanMove = false;
 		bodyTile.Blueprint.CanBeDamaged = false;
 		bodyTile.Blueprint.Points = 0;
+		bodyTile.Blueprint.TileStartsLocked = true;
 		tiles.Add(body);
 		tiles.Add(GorillaTile());
 		tiles.Add(TRexTile());
@@ -33,14 +35,14 @@ public static class BossLevel
 		// B the gorilla and I its body cells; the T-Rex takes cells 14, 15, 20 and 21 when it comes.
 		CampaignBlock gorillaBlock = LevelKit.Block("GorillaBlock", 0, LevelKit.Blueprint(
 			"CSPLSC",
-			"LPBICL",
-			"SCIILS",
+			"LPIICL",
+			"SCBILS",
 			"CLCSZP",
 			"PCLSCL",
 			"LSCPSC"));
 		C0205B04_Script gorillaScript = Scenes.Add<C0205B04_Script>(gorillaBlock.gameObject);
-		gorillaScript.BossSpawnIndex = 8;
-		gorillaScript.BossWildcardIndexes = new int[] { 9, 14, 15 };
+		gorillaScript.BossSpawnIndex = 14;
+		gorillaScript.BossWildcardIndexes = new int[] { 8, 9, 15 };
 		gorillaScript.Invader = Invader(gorillaBlock, "GorillaExit", "gorilla_exit");
 		AddItemScript starting = Scenes.Add<AddItemScript>(gorillaBlock.gameObject);
 		starting.AddItems = new string[] { "Grenade00", "Sniper00", "Lightning00", "AirStrike00" };
@@ -54,9 +56,9 @@ public static class BossLevel
 			"LSCPSZ"));
 		Campaign_02_05_Scripts trexScript = Scenes.Add<Campaign_02_05_Scripts>(trexBlock.gameObject);
 		trexScript.BossSpawnTileType = "TRexTile01";
-		trexScript.BossSpawnIndex = 14;
+		trexScript.BossSpawnIndex = 20;
 		trexScript.BossWildcardTileType = "InvisibleZombieTileInvulnerable";
-		trexScript.BossWildcardIndexes = new int[] { 15, 20, 21 };
+		trexScript.BossWildcardIndexes = new int[] { 14, 15, 21 };
 		trexScript.Invader = Invader(trexBlock, "TRexExit", "trex_exit");
 		trexScript.ExitAnimClip = Scenes.Clip("trex_exit", 2f);
 
@@ -95,8 +97,8 @@ public static class BossLevel
 	}
 
 	/// <summary>
-	/// A 2x2 boss: a zombie tile that surrounds hurt, that can't be moved and that only its own
-	/// events kill, with its infection events toward each side.
+	/// A 2x2 boss: a zombie tile that surrounds hurt, that can't be moved nor drop and that only
+	/// its own events kill, with its infection events toward each side.
 	/// </summary>
 	private static GameObject BossTile<T>(string type, string look, float health) where T : InfectOtherEvent
 	{
@@ -107,6 +109,7 @@ public static class BossLevel
 		tile.Blueprint.MaximumHealth = health;
 		tile.Blueprint.Points = 1000;
 		tile.Blueprint.DamageWhenSurrounded = true;
+		tile.Blueprint.TileStartsLocked = true;
 		tile.AllowAutoKill = false;
 		tile.IdleAnimationClips = new AnimationClip[] { Scenes.Clip(look + "_idle", 2f, WrapMode.Loop) };
 		tileObject.animation.AddClip(tile.IdleAnimationClips[0], tile.IdleAnimationClips[0].name);

@@ -64,16 +64,50 @@ public class BossAndSurvivalTests : SceneTest
 	[Fact]
 	public void GorillaGroundPoundsWhenHurtDownTo800()
 	{
-		Play("Campaign_02_05", "seconds 3", "key Alpha2", "tile 8", "down", "up", "seconds 2");
-		Tile gorilla = Grid.GridTiles[8];
+		Play("Campaign_02_05", "seconds 3", "key Alpha2", "tile 14", "down", "up", "seconds 2");
+		Tile gorilla = Grid.GridTiles[14];
 		Assert.Equal(900f, gorilla.CurrentHealth);
 		Assert.Equal(1, Zombies());
 
 		// The grenade's 100 brings it to 800: the pound infects 10% of the 31 survivors, rounded up.
-		Run("key Alpha1", "tile 8", "down", "up", "seconds 3");
+		Run("key Alpha1", "tile 14", "down", "up", "seconds 3");
 		Assert.Equal(800f, gorilla.CurrentHealth);
 		Assert.Equal(5, Zombies());
 		Assert.Equal("gorilla_idle_hurt", gorilla.IdleAnimationClips[0].name);
+	}
+
+	/// <summary>
+	/// The boss and its body cells stay where they are when the cells below them are emptied.
+	/// </summary>
+	[Fact]
+	public void GorillaStaysInPlaceWhenItsColumnDrops()
+	{
+		Play("Campaign_02_05", "seconds 3", "key Alpha2", "tile 26", "down", "up", "seconds 2");
+		Assert.Equal("BossZombieTile01", Grid.GridTiles[14].TileType);
+		foreach (int body in new int[] { 8, 9, 15 })
+		{
+			Assert.Equal("InvisibleZombieTileInvulnerable", Grid.GridTiles[body].TileType);
+		}
+	}
+
+	/// <summary>
+	/// After ten player actions the gorilla attacks a survivor of its ring, with the event of the
+	/// target's side: with only the row above it left to attack, the north event.
+	/// </summary>
+	[Fact]
+	public void GorillaAttacksTheRowAboveWithItsNorthEvent()
+	{
+		Play("Campaign_02_05", "seconds 3");
+		foreach (int ring in new int[] { 7, 10, 13, 16, 19, 20, 21, 22 })
+		{
+			Grid.ReplaceTile("InvisibleWildcard", ring, null, string.Empty, string.Empty);
+		}
+		for (int action = 0; action < 10; action++)
+		{
+			GridManager.Singleton.AddPlayerAction();
+		}
+		Run("frames 2");
+		Assert.Equal("InfectNorth", Grid.GridTiles[14].ActiveEvent.TileEventName);
 	}
 
 	/// <summary>
@@ -87,8 +121,8 @@ public class BossAndSurvivalTests : SceneTest
 		Play("Campaign_02_05", "seconds 3");
 		GridManager.Singleton.CompleteCityBlock();
 		Run("seconds 1.5");
-		Assert.Equal("TRexTile01", Grid.GridTiles[14].TileType);
-		foreach (int body in new int[] { 15, 20, 21 })
+		Assert.Equal("TRexTile01", Grid.GridTiles[20].TileType);
+		foreach (int body in new int[] { 14, 15, 21 })
 		{
 			Assert.Equal("InvisibleZombieTileInvulnerable", Grid.GridTiles[body].TileType);
 		}
