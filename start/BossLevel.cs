@@ -7,7 +7,8 @@ using UnityEngine;
 /// ring every ten player actions; when it falls, the block script sends the block's invader and
 /// clears its cells. The second block spawns the T-Rex half a second into its camera move (its
 /// transition's timeline calls the Campaign_02_05 script): it infects every three or four
-/// actions, slams pillars down at 300 health and dies through its death-invader event.
+/// actions, slams pillars down at 300 health and dies through its death-invader event. A lighter
+/// gorilla comes back in three blocks after them (see ReturnBlocks).
 /// </summary>
 public static class BossLevel
 {
@@ -28,7 +29,8 @@ public static class BossLevel
 		bodyTile.Blueprint.Points = 0;
 		bodyTile.Blueprint.TileStartsLocked = true;
 		tiles.Add(body);
-		tiles.Add(GorillaTile());
+		tiles.Add(GorillaTile("BossZombieTile01", 1000f, true));
+		tiles.Add(GorillaTile("GorillaZombieTile02", 200f, false));
 		tiles.Add(TRexTile());
 		LevelKit.Common(tiles);
 
@@ -77,7 +79,73 @@ public static class BossLevel
 		List<CameraTransitionGroup> groups = new List<CameraTransitionGroup>();
 		groups.Add(LevelKit.Group("BossTransition01", null, gorillaStop));
 		groups.Add(trexGroup);
+		ReturnBlocks(groups);
 		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ActComplete, "TownHallSurvival", groups.ToArray());
+	}
+
+	/// <summary>
+	/// The gorilla comes back, lighter (200 health: two sniper shots, no ground pound), in three blocks: standing in
+	/// the middle from the start, standing in the corner, and brought in by the camera move's
+	/// timeline, which also unlocks an achievement. When it falls each block's script sends the
+	/// block's invader and clears its cells; the first block unlocks an achievement when won.
+	/// </summary>
+	private static void ReturnBlocks(List<CameraTransitionGroup> groups)
+	{
+		CampaignBlock middle = ReturnBlock(groups, "GorillaReturnBlock", LevelKit.Blueprint(
+			"CSPLSC",
+			"LPIICL",
+			"SCBILS",
+			"CLCSCP",
+			"PCLSCL",
+			"LSCPSC"), 14);
+		C0205B06_Script middleScript = Scenes.Add<C0205B06_Script>(middle.gameObject);
+		middleScript.BossSpawnIndex = 14;
+		middleScript.BossWildcardIndexes = new int[] { 8, 9, 15 };
+		middleScript.Invader = Invader(middle, "GorillaReturnExit", "gorilla_return_exit");
+		Scenes.Add<Campaign0205_Block07>(middle.gameObject).AchievementId = "gorillaReturned";
+
+		CampaignBlock corner = ReturnBlock(groups, "GorillaCornerBlock", LevelKit.Blueprint(
+			"CSPLSC",
+			"LPCSCL",
+			"SCLCPS",
+			"CLCSCP",
+			"IICLSC",
+			"BIPCSL"), 30);
+		Campaign_0205_Block02Script cornerScript = Scenes.Add<Campaign_0205_Block02Script>(corner.gameObject);
+		cornerScript.BossSpawnIndex = 30;
+		cornerScript.BossWildcardIndexes = new int[] { 24, 25, 31 };
+		cornerScript.Invader = Invader(corner, "GorillaCornerExit", "gorilla_corner_exit");
+
+		CampaignBlock spawn = ReturnBlock(groups, "GorillaSpawnBlock", LevelKit.Blueprint(
+			"CSPLSC",
+			"LPCSCL",
+			"SCLCPS",
+			"CLPSLP",
+			"PCLSCL",
+			"LSCPSC"), -1);
+		C0205B05_Script spawnScript = Scenes.Add<C0205B05_Script>(spawn.gameObject);
+		spawnScript.BossSpawnTileType = "GorillaZombieTile02";
+		spawnScript.BossSpawnIndex = 20;
+		spawnScript.BossWildcardTileType = "InvisibleZombieTileInvulnerable";
+		spawnScript.BossWildcardIndexes = new int[] { 14, 15, 21 };
+		spawnScript.Invader = Invader(spawn, "GorillaSpawnExit", "gorilla_spawn_exit");
+		Scenes.Add<Campaign0201_Block07>(spawn.gameObject).AchievementId = "gorillaArrived";
+		LevelKit.ScriptCalls(spawn, groups[groups.Count - 1], 0.5f, "SpawnBoss", "UnlockAchievement");
+	}
+
+	/// <summary>
+	/// A block after the last, with the lighter gorilla at its anchor cell (if any) and two sniper
+	/// shots for the player.
+	/// </summary>
+	private static CampaignBlock ReturnBlock(List<CameraTransitionGroup> groups, string name, BlockBlueprint blueprint, int anchor)
+	{
+		if (anchor >= 0)
+		{
+			LevelKit.Cells(blueprint, "GorillaZombieTile02", anchor);
+		}
+		CampaignBlock block = LevelKit.NextBlock(groups, name, blueprint);
+		Scenes.Add<AddItemScript>(block.gameObject).AddItems = new string[] { "Sniper00", "Sniper00" };
+		return block;
 	}
 
 	/// <summary>
@@ -139,9 +207,12 @@ public static class BossLevel
 		return offsets.ToArray();
 	}
 
-	private static GameObject GorillaTile()
+	/// <summary>
+	/// A gorilla of that type and health; if it pounds, it ground-pounds at 800 and 400 health.
+	/// </summary>
+	private static GameObject GorillaTile(string type, float health, bool pounds)
 	{
-		GameObject tileObject = BossTile<BossZombieTile01_InfectOtherEvent>("BossZombieTile01", "gorilla", 1000f);
+		GameObject tileObject = BossTile<BossZombieTile01_InfectOtherEvent>(type, "gorilla", health);
 		LevelKit.Death(tileObject, "gorilla");
 		GorillaGroundPoundEvent pound = LevelKit.Event<GorillaGroundPoundEvent>(tileObject, "GroundPound", Scenes.Clip("gorilla_ground_pound", 1f));
 		pound.EventDamageTime = 0.5f;
@@ -156,7 +227,7 @@ public static class BossLevel
 		boss.InfectSouthEventName = "InfectSouth";
 		boss.InfectWestEventName = "InfectWest";
 		boss.InfectEastEventName = "InfectEast";
-		boss.GroundPoundEvents = new GorillaGroundPoundEventData[] { Pound(800f, boss.DamageStageOneIdle), Pound(400f, boss.DamageStageTwoIdle) };
+		boss.GroundPoundEvents = pounds ? new GorillaGroundPoundEventData[] { Pound(800f, boss.DamageStageOneIdle), Pound(400f, boss.DamageStageTwoIdle) } : new GorillaGroundPoundEventData[0];
 		return tileObject;
 	}
 

@@ -870,4 +870,72 @@ public static class LevelKit
 		damage.DamageType = damageType;
 	}
 	#endregion
+
+	#region Invader scripts
+	/// <summary>
+	/// Sets the blueprint's cells at those indexes to the tile type.
+	/// </summary>
+	public static void Cells(BlockBlueprint blueprint, string type, params int[] indexes)
+	{
+		foreach (int index in indexes)
+		{
+			blueprint.InitialTiles[index].TileType = type;
+		}
+	}
+
+	/// <summary>
+	/// A placeholder prop whose text is its name, so that the screen lists it while it is active.
+	/// </summary>
+	public static GameObject Marker(GameObject parent, string name)
+	{
+		GameObject marker = Scenes.Obj(name, parent);
+		Scenes.Add<TextMesh>(marker).text = name;
+		return marker;
+	}
+
+	/// <summary>
+	/// The link of a capture cell: a marker shown while survivors hold the cell.
+	/// </summary>
+	public static CaptureLinkObject CaptureLink(GameObject parent, int index)
+	{
+		CaptureLinkObject link = Scenes.Data(new CaptureLinkObject());
+		link.SurroundIndex = index;
+		link.LinkedEnableObjects = new GameObject[] { Marker(parent, "Held" + index) };
+		return link;
+	}
+
+	/// <summary>
+	/// A prop that plays its clip when the capture cells are all held (status true) or lost.
+	/// </summary>
+	public static ReinforcementBlockData SurroundAnim(GameObject parent, string name, bool status)
+	{
+		GameObject prop = Scenes.Obj(name, parent);
+		Scenes.Anim(prop, Scenes.Clip(name + "_idle", 1f, WrapMode.Loop), Scenes.Clip(name + "_play", 1f));
+		ReinforcementBlockData data = Scenes.Data(new ReinforcementBlockData());
+		data.SurroundStatus = status;
+		data.DataObject = prop;
+		data.AnimationName = name + "_play";
+		return data;
+	}
+
+	/// <summary>
+	/// Calls to the block's scripts, by method name, that long into the group's camera move.
+	/// </summary>
+	public static void ScriptCalls(CampaignBlock block, CameraTransitionGroup group, float delay, params string[] methods)
+	{
+		CinematicControl control = Scenes.Add<CinematicControl>(block.gameObject);
+		List<CinematicControlData> calls = new List<CinematicControlData>();
+		foreach (string method in methods)
+		{
+			CinematicControlData call = Scenes.Data(new CinematicControlData());
+			call.TimelineName = group.name;
+			call.ControlDelay = delay;
+			call.ControlType = CinematicControlType.ScriptCall;
+			call.DataString = method;
+			calls.Add(call);
+		}
+		control.ControlData = calls.ToArray();
+		Scenes.Add<CinematicTimelineObject>(group.gameObject).Controls = new CinematicControl[] { control };
+	}
+	#endregion
 }
