@@ -32,6 +32,7 @@ public static class BossLevel
 		tiles.Add(GorillaTile("BossZombieTile01", 1000f, true));
 		tiles.Add(GorillaTile("GorillaZombieTile02", 200f, false));
 		tiles.Add(TRexTile());
+		InvaderScriptBlocks.Tiles(tiles);
 		LevelKit.Common(tiles);
 
 		// B the gorilla and I its body cells; the T-Rex takes cells 14, 15, 20 and 21 when it comes.
@@ -80,6 +81,7 @@ public static class BossLevel
 		groups.Add(LevelKit.Group("BossTransition01", null, gorillaStop));
 		groups.Add(trexGroup);
 		ReturnBlocks(groups);
+		InvaderScriptBlocks.Campaign0205(groups);
 		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ActComplete, "TownHallSurvival", groups.ToArray());
 	}
 
@@ -151,7 +153,7 @@ public static class BossLevel
 	/// <summary>
 	/// The invader a block script sends when its boss falls: it waits, inactive, until then.
 	/// </summary>
-	private static InvadingObject Invader(CampaignBlock block, string name, string clipName)
+	public static InvadingObject Invader(CampaignBlock block, string name, string clipName)
 	{
 		GameObject invaderObject = Scenes.Obj(name, block.gameObject, new Vector3(-4f, 0f, -3f));
 		Scenes.Model(invaderObject, name + "Mesh", name);

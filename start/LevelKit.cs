@@ -885,11 +885,13 @@ public static class LevelKit
 
 	/// <summary>
 	/// A placeholder prop whose text is its name, so that the screen lists it while it is active.
+	/// It is off until the block's scripts show it.
 	/// </summary>
 	public static GameObject Marker(GameObject parent, string name)
 	{
 		GameObject marker = Scenes.Obj(name, parent);
 		Scenes.Add<TextMesh>(marker).text = name;
+		marker.active = false;
 		return marker;
 	}
 
