@@ -41,7 +41,7 @@ public class FountainKillScript : BlockObject
 			Vector3 closestPos = collider.ClosestPointOnBounds (t.transform.position);
 
 			// Squared distances are compared with the squared radius, which avoids a square root.
-			float dist = Vector3.SqrMagnitude (closestPos - gameObject.transform.position);
+			float dist = Vector3.SqrMagnitude (closestPos - t.transform.position);
 
 			if (dist <= rad2)
 			{

@@ -47,6 +47,27 @@ public class EffectAndObjectRulesTests : SceneTest
 		Assert.Single(sweeper.GetComponentsInChildren<ParticleEffect>());
 	}
 
+	/// <summary>
+	/// Campaign_02_05's fountain block: off-map zombies stand west and east of the board, the
+	/// fountain beside the west one. Swapping cells 6 and 9 frees cell 14, which turns it on.
+	/// </summary>
+	[Fact]
+	public void FountainHurtsOnlyTheOffmapZombiesInItsReach()
+	{
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_02_05", "seconds 3");
+		SkipTo("FountainBlock");
+		Run("seconds 1");
+		float centre = GridManager.Singleton.CurrentBlock.transform.position.x;
+		Tile[] attackers = Grid.OffmapAttackers.ToArray();
+		Assert.Equal(2, attackers.Length);
+		Run("tile 6", "down", "up", "tile 9", "down", "up", "seconds 1");
+		foreach (Tile attacker in attackers)
+		{
+			Assert.Equal(attacker.transform.position.x < centre ? 0f : 100f, attacker.CurrentHealth);
+		}
+	}
+
 	private class SweepCounter : MonoBehaviour
 	{
 		public int Count;
