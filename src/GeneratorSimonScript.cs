@@ -62,7 +62,8 @@ public class GeneratorSimonScript : BlockScript
 
 		CaptureParticles.Clear ();
 
-		// Added without clearing, so a second start adds the types again on top of any left over.
+		// A restart asks for every colour again, once each.
+		mRemainingTypes.Clear ();
 		foreach (SurroundParticleCombo spt in SurroundComboData)
 		{
 			mRemainingTypes.Add (spt.SurroundType);

@@ -2,8 +2,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The boss level Campaign_02_05 (the gorilla, then the T-Rex) and the survival level
-/// TownHallSurvival, whose skirmish blocks come at random: seed 1 gives Skirmish01 then Skirmish02.
+/// The boss level Campaign_02_05 (the gorilla, then the T-Rex, then blocks of level scripts) and
+/// the survival level TownHallSurvival, whose skirmish blocks come at random: seed 1 gives
+/// Skirmish01 then Skirmish02.
 /// </summary>
 public class BossAndSurvivalTests : SceneTest
 {
@@ -134,6 +135,29 @@ public class BossAndSurvivalTests : SceneTest
 		}
 		Run("seconds 2");
 		Assert.Equal("ZombieTile", Grid.GridTiles[16].TileType);
+	}
+
+	/// <summary>
+	/// Campaign_02_05's generator block asks for its corner cells 0 and 5 held by civilians and by
+	/// cops, once each in an order it draws, also when the block is restarted before the first is
+	/// done: held by cops, then by civilians (the order seed 1 draws then), the generator comes on.
+	/// </summary>
+	[Fact]
+	public void GeneratorAsksForEachColourOnceAfterARestart()
+	{
+		Play("Campaign_02_05", "seconds 3");
+		SkipTo("GeneratorBlock");
+		GeneratorSimonScript generator = GridManager.Singleton.CurrentBlock.GetComponent<GeneratorSimonScript>();
+		Run("seconds 1", "button PauseButton", "seconds 1", "button PauseMenu_RestartBlock", "seconds 3");
+		foreach (string type in new string[] { "CopTile", "CivTile" })
+		{
+			foreach (int side in new int[] { 1, 6, 4, 11 })
+			{
+				Grid.ReplaceTile(type, side, null, string.Empty, string.Empty);
+			}
+			Run("seconds 0.5");
+		}
+		Assert.True(generator.EnableWithCaptureObjects[0].active);
 	}
 
 	[Fact]
