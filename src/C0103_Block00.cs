@@ -15,10 +15,12 @@ public class C0103_Block00 : BlockScript
     }
     
     /// <summary>
-    /// Unity Update, not UpdateBody, so it runs whenever the component is enabled.
+    /// Counts down only while its block is in play, when the BalanceColumnsScript has its grid.
     /// </summary>
     void Update()
     {
+    	if(!mBlockActive)
+    		return;
     	mRemainTime -= Time.deltaTime;
     	if(mRemainTime <= 0.0f)
     	{

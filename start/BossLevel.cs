@@ -81,7 +81,7 @@ public static class BossLevel
 	/// <summary>
 	/// The invader a block script sends when its boss falls: it waits, inactive, until then.
 	/// </summary>
-	private static InvadingObject Invader(CampaignBlock block, string name, string clipName)
+	public static InvadingObject Invader(CampaignBlock block, string name, string clipName)
 	{
 		GameObject invaderObject = Scenes.Obj(name, block.gameObject, new Vector3(-4f, 0f, -3f));
 		Scenes.Model(invaderObject, name + "Mesh", name);

@@ -42,6 +42,28 @@ public static class CampaignLevel
 		List<CameraTransitionGroup> groups = new List<CameraTransitionGroup>();
 		groups.Add(LevelKit.Group("BlockTransition01", null, firstStop));
 		groups.Add(LevelKit.Group("BlockTransition02", firstStop, secondStop));
+
+		// Ten zombies, over the loss share, but the block script holds off the loss until its
+		// invader has passed; swapping cells 14 and 15 surrounds the zombie of cell 8.
+		CampaignBlock third = LevelKit.NextBlock(groups, "Block03", LevelKit.Blueprint(
+			"CSPLSC",
+			"LPZPCL",
+			"SCSPLS",
+			"ZLZSZP",
+			"PZLZCZ",
+			"ZSZCZL"));
+		third.Blueprint.LossPercent = 0.25f;
+		InvadingObject invader = BossLevel.Invader(third, "Block03Invader", "block03_invader");
+		invader.StartActivated = true;
+		invader.Delay = 6f;
+		Campaign0101_Block00 firstSurround = Scenes.Add<Campaign0101_Block00>(third.gameObject);
+		firstSurround.AchievementId = "firstSurround";
+		Campaign0101_Block05 holdOut = Scenes.Add<Campaign0101_Block05>(third.gameObject);
+		holdOut.StartDefeatCondition = DefeatConditionEnum.Scripted;
+		holdOut.UpdateDefeatCondition = DefeatConditionEnum.EnemyPercent;
+		holdOut.AchievementId = "invaderPassed";
+
+		ScriptBlocks.Campaign0101(groups);
 		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ChapterComplete, "Campaign_02_05", groups.ToArray());
 	}
 }

@@ -870,4 +870,28 @@ public static class LevelKit
 		damage.DamageType = damageType;
 	}
 	#endregion
+
+	#region Level scripts
+	/// <summary>
+	/// Sets the blueprint's cells of those grid indexes (row by row from 0) to the tile type.
+	/// </summary>
+	public static void Cells(BlockBlueprint blueprint, string type, params int[] indexes)
+	{
+		foreach (int index in indexes)
+		{
+			blueprint.InitialTiles[index].TileType = type;
+		}
+	}
+
+	/// <summary>
+	/// A sign by the board, a text the screen shows while the sign is active.
+	/// </summary>
+	public static GameObject Sign(CampaignBlock block, string name, string text, bool active)
+	{
+		GameObject sign = Scenes.Obj(name, block.gameObject, new Vector3(0f, 1f, 4f));
+		Scenes.Add<TextMesh>(sign).text = text;
+		sign.active = active;
+		return sign;
+	}
+	#endregion
 }

@@ -247,4 +247,21 @@ public class GridTests : SceneTest
 		Assert.True(GridManager.Singleton.GameEnd);
 		Assert.Contains("menus: ChapterCompleteMenu", mOutput.ToString());
 	}
+
+	/// <summary>
+	/// BalanceBlock, a later block with an empty bottom row: half a second into it, its survivors
+	/// start falling into the empty cells, one a drop, until the empty cells make the top row.
+	/// </summary>
+	[Fact]
+	public void SurvivorsFallIntoTheEmptyCellsOfALaterBlock()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		SkipTo("BalanceBlock");
+		Run("seconds 5");
+		for (int i = 0; i < 6; i++)
+		{
+			Assert.Equal("InvisibleWildcard", Grid.GridTiles[i].TileType);
+			Assert.NotEqual("InvisibleWildcard", Grid.GridTiles[30 + i].TileType);
+		}
+	}
 }
