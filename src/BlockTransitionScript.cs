@@ -65,10 +65,7 @@ public class BlockTransitionScript : BlockScript {
 	{
 		base.BlockStartBody ();
 
-		// only disable if transition happening
-		if (!CameraDolly.Singleton.Moving)
-			return;
-
+		// The block starts just before its camera move does.
 		mDisableComplete = false;
 
 		// enable

@@ -12,6 +12,7 @@ public static class ScriptBlocks
 {
 	public static void Campaign0101(List<CameraTransitionGroup> groups)
 	{
+		SlowZombieTile();
 		TransitionChangeScript detour = NarratorBlock(groups);
 		DefeatBlock(groups);
 		detour.OriginalGroup = groups[groups.Count - 1];
@@ -137,7 +138,6 @@ public static class ScriptBlocks
 			"CLCSCP",
 			"PCLPSL",
 			"LSCCPC"));
-		SlowZombieTile();
 		LevelKit.Cells(block.Blueprint, "SlowZombieTile", 15);
 		block.Blueprint.EnemyTileTypes = new string[] { "SlowZombieTile" };
 		Scenes.Add<ForceInfectionScript>(block.gameObject).InfectIndex = 15;
@@ -146,8 +146,8 @@ public static class ScriptBlocks
 	}
 
 	/// <summary>
-	/// Swapping cells 14 and 15 surrounds the zombie of cell 8; every surround cures a zombie at
-	/// once and puts two supply crates by the board. A sign shows for the first surround, reward
+	/// Swapping cells 14 and 15 surrounds the slow zombie of cell 8, whose surround crushes two
+	/// zombies at once and puts two supply crates by the board. A sign shows for the first surround, reward
 	/// item, crate opened, chest opened and item used.
 	/// </summary>
 	private static void RewardBlock(List<CameraTransitionGroup> groups)
@@ -156,15 +156,17 @@ public static class ScriptBlocks
 			"CSPLSC",
 			"LPZPCL",
 			"SCSPLS",
-			"CLCSCP",
+			"ZLCSCP",
 			"PCLZSZ",
-			"LSCCPC"));
+			"LSCCZC"));
+		LevelKit.Cells(block.Blueprint, "SlowZombieTile", 8);
+		block.Blueprint.EnemyTileTypes = new string[] { "SlowZombieTile" };
 		LevelKit.Chest(block, new Vector3(4f, 0f, -1f), TreasureType.ItemReward, "Sniper00");
 		Crate("SupplyCrate", "Grenade00");
 
 		RewardBlueprint reward = Scenes.Add<RewardBlueprint>(EngineHost.CreatePrefab("SurroundReward"));
 		reward.RewardName = "SurroundReward";
-		reward.InstantItemName = "Cure00";
+		reward.InstantItemName = "RandomCrush00";
 		reward.BlockObjectSpawnName = "SupplyCrate";
 		reward.BlockObjectsSpawn = new string[] { "SupplyCrate" };
 		SpawnConditionSet always = Scenes.Data(new SpawnConditionSet());
@@ -276,13 +278,16 @@ public static class ScriptBlocks
 	}
 
 	/// <summary>
-	/// A zombie that infects after three or four player actions rather than after a time.
+	/// A zombie that infects after three or four player actions rather than after a time, and whose
+	/// surround earns a reward.
 	/// </summary>
 	private static void SlowZombieTile()
 	{
 		GameObject tileObject = LevelKit.ZombieBase("SlowZombieTile");
 		LevelKit.Death(tileObject, "zombie");
-		tileObject.GetComponent<Tile>().Blueprint.DamageWhenSurrounded = true;
+		Tile tile = tileObject.GetComponent<Tile>();
+		tile.Blueprint.DamageWhenSurrounded = true;
+		tile.Blueprint.RewardOnSurround = true;
 		LevelKit.Infection(tileObject, -1f, -1f);
 		TileInfection infection = tileObject.GetComponent<TileInfection>();
 		infection.InfectionMoveCountMin = 3;

@@ -45,4 +45,24 @@ public class CameraAndMenuRulesTests : SceneTest
 		Run("seconds 3", "button PauseButton", "seconds 1", "button PauseMenu_RestartBlock", "seconds 1");
 		Assert.True(shuffle.enabled);
 	}
+
+	/// <summary>
+	/// ClearBlock's transition signs: the sign of the move shows while the camera moves in, then
+	/// gives way to the sign of the arrival.
+	/// </summary>
+	[Fact]
+	public void TransitionObjectShowsWhileTheCameraMovesIn()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		SkipTo("RewardBlock");
+		Run("button SkipButton", "seconds 0.5");
+		Transform block = GridManager.Singleton.CurrentBlock.transform;
+		Assert.Equal("ClearBlock", block.name);
+		Assert.True(block.Find("MovingSign").gameObject.active);
+		Assert.False(block.Find("ArrivedSign").gameObject.active);
+
+		Run("seconds 1");
+		Assert.False(block.Find("MovingSign").gameObject.active);
+		Assert.True(block.Find("ArrivedSign").gameObject.active);
+	}
 }
