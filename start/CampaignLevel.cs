@@ -4,7 +4,9 @@ using UnityEngine;
 /// <summary>
 /// Campaign_01_01: two city blocks of survivors and zombies. The first has a treasure chest and a
 /// block script that hands out the starting items; an off-map zombie comes for the second, which
-/// has a chest of its own. Both are won when no zombie is left and lost at 25% zombies.
+/// has a chest of its own. Both are won when no zombie is left and lost at 25% zombies. Block03's
+/// scripts record its first surround and hold off its loss until its invader has passed; the
+/// blocks of ScriptBlocks carry the other level scripts.
 /// </summary>
 public static class CampaignLevel
 {

@@ -74,7 +74,8 @@ public static class ScriptBlocks
 
 	/// <summary>
 	/// The bottom row is empty: half a second into the block, and after each drop, a survivor
-	/// falls into the lowest empty cell, until the empty cells are on top.
+	/// falls into the lowest empty cell, until the empty cells are on top. AirDropSurroundsScript
+	/// adds nothing to BlockScript.
 	/// </summary>
 	private static void BalanceBlock(List<CameraTransitionGroup> groups)
 	{
@@ -191,7 +192,7 @@ public static class ScriptBlocks
 	/// The crates carried into this block are taken a second after it starts. A sign shows while
 	/// the camera moves in, another from half a second into the move, a third once it has stopped,
 	/// when the civilian of cell 13 also dies. Completing the block unlocks the campaign
-	/// achievement.
+	/// achievement. TileSmashEnterScript is filled, though its code reads none of its fields.
 	/// </summary>
 	private static void ClearBlock(List<CameraTransitionGroup> groups)
 	{
