@@ -74,7 +74,7 @@ public class AchievementManager : MonoBehaviour
 			if(achieve == null || achieve.Completed) continue;
 			if(achieve.CheckAchievement())
 			{
-				achieve.CompleteAchievement();
+				UnlockOnetimeAchievement(achieve.AchievementData.AchievementId);
 			}
 		}
 	}
@@ -91,7 +91,7 @@ public class AchievementManager : MonoBehaviour
 			if(achieve == null || achieve.Completed) continue;
             if(achieve.CheckAchievement(bStats))
             {
-                achieve.CompleteAchievement();
+                UnlockOnetimeAchievement(achieve.AchievementData.AchievementId);
             }
         }
     }
@@ -105,7 +105,7 @@ public class AchievementManager : MonoBehaviour
 			if(achieve == null || achieve.Completed) continue;
             if(achieve.CheckAchievement(scoreEv))
             {
-                achieve.CompleteAchievement();
+                UnlockOnetimeAchievement(achieve.AchievementData.AchievementId);
             }
         }
     }

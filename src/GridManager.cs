@@ -488,6 +488,8 @@ public partial class GridManager : MonoBehaviour {
 
             if (block != null)
             {
+                // A restart of the block gives back the items held now.
+                PlayerStatus.Singleton.SetItemSnapShot();
                 mCurrentBlock = block;
                 mCurrentGrid = new GameGrid();
                 mCurrentGrid.LoadCityBlock(block.gameObject, block.Blueprint, block.transform.position);
@@ -508,6 +510,7 @@ public partial class GridManager : MonoBehaviour {
 
         mCurrentGrid.ClearGrid();
         mCurrentBlock.gameObject.SendMessage("ResetBlock", SendMessageOptions.DontRequireReceiver);
+        LevelStats.Singleton.ResetBlock();
 
         // snapFirst and usePrevious are both true, so the camera is placed on the previous
         // transition at once and the block is rebuilt in place.

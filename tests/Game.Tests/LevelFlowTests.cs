@@ -125,6 +125,41 @@ public class LevelFlowTests : SceneTest
 		Assert.Equal(1f, Time.timeScale);
 	}
 
+	/// <summary>
+	/// Restarting Block02 gives back the items held when it began, the grenade used since
+	/// included.
+	/// </summary>
+	[Fact]
+	public void PauseRestartBlockGivesBackTheItemsHeldAtItsStart()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		Run(mOpenChest);
+		Run("seconds 3");
+		Assert.Equal(1, PlayerStatus.Singleton.GetUseableItemCount("Grenade00"));
+		Run("key Alpha1", "tile 27", "down", "up", "seconds 2");
+		Assert.Equal(0, PlayerStatus.Singleton.GetUseableItemCount("Grenade00"));
+
+		Run("button PauseButton", "seconds 1", "button PauseMenu_RestartBlock", "seconds 3");
+		Assert.Equal(1, PlayerStatus.Singleton.GetUseableItemCount("Grenade00"));
+		Assert.Equal(1, PlayerStatus.Singleton.GetUseableItemCount("Cure00"));
+	}
+
+	/// <summary>
+	/// A restarted block starts its stats from zero, under its own name.
+	/// </summary>
+	[Fact]
+	public void PauseRestartBlockStartsItsStatsAgain()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		Run(mSwap);
+		Assert.Equal(1, GlobalStats.BlockStats[0].NumTileMoves);
+		Run("button PauseButton", "seconds 1", "button PauseMenu_RestartBlock", "seconds 3");
+		BlockStats stats = GlobalStats.BlockStats[GlobalStats.CurrentBlockIndex];
+		Assert.Equal(0, stats.Score);
+		Assert.Equal(0, stats.NumTileMoves);
+		Assert.Equal("Block01", stats.BlockName);
+	}
+
 	[Fact]
 	public void PauseRestartLevelStartsAgainFromTheFirstBlock()
 	{

@@ -75,9 +75,27 @@ public class SaveTests : SceneTest
 
 		WinLevel("completeCampaign");
 		NextRun();
-		Assert.Equal(new string[] { "Campaign Complete" }, SaveLoad.Singleton.GainedAchievements);
+		// The second run's kills also meet firstKill, from the first run's saved kills.
+		Assert.Equal(new string[] { "Campaign Complete", "First Kill" }, SaveLoad.Singleton.GainedAchievements);
 		// The service knows it by the OpenFeintController's id, told once.
-		Assert.Equal(new string[] { "1001" }, AchievementService.Unlocked.ToArray());
+		Assert.Equal(new string[] { "1001", "firstKill" }, AchievementService.Unlocked.ToArray());
+	}
+
+	/// <summary>
+	/// Once the saved kills meet firstKill's rule, the next surround completes it: it is recorded
+	/// in the save by name and told to the service, as an unlock is.
+	/// </summary>
+	[Fact]
+	public void AchievementMetInPlayIsRecorded()
+	{
+		WinLevel(string.Empty);
+		Run("button ChapterComplete_MainMenu", "seconds 2");
+		NextRun();
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_01_01", "seconds 3");
+		Run(mSwap);
+		Assert.Contains("First Kill", SaveLoad.Singleton.GainedAchievements);
+		Assert.Equal(new string[] { "firstKill" }, AchievementService.Unlocked.ToArray());
 	}
 
 	[Fact]
