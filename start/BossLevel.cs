@@ -77,7 +77,7 @@ public static class BossLevel
 		List<CameraTransitionGroup> groups = new List<CameraTransitionGroup>();
 		groups.Add(LevelKit.Group("BossTransition01", null, gorillaStop));
 		groups.Add(trexGroup);
-		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ActComplete, "TownHallSurvival", groups.ToArray());
+		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ActComplete, "TownHallSurvival", "completeCampaign", groups.ToArray());
 	}
 
 	/// <summary>

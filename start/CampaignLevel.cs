@@ -42,6 +42,6 @@ public static class CampaignLevel
 		List<CameraTransitionGroup> groups = new List<CameraTransitionGroup>();
 		groups.Add(LevelKit.Group("BlockTransition01", null, firstStop));
 		groups.Add(LevelKit.Group("BlockTransition02", firstStop, secondStop));
-		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ChapterComplete, "Campaign_02_05", groups.ToArray());
+		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ChapterComplete, "Campaign_02_05", "completeChapter01", groups.ToArray());
 	}
 }

@@ -45,14 +45,17 @@ public static class LevelKit
 	}
 
 	/// <summary>
-	/// The grid manager, which runs the level through its block transitions.
+	/// The grid manager, which runs the level through its block transitions; winning the level
+	/// earns its achievement, and its scores go to the leaderboard named after the level.
 	/// </summary>
-	public static GridManager Grid(GameModeType mode, LevelCompleteMenuType menuType, string nextLevel, CameraTransitionGroup[] transitions)
+	public static GridManager Grid(GameModeType mode, LevelCompleteMenuType menuType, string nextLevel, string victoryAchievement, CameraTransitionGroup[] transitions)
 	{
 		GridManager grid = Scenes.Add<GridManager>(Scenes.Obj("GridManager", null));
 		grid.GameModeType = mode;
 		grid.LevelCompleteMenuType = menuType;
 		grid.NextLevelName = nextLevel;
+		grid.VictoryAchievement = victoryAchievement;
+		grid.LeaderboardName = Application.loadedLevelName;
 		grid.StartDelay = 1f;
 		grid.BlockTransitions = transitions;
 
@@ -156,7 +159,9 @@ public static class LevelKit
 		achievements.AchievementInfo = new AchievementData[]
 		{
 			Achievement("firstKill", "First Kill", AchievementType.TotalKills, 1f),
-			Achievement("completeCampaign", "Campaign Complete", AchievementType.Custom, 1f)
+			Achievement("completeChapter01", "Chapter One Complete", AchievementType.Custom, 1f),
+			Achievement("completeCampaign", "Campaign Complete", AchievementType.Custom, 1f),
+			Achievement("surviveTownHall", "Town Hall Survivor", AchievementType.Custom, 1f)
 		};
 		OpenFeintController service = Scenes.Add<OpenFeintController>(managers);
 		OpenFeintAchievementData pairing = Scenes.Data(new OpenFeintAchievementData());

@@ -31,7 +31,7 @@ public static class SurvivalLevel
 		// No level total here: the block end stats of survival are not totalled.
 		LevelKit.ScorePanel(secondStop.gameObject, false);
 
-		GridManager grid = LevelKit.Grid(GameModeType.SurvivorBase, LevelCompleteMenuType.SurvivalComplete, string.Empty, new CameraTransitionGroup[]
+		GridManager grid = LevelKit.Grid(GameModeType.SurvivorBase, LevelCompleteMenuType.SurvivalComplete, string.Empty, "surviveTownHall", new CameraTransitionGroup[]
 		{
 			LevelKit.Group("SurvivalTransition01", null, firstStop),
 			LevelKit.Group("SurvivalTransition02", firstStop, secondStop)

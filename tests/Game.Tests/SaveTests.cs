@@ -98,12 +98,17 @@ public class SaveTests : SceneTest
 		Assert.Equal(new string[] { "firstKill" }, AchievementService.Unlocked.ToArray());
 	}
 
+	/// <summary>
+	/// The level won earns its own victory achievement, and the menu opens its leaderboard.
+	/// </summary>
 	[Fact]
-	public void MenuButtonsOpenTheDashboard()
+	public void WonLevelEarnsItsAchievementAndOpensItsLeaderboard()
 	{
-		WinLevel("completeCampaign");
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_01_01", mWinLevel);
+		SkipRest();
 		Run("button ChapterComplete_Achievements", "button ChapterComplete_Leaderboards");
-		Assert.Equal(new string[] { "Achievements", GridManager.Singleton.LeaderboardName }, AchievementService.Opened.ToArray());
-		Assert.Equal(new string[] { "1001" }, AchievementService.Unlocked.ToArray());
+		Assert.Equal(new string[] { "Achievements", "Campaign_01_01" }, AchievementService.Opened.ToArray());
+		Assert.True(AchievementManager.Singleton.IsUnlocked("completeChapter01"));
 	}
 }
