@@ -1444,7 +1444,8 @@ public class GameGrid
 
 	/// <summary>
 	/// Infects the tile in the cell: its infected-by event, else a replacement by the infector's
-	/// replace type, else plain damage. Ends the infector's hold on its target.
+	/// replace type, else plain damage. Ends the infector's hold on its target. A completed board
+	/// takes no infection.
 	/// </summary>
 	public void InfectNeighbor(TileInfection ti, InfectDirection direction, int index)
 	{
@@ -1452,7 +1453,7 @@ public class GameGrid
 
 		Tile target = GetTileAtIndex(index);
 		string damageType = GetInfectDamageType(ti);
-		if (target == null || target == ti.Tile || !CanInfect(target, damageType))
+		if (mCompleted || target == null || target == ti.Tile || !CanInfect(target, damageType))
 			return;
 
 		if (target.InfectedByEvent(ti))
@@ -1473,12 +1474,13 @@ public class GameGrid
 
 	/// <summary>
 	/// Infects a cell from outside (attackers, items, events): immunity test, then the tile's
-	/// infected-by event, a replacement by replaceType, or plain damage. True on success.
+	/// infected-by event, a replacement by replaceType, or plain damage. True on success; a
+	/// completed board takes no infection.
 	/// </summary>
 	public bool InfectTile(int index, float damage, string damageType, string replaceType)
 	{
 		Tile target = GetTileAtIndex(index);
-		if (target == null || !CanInfect(target, damageType))
+		if (mCompleted || target == null || !CanInfect(target, damageType))
 			return false;
 
 		if (target.InfectedByEvent(damageType, replaceType))

@@ -194,6 +194,23 @@ public class GridTests : SceneTest
 	}
 
 	/// <summary>
+	/// Attacks under way when the level is lost land on a board that stands still.
+	/// </summary>
+	[Fact]
+	public void LostBoardTakesNoMoreInfections()
+	{
+		UnityEngine.Random.seed = 2;
+		Play("Campaign_01_01", "seconds 3");
+		while (!GridManager.Singleton.GameEnd)
+		{
+			Run("frames 1");
+		}
+		string[] lost = Array.ConvertAll(Grid.GridTiles, t => t.TileType);
+		Run("seconds 20");
+		Assert.Equal(lost, Array.ConvertAll(Grid.GridTiles, t => t.TileType));
+	}
+
+	/// <summary>
 	/// The block is won when no zombie is left, not before; the level goes on to its next block.
 	/// </summary>
 	[Fact]
