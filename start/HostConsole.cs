@@ -151,6 +151,13 @@ public class HostConsole
 			ShowLevel(gridManager);
 		}
 
+		List<string> cues = new List<string>();
+		foreach (UnityEngine.Object found in UnityEngine.Object.FindObjectsOfType(typeof(AudioSourceCue)))
+		{
+			cues.Add(((AudioSourceCue)found).CueName);
+		}
+		mOut.WriteLine("cues: " + (cues.Count == 0 ? "none" : string.Join(", ", cues.ToArray())));
+
 		foreach (GameObject go in EngineHost.AllGameObjects())
 		{
 			TextMesh text = go.GetComponent<TextMesh>();

@@ -138,7 +138,7 @@ public static class LevelKit
 
 		ParticleEffectManager particles = Scenes.Add<ParticleEffectManager>(managers);
 		particles.ParticleAttachObject = Scenes.Obj("ParticlePool", managers);
-		particles.PreloadParticles = new ParticlePreloadData[] { Particle("Explosion", 2), Particle("Struggle", 2) };
+		particles.PreloadParticles = new ParticlePreloadData[] { Particle("Explosion", 2), Particle("Struggle", 2), Particle("InfectionCountdown", 4) };
 
 		AudioSourceCueManager cues = Scenes.Add<AudioSourceCueManager>(Scenes.Obj("AudioSourceCueManager", null));
 		List<AudioClip> cueClips = new List<AudioClip>();
@@ -723,7 +723,8 @@ public static class LevelKit
 
 	/// <summary>
 	/// The infection of a zombie tile: it attacks a neighbour every minTime to maxTime seconds,
-	/// when both are positive, and the survivor it infects becomes a ZombieTile.
+	/// when both are positive, and the survivor it infects becomes a ZombieTile. As an attack
+	/// begins, its countdown effect shows on the zombie, which groans, and the victim calls for help.
 	/// </summary>
 	public static void Infection(GameObject tileObject, float minTime, float maxTime)
 	{
@@ -737,6 +738,7 @@ public static class LevelKit
 		infection.SouthStruggle = Scenes.Clip("zombie_struggle_s", 1f, WrapMode.Loop);
 		infection.WestStruggle = Scenes.Clip("zombie_struggle_w", 1f, WrapMode.Loop);
 		infection.EastStruggle = Scenes.Clip("zombie_struggle_e", 1f, WrapMode.Loop);
+		infection.CountdownParticleEffectName = "InfectionCountdown";
 		infection.CountdownBeginAudioCue = "ZombieGroan";
 	}
 

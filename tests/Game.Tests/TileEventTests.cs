@@ -104,4 +104,20 @@ public class TileEventTests : SceneTest
 		StepUntil(() => !cue.active, 1f);
 		Assert.InRange(Time.time - start, 0.95f, 1.1f);
 	}
+
+	/// <summary>
+	/// show lists the cues playing: the level's music from its start, and the zombie's groan as
+	/// its attack begins.
+	/// </summary>
+	[Fact]
+	public void ShowListsTheMusicAndTheGroanOfAnAttack()
+	{
+		UnityEngine.Random.seed = 3;
+		Play("Campaign_01_01", "seconds 1", "show");
+		Assert.Matches("cues: .*LevelMusic", mOutput.ToString());
+		Tile zombie = Grid.GridTiles[27];
+		StepUntil(() => zombie.ActiveEvent is InfectOtherEvent, 8f);
+		Run("show");
+		Assert.Matches("cues: .*ZombieGroan", mOutput.ToString());
+	}
 }
