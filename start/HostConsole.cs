@@ -220,6 +220,20 @@ public class HostConsole
 			mOut.WriteLine(items);
 		}
 
+		DragLineManager dragLine = UnityEngine.Object.FindObjectOfType(typeof(DragLineManager)) as DragLineManager;
+		if (dragLine != null && dragLine.LineRendererObject.active)
+		{
+			mOut.WriteLine("drag line: shown");
+		}
+		foreach (UnityEngine.Object found in UnityEngine.Object.FindObjectsOfType(typeof(Cursor)))
+		{
+			Cursor cursor = (Cursor)found;
+			if (cursor.MainAttachTile != null)
+			{
+				mOut.WriteLine("cursor " + cursor.name.Replace("(Clone)", "") + " on cell " + cursor.MainAttachTile.GridIndex);
+			}
+		}
+
 		List<string> menus = new List<string>();
 		foreach (KeyValuePair<GameObject, AnimationClip> menu in Menus(GameMenuManager.Singleton))
 		{

@@ -55,6 +55,7 @@ namespace UnityEngine
 		private static List<float> mDestroyTimes = new List<float>();
 		private static List<PendingInput> mNextInput = new List<PendingInput>();
 		private static List<PendingInput> mLaterInput = new List<PendingInput>();
+		private static Collider mMouseOver;
 
 		#region Levels
 		/// <summary>
@@ -167,9 +168,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// One frame: time, input and web replies, Start, FixedUpdate (with physics and the
-		/// WaitForFixedUpdate coroutines) for each fixed step due, Update, coroutines, the engine
-		/// components, LateUpdate, OnGUI, WaitForEndOfFrame coroutines, destroys, then a level load.
+		/// One frame: time, input, web replies and the pointer's messages, Start, FixedUpdate (with
+		/// physics and the WaitForFixedUpdate coroutines) for each fixed step due, Update, coroutines,
+		/// the engine components, LateUpdate, OnGUI, WaitForEndOfFrame coroutines, destroys, then a
+		/// level load.
 		/// </summary>
 		private static void Frame()
 		{
@@ -196,6 +198,7 @@ namespace UnityEngine
 			{
 				request.Answer();
 			}
+			SendMouseEvents();
 
 			RunStarts();
 			float step = Time.fixedDeltaTime;
@@ -234,6 +237,37 @@ namespace UnityEngine
 				op.isDone = true;
 			}
 			Input.EndFrame();
+		}
+
+		/// <summary>
+		/// The pointer's messages to the nearest collider on the main camera's ray through the mouse:
+		/// OnMouseExit to the one it left, OnMouseEnter to the one it came onto, then OnMouseOver to the
+		/// one under it, each frame.
+		/// </summary>
+		private static void SendMouseEvents()
+		{
+			Collider hit = null;
+			RaycastHit info;
+			if (Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out info))
+			{
+				hit = info.collider;
+			}
+			if (hit != mMouseOver)
+			{
+				if (mMouseOver != null)
+				{
+					mMouseOver.gameObject.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
+				}
+				mMouseOver = hit;
+				if (hit != null)
+				{
+					hit.gameObject.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
+				}
+			}
+			if (hit != null)
+			{
+				hit.gameObject.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
+			}
 		}
 
 		/// <summary>
@@ -497,6 +531,7 @@ namespace UnityEngine
 			mDestroyTimes.Clear();
 			mNextInput.Clear();
 			mLaterInput.Clear();
+			mMouseOver = null;
 			mPendingLevelName = null;
 			mPendingLevel = null;
 			mHoldAwake = 0;

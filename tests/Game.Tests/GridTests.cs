@@ -247,4 +247,28 @@ public class GridTests : SceneTest
 		Assert.True(GridManager.Singleton.GameEnd);
 		Assert.Contains("menus: ChapterCompleteMenu", mOutput.ToString());
 	}
+
+	/// <summary>
+	/// In drag mode the line drawn by a drag swap stays while the pointer is on the board and goes
+	/// when the pointer leaves it, as the tile under it gets OnMouseExit.
+	/// </summary>
+	[Fact]
+	public void DragLineGoesWhenThePointerLeavesTheBoard()
+	{
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_01_01", "seconds 3", "button PauseButton", "seconds 1", "button PauseMenu_TileSelect", "button PauseMenu_Resume", "seconds 1");
+		try
+		{
+			Assert.Equal(1, PlayerPrefs.GetInt(GlobalData.UseDragKey));
+			Run("tile 0", "down", "tile 1", "frames 1", "up", "show");
+			Assert.Contains("drag line: shown", mOutput.ToString());
+			mOutput.GetStringBuilder().Clear();
+			Run("mouse 5 5", "frames 1", "show");
+			Assert.DoesNotContain("drag line", mOutput.ToString());
+		}
+		finally
+		{
+			PlayerPrefs.SetInt(GlobalData.UseDragKey, 0);
+		}
+	}
 }
