@@ -139,7 +139,8 @@ public class HostConsole
 	#region Screen view
 	/// <summary>
 	/// Prints what the screen would show: the scene, the grid as rows of tile types, score and
-	/// moves, the item bar, the menus shown, the texts of active TextMeshes and the GUI labels.
+	/// moves, the item bar (each button with its screen point), the drag line and tile cursors
+	/// shown, the menus shown, the cues playing, the texts of active TextMeshes and the GUI labels.
 	/// </summary>
 	private void Show()
 	{
@@ -211,7 +212,8 @@ public class HostConsole
 			string items = player.ItemMenu.gameObject.active ? "items:" : "items (hidden):";
 			for (int i = 0; i < player.ItemMenu.Count; i++)
 			{
-				items += " [" + player.ItemMenu.GetItem(i).gameObject.name.Replace("(Clone)", "") + "]";
+				Vector3 point = player.ItemCamera.WorldToScreenPoint(player.ItemMenu.GetItem(i).transform.position);
+				items += " [" + player.ItemMenu.GetItem(i).gameObject.name.Replace("(Clone)", "") + " " + point.x.ToString("0", CultureInfo.InvariantCulture) + " " + point.y.ToString("0", CultureInfo.InvariantCulture) + "]";
 			}
 			if (player.CurrentItem != null)
 			{

@@ -229,12 +229,14 @@ public static class LevelKit
 	/// </summary>
 	private static PlayerStatus Hud(Camera itemCamera)
 	{
-		// The interface stands out of the cameras' sight: nothing lays it out here, so its
-		// colliders must not catch the rays cast at the board.
+		// The interface stands out of the cameras' sight, so its colliders don't catch the rays
+		// cast at the board; only the item bar is placed where the item camera sees it.
 		GameObject hud = Scenes.Obj("HUD", null, OutOfSight);
 		PlayerStatus player = Scenes.Add<PlayerStatus>(Scenes.Obj("PlayerStatus", null));
 		player.MaxItems = 8;
 		player.ItemCamera = itemCamera;
+		// 19.2 pixels a unit: the bar of eight 1-unit buttons fits beside the screen's edge.
+		itemCamera.orthographicSize = 20f;
 		player.Vignette = Scenes.Obj("Vignette", hud);
 		Scenes.Model(player.Vignette, "ScreenQuad", "Vignette");
 
@@ -243,7 +245,7 @@ public static class LevelKit
 		// The debug skip: it completes the block on screen, as winning it does.
 		Button("SkipButton", hud, player, "SkipButtonPress");
 		player.ItemMenu = Scenes.Add<UIScrollList>(Scenes.Obj("ItemMenu", hud));
-		Scenes.Add<EZScreenPlacement>(player.ItemMenu.gameObject);
+		Scenes.Add<EZScreenPlacement>(player.ItemMenu.gameObject).renderCamera = itemCamera;
 		player.EmptyItemButton = ListButton("EmptyItemButton");
 
 		player.WinMusicCue = "WinMusic";
@@ -260,7 +262,7 @@ public static class LevelKit
 	}
 
 	/// <summary>
-	/// A prefab of an item bar button; its copies stand where it stands.
+	/// A prefab of an item bar button; the bar lays its copies out.
 	/// </summary>
 	private static UIListButton ListButton(string name)
 	{

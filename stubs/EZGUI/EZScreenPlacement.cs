@@ -3,8 +3,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Keeps an object at a screen position relative to the screen's edges. Here it keeps the settings and
-/// the camera; the object is not moved.
+/// Keeps an object at a screen position relative to the screen's edges, as its render camera sees
+/// it: the object is placed when the script starts and when SetCamera is called.
 /// </summary>
 public class EZScreenPlacement : MonoBehaviour
 {
@@ -34,13 +34,19 @@ public class EZScreenPlacement : MonoBehaviour
 	public Camera renderCamera;
 
 	/// <summary>
-	/// Pixels from the chosen edges; z is the distance from the camera.
+	/// Pixels from the chosen edges: x to the right of the left or right edge, y down from the top,
+	/// bottom or centre line; z is the distance from the camera.
 	/// </summary>
 	public Vector3 screenPos = Vector3.zero;
 	public RelativeTo relativeTo = new RelativeTo();
 
+	void Start()
+	{
+		SetCamera();
+	}
+
 	/// <summary>
-	/// Takes the main camera when none is set.
+	/// Takes the main camera when none is set, and places the object.
 	/// </summary>
 	public void SetCamera()
 	{
@@ -48,5 +54,28 @@ public class EZScreenPlacement : MonoBehaviour
 		{
 			renderCamera = Camera.main;
 		}
+		PositionOnScreen();
+	}
+
+	/// <summary>
+	/// Puts the object at <see cref="screenPos"/> as the render camera sees it.
+	/// </summary>
+	public void PositionOnScreen()
+	{
+		if (renderCamera == null)
+		{
+			return;
+		}
+		float x = relativeTo.horizontal == HORIZONTAL_ALIGN.RIGHT ? Screen.width + screenPos.x : screenPos.x;
+		float y = screenPos.y;
+		if (relativeTo.vertical == VERTICAL_ALIGN.BOTTOM)
+		{
+			y += Screen.height;
+		}
+		else if (relativeTo.vertical == VERTICAL_ALIGN.CENTER)
+		{
+			y += Screen.height * 0.5f;
+		}
+		transform.position = renderCamera.ScreenToWorldPoint(new Vector3(x, Screen.height - y, screenPos.z));
 	}
 }

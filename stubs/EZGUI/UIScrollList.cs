@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// An ordered list of controls, kept as children of the list's object. Nothing is laid out or scrolled.
+/// An ordered list of controls, kept as children of the list's object and laid out side by side,
+/// each as wide (horizontal) or high (vertical) as its collider's box, left to right or top to
+/// bottom, the row centred on the list's object. Nothing is scrolled.
 /// </summary>
 public class UIScrollList : MonoBehaviour
 {
@@ -39,6 +41,7 @@ public class UIScrollList : MonoBehaviour
 	{
 		item.transform.parent = transform;
 		mItems.Insert(Mathf.Min(position, mItems.Count), item);
+		LayOut();
 	}
 
 	/// <summary>
@@ -56,6 +59,35 @@ public class UIScrollList : MonoBehaviour
 		{
 			Destroy(item.gameObject);
 		}
+		LayOut();
+	}
+
+	void LayOut()
+	{
+		float length = 0f;
+		foreach (IUIObject item in mItems)
+		{
+			length += Size(item);
+		}
+		float at = -length * 0.5f;
+		foreach (IUIObject item in mItems)
+		{
+			float size = Size(item);
+			at += size * 0.5f;
+			item.transform.localPosition = orientation == ORIENTATION.HORIZONTAL ? new Vector3(at, 0f, 0f) : new Vector3(0f, -at, 0f);
+			at += size * 0.5f;
+		}
+	}
+
+	float Size(IUIObject item)
+	{
+		Collider box = item.gameObject.collider;
+		if (box == null)
+		{
+			return 0f;
+		}
+		Bounds bounds = box.bounds;
+		return orientation == ORIENTATION.HORIZONTAL ? bounds.max.x - bounds.min.x : bounds.max.y - bounds.min.y;
 	}
 
 	public void ClearList(bool destroy)

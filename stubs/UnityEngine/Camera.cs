@@ -69,6 +69,18 @@ namespace UnityEngine
 			return new Ray(transform.position + direction * nearClipPlane, direction);
 		}
 
+		/// <summary>
+		/// The world point at the screen point, z being its distance along the view direction.
+		/// </summary>
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			Vector2 half = HalfExtents;
+			float scale = orthographic ? 1f : position.z;
+			float nx = (position.x / Screen.width) * 2f - 1f;
+			float ny = (position.y / Screen.height) * 2f - 1f;
+			return transform.position + transform.rotation * new Vector3(nx * half.x * scale, ny * half.y * scale, position.z);
+		}
+
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector2 half = HalfExtents;

@@ -90,4 +90,19 @@ public class ItemTests : SceneTest
 		Assert.Equal("CivTile", Grid.GridTiles[8].TileType);
 		Assert.Equal(50, Stats(0).Score);
 	}
+
+	/// <summary>
+	/// A click on a bar button, at the screen point show gives it, readies its item through the
+	/// item camera: the bar gives way to the cancel button, and a tap on the zombie uses the item.
+	/// </summary>
+	[Fact]
+	public void ClickedBarButtonReadiesItsItemForTheNextTap()
+	{
+		Play("Campaign_01_01", "seconds 3", "show");
+		Assert.Contains("[Cure00Button 982 60]", mOutput.ToString());
+		Run("click 982 60", "show");
+		Assert.Contains("items (hidden):", mOutput.ToString());
+		Run("tile 8", "down", "up", "seconds 3");
+		Assert.Equal("CivTile", Grid.GridTiles[8].TileType);
+	}
 }
