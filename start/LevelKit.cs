@@ -141,7 +141,7 @@ public static class LevelKit
 
 		ParticleEffectManager particles = Scenes.Add<ParticleEffectManager>(managers);
 		particles.ParticleAttachObject = Scenes.Obj("ParticlePool", managers);
-		particles.PreloadParticles = new ParticlePreloadData[] { Particle("Explosion", 2), Particle("Struggle", 2) };
+		particles.PreloadParticles = new ParticlePreloadData[] { Particle("Explosion", 2), Particle("Struggle", 2), Particle("InfectionCountdown", 4) };
 
 		AudioSourceCueManager cues = Scenes.Add<AudioSourceCueManager>(Scenes.Obj("AudioSourceCueManager", null));
 		List<AudioClip> cueClips = new List<AudioClip>();
@@ -234,12 +234,14 @@ public static class LevelKit
 	/// </summary>
 	private static PlayerStatus Hud(Camera itemCamera)
 	{
-		// The interface stands out of the cameras' sight: nothing lays it out here, so its
-		// colliders must not catch the rays cast at the board.
+		// The interface stands out of the cameras' sight, so its colliders don't catch the rays
+		// cast at the board; only the item bar is placed where the item camera sees it.
 		GameObject hud = Scenes.Obj("HUD", null, OutOfSight);
 		PlayerStatus player = Scenes.Add<PlayerStatus>(Scenes.Obj("PlayerStatus", null));
 		player.MaxItems = 8;
 		player.ItemCamera = itemCamera;
+		// 19.2 pixels a unit: the bar of eight 1-unit buttons fits beside the screen's edge.
+		itemCamera.orthographicSize = 20f;
 		player.Vignette = Scenes.Obj("Vignette", hud);
 		Scenes.Model(player.Vignette, "ScreenQuad", "Vignette");
 
@@ -248,7 +250,7 @@ public static class LevelKit
 		// The debug skip: it completes the block on screen, as winning it does.
 		Button("SkipButton", hud, player, "SkipButtonPress");
 		player.ItemMenu = Scenes.Add<UIScrollList>(Scenes.Obj("ItemMenu", hud));
-		Scenes.Add<EZScreenPlacement>(player.ItemMenu.gameObject);
+		Scenes.Add<EZScreenPlacement>(player.ItemMenu.gameObject).renderCamera = itemCamera;
 		player.EmptyItemButton = ListButton("EmptyItemButton");
 
 		player.WinMusicCue = "WinMusic";
@@ -265,7 +267,7 @@ public static class LevelKit
 	}
 
 	/// <summary>
-	/// A prefab of an item bar button; its copies stand where it stands.
+	/// A prefab of an item bar button; the bar lays its copies out.
 	/// </summary>
 	private static UIListButton ListButton(string name)
 	{
@@ -728,7 +730,8 @@ public static class LevelKit
 
 	/// <summary>
 	/// The infection of a zombie tile: it attacks a neighbour every minTime to maxTime seconds,
-	/// when both are positive, and the survivor it infects becomes a ZombieTile.
+	/// when both are positive, and the survivor it infects becomes a ZombieTile. As an attack
+	/// begins, its countdown effect shows on the zombie, which groans, and the victim calls for help.
 	/// </summary>
 	public static void Infection(GameObject tileObject, float minTime, float maxTime)
 	{
@@ -742,6 +745,7 @@ public static class LevelKit
 		infection.SouthStruggle = Scenes.Clip("zombie_struggle_s", 1f, WrapMode.Loop);
 		infection.WestStruggle = Scenes.Clip("zombie_struggle_w", 1f, WrapMode.Loop);
 		infection.EastStruggle = Scenes.Clip("zombie_struggle_e", 1f, WrapMode.Loop);
+		infection.CountdownParticleEffectName = "InfectionCountdown";
 		infection.CountdownBeginAudioCue = "ZombieGroan";
 	}
 
