@@ -66,6 +66,6 @@ public static class CampaignLevel
 		holdOut.AchievementId = "invaderPassed";
 
 		ScriptBlocks.Campaign0101(groups);
-		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ChapterComplete, "Campaign_02_05", groups.ToArray());
+		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ChapterComplete, "Campaign_02_05", "completeChapter01", groups.ToArray());
 	}
 }

@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Blocks of Campaign_01_01 that carry the game's level scripts, each filled as its code reads it:
-/// an invader whose passing shows the narrator's text, changes the new tiles' weights and the next
-/// transition; an invader after which the block is judged by its zombies; a board whose survivors
+/// an invader whose passing shows the narrator's text, changes the new tiles' weights and turns
+/// the next transition to a detour block, whose completion is an achievement; an invader after which the block is judged by its zombies; a board whose survivors
 /// fall into its empty cells; grid actions after player actions; a forced infection; callbacks on
 /// surrounds, rewards, crates, chests and items; and a block that takes the crates carried into it.
 /// </summary>
@@ -25,7 +25,7 @@ public static class ScriptBlocks
 
 	/// <summary>
 	/// No scientist on the board: when the invader has passed, the narrator speaks, every new tile
-	/// is a scientist and the next transition goes back to Block01 (the returned script's
+	/// is a scientist and the next transition leads to DetourBlock (the returned script's
 	/// OriginalGroup is the one it replaces).
 	/// </summary>
 	private static TransitionChangeScript NarratorBlock(List<CameraTransitionGroup> groups)
@@ -48,10 +48,27 @@ public static class ScriptBlocks
 		weights.ChangeOnInvaderFinish = true;
 
 		TransitionChangeScript transition = Scenes.Add<TransitionChangeScript>(block.gameObject);
-		transition.SwapGroup = LevelKit.Group("NarratorBlockDetour", block.GetComponent<CameraTransitionObject>(),
-			groups[0].Transitions[0]);
+		transition.SwapGroup = LevelKit.Group("DetourTransition", block.GetComponent<CameraTransitionObject>(),
+			DetourBlock().GetComponent<CameraTransitionObject>());
 		transition.ChangeOnInvaderFinish = true;
 		return transition;
+	}
+
+	/// <summary>
+	/// The block only NarratorBlock's changed transition leads to, left of the level's first:
+	/// completing it unlocks an achievement.
+	/// </summary>
+	private static CampaignBlock DetourBlock()
+	{
+		CampaignBlock block = LevelKit.Block("DetourBlock", -1, LevelKit.Blueprint(
+			"SCLPCS",
+			"PZSCLP",
+			"CSLPSC",
+			"LPCZCL",
+			"SLPCSC",
+			"CCSLPS"));
+		Scenes.Add<Campaign0105_Block06>(block.gameObject).AchievementId = "detourCleared";
+		return block;
 	}
 
 	/// <summary>
@@ -191,8 +208,8 @@ public static class ScriptBlocks
 	/// <summary>
 	/// The crates carried into this block are taken a second after it starts. A sign shows while
 	/// the camera moves in, another from half a second into the move, a third once it has stopped,
-	/// when the civilian of cell 13 also dies. Completing the block unlocks the campaign
-	/// achievement. TileSmashEnterScript is filled, though its code reads none of its fields.
+	/// when the civilian of cell 13 also dies. TileSmashEnterScript is filled, though its code reads
+	/// none of its fields.
 	/// </summary>
 	private static void ClearBlock(List<CameraTransitionGroup> groups)
 	{
@@ -204,7 +221,6 @@ public static class ScriptBlocks
 			"PCLZSL",
 			"LSCCPC"));
 		Scenes.Add<ClearRewardsBlockScript>(block.gameObject);
-		Scenes.Add<Campaign0105_Block06>(block.gameObject).AchievementId = "completeCampaign";
 
 		BlockTransitionScript transition = Scenes.Add<BlockTransitionScript>(block.gameObject);
 		transition.TransitionObjects = new GameObject[] { LevelKit.Sign(block, "MovingSign", "On the way", true) };
