@@ -4,9 +4,10 @@ using UnityEngine;
 /// <summary>
 /// Blocks of Campaign_01_01 that carry the game's level scripts, each filled as its code reads it:
 /// an invader whose passing shows the narrator's text, changes the new tiles' weights and turns
-/// the next transition to a detour block, whose completion is an achievement; an invader after which the block is judged by its zombies; a board whose survivors
-/// fall into its empty cells; grid actions after player actions; a forced infection; callbacks on
-/// surrounds, rewards, crates, chests and items; and a block that takes the crates carried into it.
+/// the next transition to a detour block, whose completion is an achievement; an invader after
+/// which the block is judged by its zombies; a board whose survivors fall into its empty cells;
+/// grid actions after player actions; a forced infection; callbacks on surrounds, rewards,
+/// crates, chests and items; and a block that takes the crates carried into it.
 /// </summary>
 public static class ScriptBlocks
 {
