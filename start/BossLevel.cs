@@ -82,13 +82,13 @@ public static class BossLevel
 		groups.Add(trexGroup);
 		ReturnBlocks(groups);
 		InvaderScriptBlocks.Campaign0205(groups);
-		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ActComplete, "TownHallSurvival", groups.ToArray());
+		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ActComplete, "TownHallSurvival", "completeCampaign", groups.ToArray());
 	}
 
 	/// <summary>
-	/// The gorilla comes back, lighter (200 health: two sniper shots, no ground pound), in three blocks: standing in
-	/// the middle from the start, standing in the corner, and brought in by the camera move's
-	/// timeline, which also unlocks an achievement. When it falls each block's script sends the
+	/// The gorilla comes back, lighter (200 health: two sniper shots, no ground pound), in three
+	/// blocks: standing in the middle from the start, standing in the corner, and brought in by the
+	/// camera move's timeline, which also unlocks an achievement. When it falls each block's script sends the
 	/// block's invader and clears its cells; the first block unlocks an achievement when won.
 	/// </summary>
 	private static void ReturnBlocks(List<CameraTransitionGroup> groups)

@@ -139,7 +139,8 @@ public class HostConsole
 	#region Screen view
 	/// <summary>
 	/// Prints what the screen would show: the scene, the grid as rows of tile types, score and
-	/// moves, the item bar, the menus shown, the texts of active TextMeshes and the GUI labels.
+	/// moves, the item bar (each button with its screen point), the drag line and tile cursors
+	/// shown, the menus shown, the cues playing, the texts of active TextMeshes and the GUI labels.
 	/// </summary>
 	private void Show()
 	{
@@ -150,6 +151,13 @@ public class HostConsole
 		{
 			ShowLevel(gridManager);
 		}
+
+		List<string> cues = new List<string>();
+		foreach (UnityEngine.Object found in UnityEngine.Object.FindObjectsOfType(typeof(AudioSourceCue)))
+		{
+			cues.Add(((AudioSourceCue)found).CueName);
+		}
+		mOut.WriteLine("cues: " + (cues.Count == 0 ? "none" : string.Join(", ", cues.ToArray())));
 
 		foreach (GameObject go in EngineHost.AllGameObjects())
 		{
@@ -204,13 +212,28 @@ public class HostConsole
 			string items = player.ItemMenu.gameObject.active ? "items:" : "items (hidden):";
 			for (int i = 0; i < player.ItemMenu.Count; i++)
 			{
-				items += " [" + player.ItemMenu.GetItem(i).gameObject.name.Replace("(Clone)", "") + "]";
+				Vector3 point = player.ItemCamera.WorldToScreenPoint(player.ItemMenu.GetItem(i).transform.position);
+				items += " [" + player.ItemMenu.GetItem(i).gameObject.name.Replace("(Clone)", "") + " " + point.x.ToString("0", CultureInfo.InvariantCulture) + " " + point.y.ToString("0", CultureInfo.InvariantCulture) + "]";
 			}
 			if (player.CurrentItem != null)
 			{
 				items += "  ready: " + player.CurrentItem.ItemType;
 			}
 			mOut.WriteLine(items);
+		}
+
+		DragLineManager dragLine = UnityEngine.Object.FindObjectOfType(typeof(DragLineManager)) as DragLineManager;
+		if (dragLine != null && dragLine.LineRendererObject.active)
+		{
+			mOut.WriteLine("drag line: shown");
+		}
+		foreach (UnityEngine.Object found in UnityEngine.Object.FindObjectsOfType(typeof(Cursor)))
+		{
+			Cursor cursor = (Cursor)found;
+			if (cursor.MainAttachTile != null)
+			{
+				mOut.WriteLine("cursor " + cursor.name.Replace("(Clone)", "") + " on cell " + cursor.MainAttachTile.GridIndex);
+			}
 		}
 
 		List<string> menus = new List<string>();

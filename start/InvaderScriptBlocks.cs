@@ -5,7 +5,7 @@ using UnityEngine;
 /// Campaign_02_05's blocks of capture cells: hidden cells (InvisibleWildcard) that survivors take
 /// when they stand on every side of them. Each starts beside a zombie, which the player surrounds
 /// to free it; the block scripts then act on the capture (gates, reinforcements, a fountain,
-/// paths, snipers, a generator). Props are markers whose text the screen lists while they are
+/// paths, snipers, a generator). Props are signs whose text the screen lists while they are
 /// active.
 /// </summary>
 public static class InvaderScriptBlocks
@@ -78,7 +78,7 @@ public static class InvaderScriptBlocks
 			"PCLSPL",
 			"LSCPSC");
 		InvadingObject gate = BossLevel.Invader(block, "GateInvader", "gate_open");
-		gate.LinkedGameObjects = new GameObject[] { LevelKit.Marker(block.gameObject, "GateClosed") };
+		gate.LinkedGameObjects = new GameObject[] { LevelKit.Sign(block, "GateClosed", "GateClosed", false) };
 		SurroundInvaderActivate activate = Scenes.Add<SurroundInvaderActivate>(block.gameObject);
 		activate.Invaders = new InvadingObject[] { gate };
 		activate.CaptureIndexes = new int[] { 8 };
@@ -111,7 +111,7 @@ public static class InvaderScriptBlocks
 		InvadingObject reinforcements = BossLevel.Invader(block, "Reinforcements", "reinforcements_arrive");
 		InvaderLinkObject arrived = Scenes.Data(new InvaderLinkObject());
 		arrived.AnimationFrameNumber = 30;
-		arrived.LinkedEnableObjects = new GameObject[] { LevelKit.Marker(block.gameObject, "ReinforcementsArrived") };
+		arrived.LinkedEnableObjects = new GameObject[] { LevelKit.Sign(block, "ReinforcementsArrived", "ReinforcementsArrived", false) };
 		reinforcements.InvaderLinkObjects = new InvaderLinkObject[] { arrived };
 
 		BalanceColumnsScript balance = Scenes.Add<BalanceColumnsScript>(block.gameObject);
@@ -150,7 +150,7 @@ public static class InvaderScriptBlocks
 		block.Blueprint.OffmapInfectors.Add(LevelKit.OffmapZombie(12, west));
 		block.Blueprint.OffmapInfectors.Add(LevelKit.OffmapZombie(17, east));
 
-		GameObject fountainObject = LevelKit.Marker(block.gameObject, "Fountain");
+		GameObject fountainObject = LevelKit.Sign(block, "Fountain", "Fountain", false);
 		fountainObject.transform.localPosition = west;
 		Scenes.Add<CapsuleCollider>(fountainObject).radius = 1f;
 		FountainKillScript fountain = Scenes.Add<FountainKillScript>(fountainObject);
@@ -202,14 +202,14 @@ public static class InvaderScriptBlocks
 		cops.CaptureIndex = 0;
 		cops.CaptureType = "CopTile";
 		cops.CaptureIndexParticle = "Struggle";
-		cops.ParticleAttachObject = LevelKit.Marker(block.gameObject, "CopsHold0");
+		cops.ParticleAttachObject = LevelKit.Sign(block, "CopsHold0", "CopsHold0", false);
 		CaptureData road = Scenes.Data(new CaptureData());
 		road.CaptureIndex = 14;
-		road.ParticleAttachObject = LevelKit.Marker(block.gameObject, "RoadHeld14");
+		road.ParticleAttachObject = LevelKit.Sign(block, "RoadHeld14", "RoadHeld14", false);
 		multi.CaptureDataSet = new CaptureData[] { cops, road };
-		multi.CaptureLinkObjects = new CaptureLinkObject[] { LevelKit.CaptureLink(block.gameObject, 0) };
-		multi.DisableWithCaptureObjects = new GameObject[] { LevelKit.Marker(block.gameObject, "Roadblock") };
-		multi.EnableWithCaptureObjects = new GameObject[] { LevelKit.Marker(block.gameObject, "RoadOpen") };
+		multi.CaptureLinkObjects = new CaptureLinkObject[] { LevelKit.CaptureLink(block, 0) };
+		multi.DisableWithCaptureObjects = new GameObject[] { LevelKit.Sign(block, "Roadblock", "Roadblock", false) };
+		multi.EnableWithCaptureObjects = new GameObject[] { LevelKit.Sign(block, "RoadOpen", "RoadOpen", false) };
 		multi.AllCaptureDelay = 1f;
 		return paths;
 	}
@@ -242,9 +242,9 @@ public static class InvaderScriptBlocks
 		block.Blueprint.VictoryCondition = VictoryConditionEnum.Scripted;
 		SniperBlockScript snipers = Scenes.Add<SniperBlockScript>(block.gameObject);
 		snipers.CaptureIndexes = new int[] { 14 };
-		snipers.CaptureLinkObjects = new CaptureLinkObject[] { LevelKit.CaptureLink(block.gameObject, 14) };
-		snipers.DisableWithCaptureObjects = new GameObject[] { LevelKit.Marker(block.gameObject, "SnipersHidden") };
-		snipers.EnableWithCapbureObjects = new GameObject[] { LevelKit.Marker(block.gameObject, "SnipersOut") };
+		snipers.CaptureLinkObjects = new CaptureLinkObject[] { LevelKit.CaptureLink(block, 14) };
+		snipers.DisableWithCaptureObjects = new GameObject[] { LevelKit.Sign(block, "SnipersHidden", "SnipersHidden", false) };
+		snipers.EnableWithCapbureObjects = new GameObject[] { LevelKit.Sign(block, "SnipersOut", "SnipersOut", false) };
 
 		SniperCureScript cure = Scenes.Add<SniperCureScript>(block.gameObject);
 		cure.GridIndex = 33;
@@ -252,7 +252,7 @@ public static class InvaderScriptBlocks
 		cure.ZombieScaleStart = new Vector3(0.5f, 0.5f, 0.5f);
 		cure.ZombieScaleEnd = Vector3.one;
 		cure.ZombieScaleDelay = 0.2f;
-		cure.EnableAfterTransitionObjects = new GameObject[] { LevelKit.Marker(block.gameObject, "CureLost") };
+		cure.EnableAfterTransitionObjects = new GameObject[] { LevelKit.Sign(block, "CureLost", "CureLost", false) };
 		cure.CompleteDelay = 1f;
 		cure.AchievementId = "sniperCure";
 	}
@@ -280,9 +280,9 @@ public static class InvaderScriptBlocks
 		cops.SurroundType = "CopTile";
 		cops.ParticleEffect = "Explosion";
 		generator.SurroundComboData = new SurroundParticleCombo[] { civilians, cops };
-		generator.CaptureLinkObjects = new CaptureLinkObject[] { LevelKit.CaptureLink(block.gameObject, 0), LevelKit.CaptureLink(block.gameObject, 5) };
-		generator.DisableWithCaptureObjects = new GameObject[] { LevelKit.Marker(block.gameObject, "GeneratorOff") };
-		generator.EnableWithCaptureObjects = new GameObject[] { LevelKit.Marker(block.gameObject, "GeneratorOn") };
+		generator.CaptureLinkObjects = new CaptureLinkObject[] { LevelKit.CaptureLink(block, 0), LevelKit.CaptureLink(block, 5) };
+		generator.DisableWithCaptureObjects = new GameObject[] { LevelKit.Sign(block, "GeneratorOff", "GeneratorOff", false) };
+		generator.EnableWithCaptureObjects = new GameObject[] { LevelKit.Sign(block, "GeneratorOn", "GeneratorOn", false) };
 		generator.AllCaptureDelay = 1f;
 	}
 }

@@ -194,6 +194,23 @@ public class GridTests : SceneTest
 	}
 
 	/// <summary>
+	/// Attacks under way when the level is lost land on a board that stands still.
+	/// </summary>
+	[Fact]
+	public void LostBoardTakesNoMoreInfections()
+	{
+		UnityEngine.Random.seed = 2;
+		Play("Campaign_01_01", "seconds 3");
+		while (!GridManager.Singleton.GameEnd)
+		{
+			Run("frames 1");
+		}
+		string[] lost = Array.ConvertAll(Grid.GridTiles, t => t.TileType);
+		Run("seconds 20");
+		Assert.Equal(lost, Array.ConvertAll(Grid.GridTiles, t => t.TileType));
+	}
+
+	/// <summary>
 	/// The block is won when no zombie is left, not before; the level goes on to its next block.
 	/// </summary>
 	[Fact]
@@ -246,5 +263,46 @@ public class GridTests : SceneTest
 		Run("seconds 3", "show");
 		Assert.True(GridManager.Singleton.GameEnd);
 		Assert.Contains("menus: ChapterCompleteMenu", mOutput.ToString());
+	}
+
+	/// <summary>
+	/// In drag mode the line drawn by a drag swap stays while the pointer is on the board and goes
+	/// when the pointer leaves it, as the tile under it gets OnMouseExit.
+	/// </summary>
+	[Fact]
+	public void DragLineGoesWhenThePointerLeavesTheBoard()
+	{
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_01_01", "seconds 3", "button PauseButton", "seconds 1", "button PauseMenu_TileSelect", "button PauseMenu_Resume", "seconds 1");
+		try
+		{
+			Assert.Equal(1, PlayerPrefs.GetInt(GlobalData.UseDragKey));
+			Run("tile 0", "down", "tile 1", "frames 1", "up", "show");
+			Assert.Contains("drag line: shown", mOutput.ToString());
+			mOutput.GetStringBuilder().Clear();
+			Run("mouse 5 5", "frames 1", "show");
+			Assert.DoesNotContain("drag line", mOutput.ToString());
+		}
+		finally
+		{
+			PlayerPrefs.SetInt(GlobalData.UseDragKey, 0);
+		}
+	}
+
+	/// <summary>
+	/// BalanceBlock, a later block with an empty bottom row: half a second into it, its survivors
+	/// start falling into the empty cells, one a drop, until the empty cells make the top row.
+	/// </summary>
+	[Fact]
+	public void SurvivorsFallIntoTheEmptyCellsOfALaterBlock()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		SkipTo("BalanceBlock");
+		Run("seconds 5");
+		for (int i = 0; i < 6; i++)
+		{
+			Assert.Equal("InvisibleWildcard", Grid.GridTiles[i].TileType);
+			Assert.NotEqual("InvisibleWildcard", Grid.GridTiles[30 + i].TileType);
+		}
 	}
 }
