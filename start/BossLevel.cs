@@ -75,6 +75,7 @@ public static class BossLevel
 		List<CameraTransitionGroup> groups = new List<CameraTransitionGroup>();
 		groups.Add(LevelKit.Group("BossTransition01", null, gorillaStop));
 		groups.Add(trexGroup);
+		ObjectBlocks.Campaign0205(groups);
 		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ActComplete, "TownHallSurvival", groups.ToArray());
 	}
 

@@ -222,6 +222,53 @@ public class HostConsole
 			}
 		}
 		mOut.WriteLine("menus: " + (menus.Count == 0 ? "none" : string.Join(", ", menus.ToArray())));
+		ShowObjects(gridManager.CurrentBlock);
+	}
+
+	/// <summary>
+	/// What is drawn of the block on screen besides its tiles: each shown object of the block with
+	/// its material and mesh (whether its clip plays, how far it is turned), then the particle
+	/// effects playing and what they are on, and the off-map attackers with their health.
+	/// </summary>
+	private void ShowObjects(CampaignBlock block)
+	{
+		List<string> effects = new List<string>();
+		foreach (GameObject go in EngineHost.AllGameObjects())
+		{
+			ParticleEffect effect = go.GetComponent<ParticleEffect>();
+			if (go.active && effect != null && go.transform.parent != null)
+			{
+				effects.Add(go.name.Replace("(Clone)", "") + " on " + go.transform.parent.name.Replace("(Clone)", ""));
+			}
+			MeshFilter mesh = go.GetComponent<MeshFilter>();
+			if (block == null || !go.active || mesh == null || go.renderer == null || go.transform.parent == null || !go.transform.IsChildOf(block.transform))
+			{
+				continue;
+			}
+			string line = "object " + go.name.Replace("(Clone)", "") + ": " + go.renderer.sharedMaterial.name + ", " + mesh.mesh.name;
+			if (go.animation != null && go.animation.isPlaying)
+			{
+				line += ", playing";
+			}
+			if (go.transform.localEulerAngles != Vector3.zero)
+			{
+				line += ", turned " + go.transform.localEulerAngles.y.ToString("0", CultureInfo.InvariantCulture);
+			}
+			mOut.WriteLine(line);
+		}
+		if (effects.Count > 0)
+		{
+			mOut.WriteLine("effects: " + string.Join(", ", effects.ToArray()));
+		}
+		if (block != null && block.GameGrid != null && block.GameGrid.OffmapAttackers.Count > 0)
+		{
+			List<string> attackers = new List<string>();
+			foreach (Tile attacker in block.GameGrid.OffmapAttackers)
+			{
+				attackers.Add(attacker.TileType + " " + attacker.CurrentHealth);
+			}
+			mOut.WriteLine("off-map: " + string.Join(", ", attackers.ToArray()));
+		}
 	}
 
 	/// <summary>

@@ -870,4 +870,96 @@ public static class LevelKit
 		damage.DamageType = damageType;
 	}
 	#endregion
+
+	#region Objects
+	/// <summary>
+	/// A prop: an object with a model, under parent at its local position.
+	/// </summary>
+	public static GameObject Prop(string name, GameObject parent, Vector3 localPosition, string material)
+	{
+		GameObject prop = Scenes.Obj(name, parent, localPosition);
+		Scenes.Model(prop, name + "Mesh", material);
+		return prop;
+	}
+
+	/// <summary>
+	/// A prop that carries a text, as a sign does.
+	/// </summary>
+	public static GameObject Sign(string name, GameObject parent, Vector3 localPosition, string text)
+	{
+		GameObject sign = Prop(name, parent, localPosition, "Sign");
+		Scenes.Add<TextMesh>(sign).text = text;
+		return sign;
+	}
+
+	/// <summary>
+	/// A step of the object's cinematic control: at delay seconds into the named timeline it does
+	/// the action (the clip, method or cue named by data).
+	/// </summary>
+	public static CinematicControl Cinematic(GameObject go, string timeline, float delay, CinematicControlType type, string data)
+	{
+		CinematicControl control = go.GetComponent<CinematicControl>();
+		if (control == null)
+		{
+			control = Scenes.Add<CinematicControl>(go);
+		}
+		CinematicControlData step = Scenes.Data(new CinematicControlData());
+		step.TimelineName = timeline;
+		step.ControlDelay = delay;
+		step.ControlType = type;
+		step.DataString = data;
+		List<CinematicControlData> steps = new List<CinematicControlData>(control.ControlData);
+		steps.Add(step);
+		control.ControlData = steps.ToArray();
+		return control;
+	}
+
+	/// <summary>
+	/// The timeline on the object, named after it, that runs the controls.
+	/// </summary>
+	public static CinematicTimelineObject Timeline(GameObject go, params CinematicControl[] controls)
+	{
+		CinematicTimelineObject timeline = Scenes.Add<CinematicTimelineObject>(go);
+		timeline.Controls = controls;
+		return timeline;
+	}
+
+	/// <summary>
+	/// A block object prefab the block object manager pools, for what asks for it by name.
+	/// </summary>
+	public static void PoolBlockObject(GameObject prefab)
+	{
+		BlockObjectManager manager = Object.FindObjectOfType(typeof(BlockObjectManager)) as BlockObjectManager;
+		List<GameObject> prefabs = new List<GameObject>(manager.PreloadBlockObjects);
+		prefabs.Add(prefab);
+		manager.PreloadBlockObjects = prefabs.ToArray();
+	}
+
+	/// <summary>
+	/// A grid action of that name, which turns a cell into a tile of the type, registered with the
+	/// blueprint manager.
+	/// </summary>
+	public static GridActionObject GridAction(string name, string tileType)
+	{
+		GameObject actionObject = EngineHost.CreatePrefab(name);
+		GridActionObject action = Scenes.Add<GridActionObject>(actionObject);
+		action.TileType = tileType;
+		BlueprintManager manager = Object.FindObjectOfType(typeof(BlueprintManager)) as BlueprintManager;
+		List<GameObject> actions = new List<GameObject>(manager.GridActionObjects);
+		actions.Add(actionObject);
+		manager.GridActionObjects = actions.ToArray();
+		return action;
+	}
+
+	/// <summary>
+	/// A particle effect the effect manager pools.
+	/// </summary>
+	public static void PoolParticle(string name, int count)
+	{
+		ParticleEffectManager manager = Object.FindObjectOfType(typeof(ParticleEffectManager)) as ParticleEffectManager;
+		List<ParticlePreloadData> particles = new List<ParticlePreloadData>(manager.PreloadParticles);
+		particles.Add(Particle(name, count));
+		manager.PreloadParticles = particles.ToArray();
+	}
+	#endregion
 }

@@ -91,6 +91,21 @@ namespace UnityEngine
 			}
 			return current;
 		}
+
+		/// <summary>
+		/// Whether this is the parent or this transform itself, or lies below it.
+		/// </summary>
+		public bool IsChildOf(Transform parent)
+		{
+			for (Transform t = this; (object)t != null; t = t.mParent)
+			{
+				if ((object)t == (object)parent)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
 		#endregion
 
 		#region Local values
