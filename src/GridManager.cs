@@ -429,6 +429,13 @@ public partial class GridManager : MonoBehaviour {
                 continue;
             }
 
+            // A block laid out for other camera locations is not picked for this one.
+            SurvivalBlockRestrictions restrictions = SkirmishBlocks[i].Block.GetComponent<SurvivalBlockRestrictions>();
+            if (restrictions != null && !restrictions.CheckCameraLocation(mCurrentTransitionGroup))
+            {
+                continue;
+            }
+
             indexes[numIndexes++] = i;
         }
 

@@ -7,7 +7,8 @@ using UnityEngine;
 /// ring every ten player actions; when it falls, the block script sends the block's invader and
 /// clears its cells. The second block spawns the T-Rex half a second into its camera move (its
 /// transition's timeline calls the Campaign_02_05 script): it infects every three or four
-/// actions, slams pillars down at 300 health and dies through its death-invader event.
+/// actions, slams pillars down at 300 health and dies through its death-invader event. The third
+/// holds the wizard gorilla and two wizard zombies under their shields; the gorilla dies there.
 /// </summary>
 public static class BossLevel
 {
@@ -30,7 +31,11 @@ public static class BossLevel
 		tiles.Add(body);
 		tiles.Add(GorillaTile());
 		tiles.Add(TRexTile());
+		tiles.Add(WizardGorillaTile());
+		tiles.Add(WizardZombieTile());
 		LevelKit.Common(tiles);
+		LevelKit.PoolParticle("WizardShield", 3);
+		LevelKit.PoolParticle("WizardGlow", 1);
 
 		// B the gorilla and I its body cells; the T-Rex takes cells 14, 15, 20 and 21 when it comes.
 		CampaignBlock gorillaBlock = LevelKit.Block("GorillaBlock", 0, LevelKit.Blueprint(
@@ -77,6 +82,7 @@ public static class BossLevel
 		List<CameraTransitionGroup> groups = new List<CameraTransitionGroup>();
 		groups.Add(LevelKit.Group("BossTransition01", null, gorillaStop));
 		groups.Add(trexGroup);
+		WizardBlock(groups);
 		ObjectBlocks.Campaign0205(groups);
 		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ActComplete, "TownHallSurvival", "completeCampaign", groups.ToArray());
 	}
@@ -93,6 +99,8 @@ public static class BossLevel
 		invader.StartActivated = false;
 		invader.InvaderType = "Invader";
 		invader.ApplyBlastForce = false;
+		// Half a second in, it crashes through cells 6, 7, 12 and 13 on its way out.
+		LevelKit.Sweep(invader, new Vector3(2f, 0f, 1f), new Vector3(2f, 1f, 2f), 15);
 		block.ManualAddBlockObjects = LevelKit.Append(block.ManualAddBlockObjects, invader);
 		return invader;
 	}
@@ -201,6 +209,133 @@ public static class BossLevel
 		TRex_IdleBreathing breathing = Scenes.Add<TRex_IdleBreathing>(tileObject);
 		breathing.BreathingCues = new string[] { "TRexBreath" };
 		breathing.BreathingDelay = 2f;
+		return tileObject;
+	}
+
+	/// <summary>
+	/// The wizard gorilla's block: its anchor in cell 14 with its body in cells 8, 9 and 15, wizard
+	/// zombies in cells 22 and 27. The block's items are enough to bring the gorilla down.
+	/// </summary>
+	private static void WizardBlock(List<CameraTransitionGroup> groups)
+	{
+		BlockBlueprint blueprint = LevelKit.Blueprint(
+			"CSPLSC",
+			"LPIICL",
+			"SC.ILS",
+			"CLCS.P",
+			"PCL.CL",
+			"LSCPSC");
+		blueprint.InitialTiles[14].TileType = "GorillaZombieTile02";
+		blueprint.InitialTiles[22].TileType = "WizardZombieTile";
+		blueprint.InitialTiles[27].TileType = "WizardZombieTile";
+		CampaignBlock block = LevelKit.NextBlock(groups, "WizardBlock", blueprint);
+		Scenes.Add<AddItemScript>(block.gameObject).AddItems = new string[] { "Sniper00", "SupplyDrop00", "Flare00" };
+	}
+
+	/// <summary>
+	/// A shield against the damage types, halving them, whose effect is the named particle: the
+	/// armour picked each time the tile is used, its particle left to the tile's wizard script.
+	/// </summary>
+	private static void Shield(GameObject tileObject, string particle, params string[] damageTypes)
+	{
+		Scenes.Add<TileArmor>(tileObject);
+		ArmorData half = Scenes.Data(new ArmorData());
+		half.DamageTypes = damageTypes;
+		half.DamageMult = 0.5f;
+		ArmorParticleData shield = Scenes.Data(new ArmorParticleData());
+		shield.ArmorData = new ArmorData[] { half };
+		shield.ParticleName = particle;
+		TileArmorDamageRandomizer armor = Scenes.Add<TileArmorDamageRandomizer>(tileObject);
+		armor.ParticleManaged = true;
+		armor.ArmorParticleDataSet = new ArmorParticleData[] { shield };
+	}
+
+	private static WizardDamageTime DropTime(float seconds, params string[] damageTypes)
+	{
+		WizardDamageTime drop = Scenes.Data(new WizardDamageTime());
+		drop.DamageTypes = damageTypes;
+		drop.DropShieldTime = seconds;
+		return drop;
+	}
+
+	/// <summary>
+	/// The wizard gorilla: a 2x2 boss of 300 health that dies (its death clip plays and its body
+	/// cells go with it). Surrounds and lightning do it half harm through its shield, which it
+	/// casts two to four seconds after it comes and after each use, and which a grenade's hit
+	/// drops for a second.
+	/// </summary>
+	private static GameObject WizardGorillaTile()
+	{
+		GameObject tileObject = BossTile<BossZombieTile01_InfectOtherEvent>("GorillaZombieTile02", "wizard_gorilla", 300f);
+		LevelKit.Death(tileObject, "wizard_gorilla");
+		BossZombieTile01 boss = Scenes.Add<BossZombieTile01>(tileObject);
+		boss.BossTileOffsets = Offsets(mBodyOffsets);
+		boss.AttackTileOffsets = Offsets(mRingOffsets);
+		boss.DefaultIdle = tileObject.GetComponent<Tile>().IdleAnimationClips[0];
+		boss.InfectNorthEventName = "InfectNorth";
+		boss.InfectSouthEventName = "InfectSouth";
+		boss.InfectWestEventName = "InfectWest";
+		boss.InfectEastEventName = "InfectEast";
+		boss.PreventDeath = false;
+
+		Shield(tileObject, "WizardShield", "SurvivorSurround", "Lightning");
+		GorillaWizardComponent wizard = Scenes.Add<GorillaWizardComponent>(tileObject);
+		wizard.ParticleDropTimes = new WizardDamageTime[] { DropTime(1f, "Grenade") };
+		wizard.ShildCastCue = "Thunder";
+		wizard.ShieldCastClip = Scenes.Clip("wizard_gorilla_cast", 1f);
+		wizard.ShieldCastMin = 2f;
+		wizard.ShieldCastMax = 4f;
+
+		// Its body cells take a touch for it: an item aimed there stands on the cell touched.
+		for (int i = 0; i < mBodyOffsets.Length; i += 2)
+		{
+			GameObject part = Scenes.Obj("BodyPart" + i / 2, tileObject, new Vector3(mBodyOffsets[i], 0.6f, -mBodyOffsets[i + 1]));
+			Scenes.Box(part, new Vector3(0.9f, 0.2f, 0.9f));
+			TouchControl touch = Scenes.Add<TouchControl>(part);
+			touch.Tile = tileObject.GetComponent<Tile>();
+			touch.ItemUseOffset = true;
+			TouchControlOffset offset = Scenes.Add<TouchControlOffset>(part);
+			offset.XOffset = mBodyOffsets[i];
+			offset.YOffset = mBodyOffsets[i + 1];
+		}
+		return tileObject;
+	}
+
+	/// <summary>
+	/// A wizard zombie: a zombie of 100 health that infects as the others do, under a shield
+	/// against surrounds that it casts two to four seconds after it comes; a lightning strike on
+	/// it drops the shield half a second later. The pointer on it lights the tip of its staff.
+	/// </summary>
+	private static GameObject WizardZombieTile()
+	{
+		GameObject tileObject = LevelKit.ZombieBase("WizardZombieTile");
+		LevelKit.Death(tileObject, "wizard");
+		tileObject.GetComponent<Tile>().Blueprint.DamageWhenSurrounded = true;
+		LevelKit.Infection(tileObject, 4f, 6f);
+		LevelKit.Event<InfectOtherEvent>(tileObject, "Attack", Scenes.Clip("wizard_attack", 0.5f)).InfectDirection = InfectDirection.All;
+		LevelKit.Event<DamageEvent>(tileObject, "Hit", Scenes.Clip("wizard_hit", 0.3f));
+		LevelKit.Cornered(tileObject, "wizard");
+
+		Shield(tileObject, "WizardShield", "SurvivorSurround");
+		WizardZombieTile wizard = Scenes.Add<WizardZombieTile>(tileObject);
+		wizard.ParticleDropTimes = new WizardDamageTime[] { DropTime(0.5f, "Lightning") };
+		wizard.NoShieldIdles = tileObject.GetComponent<Tile>().IdleAnimationClips;
+		wizard.ShieldIdles = new AnimationClip[] { Scenes.Clip("wizard_idle_shielded", 2f, WrapMode.Loop) };
+		tileObject.animation.AddClip(wizard.ShieldIdles[0], wizard.ShieldIdles[0].name);
+		wizard.ShieldCastCue = "Thunder";
+		wizard.ShieldCastClip = Scenes.Clip("wizard_cast", 1f);
+		tileObject.animation.AddClip(wizard.ShieldCastClip, wizard.ShieldCastClip.name);
+		wizard.ShieldCastMin = 2f;
+		wizard.ShieldCastMax = 4f;
+
+		GameObject staff = Scenes.Obj("Staff", Scenes.Obj("WizardModel", tileObject));
+		SkeletonAttachData tip = Scenes.Add<SkeletonAttachData>(tileObject);
+		tip.OffsetBoneName = staff.name;
+		tip.OffsetData = new Vector3(0f, 0.5f, 0f);
+		TouchControl touch = tileObject.GetComponent<TouchControl>();
+		touch.ParticleEffect = "WizardGlow";
+		touch.MeshTransform = staff.transform.parent;
+		touch.AttachData = tip;
 		return tileObject;
 	}
 }

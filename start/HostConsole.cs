@@ -226,9 +226,10 @@ public class HostConsole
 	}
 
 	/// <summary>
-	/// What is drawn of the block on screen besides its tiles: each shown object of the block with
-	/// its material and mesh (whether its clip plays, how far it is turned), then the particle
-	/// effects playing and what they are on, and the off-map attackers with their health.
+	/// What is drawn of the block on screen besides its tiles: each shown object of the block or
+	/// spawned on its grid with its material and mesh (whether its clip plays, how far it is
+	/// turned, the cell it stands on), then the particle effects playing and what they are on, the
+	/// hurt tiles with their health and event, and the off-map attackers with their health.
 	/// </summary>
 	private void ShowObjects(CampaignBlock block)
 	{
@@ -240,12 +241,19 @@ public class HostConsole
 			{
 				effects.Add(go.name.Replace("(Clone)", "") + " on " + go.transform.parent.name.Replace("(Clone)", ""));
 			}
+			// Objects spawned during play stand on their own, on the grid they were given.
 			MeshFilter mesh = go.GetComponent<MeshFilter>();
-			if (block == null || !go.active || mesh == null || go.renderer == null || go.transform.parent == null || !go.transform.IsChildOf(block.transform))
+			BlockObject spawned = go.transform.parent == null ? go.GetComponent<BlockObject>() : null;
+			if (block == null || !go.active || mesh == null || go.renderer == null || (spawned == null ? !go.transform.IsChildOf(block.transform) || go.transform.parent == null : spawned.GameGrid != block.GameGrid))
 			{
 				continue;
 			}
 			string line = "object " + go.name.Replace("(Clone)", "") + ": " + go.renderer.sharedMaterial.name + ", " + mesh.mesh.name;
+			if (spawned != null && block.GameGrid != null)
+			{
+				int cell = block.GetClosestIndexToPosition(go.transform.position);
+				line += (block.GetPositionFromIndex(cell) - go.transform.position).magnitude < 0.75f ? ", on cell " + cell : "";
+			}
 			if (go.animation != null && go.animation.isPlaying)
 			{
 				line += ", playing";
@@ -260,7 +268,23 @@ public class HostConsole
 		{
 			mOut.WriteLine("effects: " + string.Join(", ", effects.ToArray()));
 		}
-		if (block != null && block.GameGrid != null && block.GameGrid.OffmapAttackers.Count > 0)
+		if (block == null || block.GameGrid == null)
+		{
+			return;
+		}
+		List<string> hurt = new List<string>();
+		foreach (Tile tile in block.GameGrid.GridTiles)
+		{
+			if (tile != null && tile.CurrentHealth < tile.Blueprint.StartingHealth)
+			{
+				hurt.Add(tile.GridIndex + " " + tile.TileType + " " + tile.CurrentHealth + (tile.ActiveEvent != null ? " " + tile.ActiveEvent.TileEventName : ""));
+			}
+		}
+		if (hurt.Count > 0)
+		{
+			mOut.WriteLine("hurt: " + string.Join(", ", hurt.ToArray()));
+		}
+		if (block.GameGrid.OffmapAttackers.Count > 0)
 		{
 			List<string> attackers = new List<string>();
 			foreach (Tile attacker in block.GameGrid.OffmapAttackers)

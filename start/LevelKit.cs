@@ -930,6 +930,25 @@ public static class LevelKit
 	}
 
 	/// <summary>
+	/// The invader's sweep over the board: a trigger below it, hidden until the invader's clip
+	/// reaches the frame, that hands the tiles it meets to the invader.
+	/// </summary>
+	public static GameObject Sweep(InvadingObject invader, Vector3 localPosition, Vector3 size, int frame)
+	{
+		GameObject sweep = Scenes.Obj(invader.name + "Sweep", invader.gameObject, localPosition);
+		Scenes.Box(sweep, size).isTrigger = true;
+		Scenes.Add<InvadingObjectChildCollider>(sweep).Invader = invader;
+		sweep.SetActiveRecursively(false);
+		InvaderLinkObject link = Scenes.Data(new InvaderLinkObject());
+		link.AnimationFrameNumber = frame;
+		link.LinkedEnableObjects = new GameObject[] { sweep };
+		List<InvaderLinkObject> links = new List<InvaderLinkObject>(invader.InvaderLinkObjects);
+		links.Add(link);
+		invader.InvaderLinkObjects = links.ToArray();
+		return sweep;
+	}
+
+	/// <summary>
 	/// A block object prefab the block object manager pools, for what asks for it by name.
 	/// </summary>
 	public static void PoolBlockObject(GameObject prefab)
@@ -954,6 +973,35 @@ public static class LevelKit
 		actions.Add(actionObject);
 		manager.GridActionObjects = actions.ToArray();
 		return action;
+	}
+
+	/// <summary>
+	/// An item of the level besides the common ones: its prefab pooled by the item manager and its
+	/// blueprint known to the blueprint manager.
+	/// </summary>
+	public static T PoolItem<T>(string type, string itemName, string cursor) where T : Item
+	{
+		List<GameObject> items = new List<GameObject>();
+		T item = Item<T>(items, type, itemName, cursor);
+		ItemManager itemManager = Object.FindObjectOfType(typeof(ItemManager)) as ItemManager;
+		items.InsertRange(0, itemManager.PreloadItems);
+		itemManager.PreloadItems = items.ToArray();
+		BlueprintManager blueprints = Object.FindObjectOfType(typeof(BlueprintManager)) as BlueprintManager;
+		blueprints.ItemObjects = itemManager.PreloadItems;
+		return item;
+	}
+
+	/// <summary>
+	/// A one-cell cursor that stands on the cell a touch offset points to (TouchControlOffset).
+	/// </summary>
+	public static void PoolOffsetCursor(string name)
+	{
+		CursorData data = Cursor(name, null);
+		data.CursorObject.GetComponent<Cursor>().FindOffsetTile = true;
+		CursorManager manager = Object.FindObjectOfType(typeof(CursorManager)) as CursorManager;
+		List<CursorData> cursors = new List<CursorData>(manager.Cursors);
+		cursors.Add(data);
+		manager.Cursors = cursors.ToArray();
 	}
 
 	/// <summary>

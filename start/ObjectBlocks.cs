@@ -2,13 +2,14 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The blocks of Campaign_02_05 that hold the game's block objects, cinematics and props.
-/// TankerBlock: a touch bursts the fuel valve, which sends the tanker along the bottom row (its
-/// sweep kills the zombies there) and runs the valve's timeline over the block's props; the valve
-/// also turns the way to the next block into a detour. Its restart reloads the level. A chest
-/// there is empty and another spawns supplies. FountainBlock: its camera move shows a title, a
-/// banner and a flock and turns a windmill; off-map zombies come from both sides, a touch on the
-/// hydrant sets off the fountain, the keg and the puddle, and a zombie rises after two actions.
+/// The blocks of Campaign_02_05 that hold the game's block objects, cinematics and props, and the
+/// level's own items. TankerBlock: a touch bursts the fuel valve, which sends the tanker along the
+/// bottom row (its sweep kills the zombies there) and runs the valve's timeline over the block's
+/// props; the valve also turns the way to the next block into a detour. Its restart reloads the
+/// level. A chest there is empty and another spawns supplies. FountainBlock: its camera move shows
+/// a title, a banner and a flock and turns a windmill; off-map zombies come from both sides, a
+/// touch on the hydrant sets off the fountain, the keg and the puddle, and a zombie rises after
+/// two actions.
 /// </summary>
 public static class ObjectBlocks
 {
@@ -16,6 +17,8 @@ public static class ObjectBlocks
 
 	public static void Campaign0205(List<CameraTransitionGroup> groups)
 	{
+		Scenes.Add<CinematicManager>(Scenes.Obj("CinematicManager", null));
+		Items();
 		CampaignBlock tanker = TankerBlock(groups);
 		CameraTransitionGroup original = FountainBlock(groups);
 
@@ -102,14 +105,14 @@ public static class ObjectBlocks
 		lights.MaterialList = new Material[] { Scenes.Mat("HazardA"), Scenes.Mat("HazardB") };
 		lights.RotateTime = 0.5f;
 
-		// The sweep over the bottom row: a trigger that hands its hits to the tanker.
-		GameObject sweep = Scenes.Obj("TankerSweep", tankerObject, new Vector3(5f, 0f, 0f));
-		Scenes.Box(sweep, new Vector3(6f, 1f, 0.5f)).isTrigger = true;
-		Scenes.Add<InvadingObjectChildCollider>(sweep).Invader = tanker;
-		sweep.SetActiveRecursively(false);
-		GameObject wreck = LevelKit.Sign("Wreckage", block.gameObject, new Vector3(4f, 0f, -5.5f), "Wreckage");
-		wreck.SetActiveRecursively(false);
-		tanker.InvaderLinkObjects = new InvaderLinkObject[] { Link(15, sweep, null, "Explosion"), Link(45, wreck, sweep, null) };
+		// It sweeps the bottom row from frame 15 and leaves wreckage at frame 45.
+		LevelKit.Sweep(tanker, new Vector3(5f, 0f, 0f), new Vector3(6f, 1f, 0.5f), 15);
+		tanker.InvaderLinkObjects[0].EnableCues = new string[] { "Explosion" };
+		InvaderLinkObject wreck = Scenes.Data(new InvaderLinkObject());
+		wreck.AnimationFrameNumber = 45;
+		wreck.LinkedEnableObjects = new GameObject[] { LevelKit.Sign("Wreckage", block.gameObject, new Vector3(4f, 0f, -5.5f), "Wreckage") };
+		wreck.LinkedEnableObjects[0].SetActiveRecursively(false);
+		tanker.InvaderLinkObjects = new InvaderLinkObject[] { tanker.InvaderLinkObjects[0], wreck };
 
 		GameObject roadblock = LevelKit.Sign("Roadblock", block.gameObject, new Vector3(-4f, 0f, -3.5f), "Roadblock");
 		GameObject siren = LevelKit.Prop("Siren", block.gameObject, new Vector3(-4f, 0f, -2.5f), "Siren");
@@ -127,22 +130,6 @@ public static class ObjectBlocks
 
 		block.ManualAddBlockObjects = LevelKit.Append(block.ManualAddBlockObjects, tanker);
 		return tanker;
-	}
-
-	private static InvaderLinkObject Link(int frame, GameObject enable, GameObject disable, string cue)
-	{
-		InvaderLinkObject link = Scenes.Data(new InvaderLinkObject());
-		link.AnimationFrameNumber = frame;
-		link.LinkedEnableObjects = new GameObject[] { enable };
-		if (disable != null)
-		{
-			link.LinkedDisableObjects = new GameObject[] { disable };
-		}
-		if (cue != null)
-		{
-			link.EnableCues = new string[] { cue };
-		}
-		return link;
 	}
 
 	private static InvaderControlledObject Controlled(GameObject go, InvaderControlType type, int frame, string script)
@@ -354,6 +341,60 @@ public static class ObjectBlocks
 		step.ControlDelay = delay;
 		step.ControlType = type;
 		return step;
+	}
+	#endregion
+
+	#region Items
+	/// <summary>
+	/// The level's own items and what they use: the supply drop (its plane heard through the
+	/// scene's item audio source, its crate one of two at random, a touch offset on a boss's body
+	/// aiming it there) and the flare, whose model tells it when the flash comes.
+	/// </summary>
+	private static void Items()
+	{
+		GameObject itemAudio = Scenes.Obj("ItemAudioSource", null);
+		Scenes.Add<AudioSource>(itemAudio);
+		Scenes.Add<ItemAudioSource>(itemAudio);
+
+		LevelKit.PoolOffsetCursor("SingleOffset");
+		DropItem drop = LevelKit.PoolItem<DropItem>("SupplyDrop00", "Supply Drop", "SingleOffset");
+		drop.DropOffset = new Vector3(0f, 5f, 0f);
+		drop.Duration = 0.5f;
+		drop.StartScale = Vector3.one;
+		drop.EndScale = Vector3.one;
+		drop.AudioClip = Scenes.Sound("PlaneDrone", 1f);
+		ItemDamageElement crush = Scenes.Add<ItemDamageElement>(drop.gameObject);
+		crush.DamageAmount = 100f;
+		crush.DamageType = "Crate";
+		RandomMeshElement crates = Scenes.Add<RandomMeshElement>(drop.gameObject);
+		crates.CloneObjects = new RandomSpawnMesh[] { Crate(drop, "AmmoCrate", 1f), Crate(drop, "FoodCrate", 3f) };
+
+		AnimationItem flare = LevelKit.PoolItem<AnimationItem>("Flare00", "Flare", "Cross");
+		GameObject model = Scenes.Obj("FlareModel", flare.gameObject);
+		flare.Clip = Scenes.Clip("flare_burst", 2f);
+		flare.Animation = Scenes.Anim(model, flare.Clip);
+		flare.ItemFrame = 15;
+		Scenes.Add<AnimationItemCallback>(model).Item = flare;
+		ItemStunElement stun = Scenes.Add<ItemStunElement>(flare.gameObject);
+		stun.StunType = "Stun";
+		stun.StunMoves = 2;
+		ItemDamageElement burn = Scenes.Add<ItemDamageElement>(flare.gameObject);
+		burn.DamageAmount = 50f;
+		burn.DamageType = "Flare";
+	}
+
+	/// <summary>
+	/// A crate the supply drop may bring down, a block object that stays where it lands.
+	/// </summary>
+	private static RandomSpawnMesh Crate(DropItem drop, string name, float weight)
+	{
+		GameObject crate = LevelKit.Sign(name, drop.gameObject, Vector3.zero, name);
+		RandomSpawnMesh spawn = Scenes.Data(new RandomSpawnMesh());
+		spawn.SpawnObject = Scenes.Add<BlockObject>(crate);
+		spawn.SpawnOffset = new Vector3(0f, -0.5f, 0f);
+		spawn.SpawnCue = "NewItem";
+		spawn.SpawnWeighting = weight;
+		return spawn;
 	}
 	#endregion
 }

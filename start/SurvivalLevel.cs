@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// TownHallSurvival: the survival mode. Its two camera stops get a skirmish block each, picked at
-/// random; after the first block the second stop's score panel shows how it went. Winning both
+/// random among those the stop allows (here one each); after the first block the second stop's score panel shows how it went. Winning both
 /// opens the survival victory menu; a loss opens the survival failure menu and its score.
 /// </summary>
 public static class SurvivalLevel
@@ -38,6 +38,14 @@ public static class SurvivalLevel
 		});
 		grid.SkirmishBlocks = new SkirmishBlockData[] { SkirmishData(north), SkirmishData(south) };
 		grid.NumSkirmishBlocks = 2;
+		// Each skirmish block is laid out for one of the camera stops.
+		Restrict(north, grid.BlockTransitions[0]);
+		Restrict(south, grid.BlockTransitions[1]);
+	}
+
+	private static void Restrict(CampaignBlock block, CameraTransitionGroup validLocation)
+	{
+		Scenes.Add<SurvivalBlockRestrictions>(block.gameObject).ValidCameraLocations = new CameraTransitionGroup[] { validLocation };
 	}
 
 	/// <summary>

@@ -147,6 +147,18 @@ public class BossAndSurvivalTests : SceneTest
 		Assert.Equal(1, PlayerStatus.Singleton.GetUseableItemCount("Cure00"));
 	}
 
+	/// <summary>
+	/// Seed 2 picks Skirmish02 first among all the skirmish blocks; it is laid out for the second
+	/// stop only, so the first stop gets Skirmish01.
+	/// </summary>
+	[Fact]
+	public void SkirmishBlockComesOnlyToTheCameraStopItAllows()
+	{
+		UnityEngine.Random.seed = 2;
+		Play("TownHallSurvival", "seconds 3");
+		Assert.Equal("Skirmish01", GridManager.Singleton.CurrentBlock.name);
+	}
+
 	[Fact]
 	public void SecondStopScorePanelShowsTheFirstBlock()
 	{
