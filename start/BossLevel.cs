@@ -259,8 +259,9 @@ public static class BossLevel
 	}
 
 	/// <summary>
-	/// The wizard gorilla: a 2x2 boss of 300 health that dies (its death clip plays and its body
-	/// cells go with it). Surrounds and lightning do it half harm through its shield, which it
+	/// The wizard gorilla, of a type the items know as a 2x2 boss (GlobalData.GorillaZombieTiles,
+	/// so that a hit on its body reaches it): 300 health, and it dies (its death clip plays and its
+	/// body cells go with it). Surrounds and lightning do it half harm through its shield, which it
 	/// casts two to four seconds after it comes and after each use, and which a grenade's hit
 	/// drops for a second.
 	/// </summary>

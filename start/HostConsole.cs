@@ -256,6 +256,10 @@ public class HostConsole
 	/// </summary>
 	private void ShowObjects(CampaignBlock block)
 	{
+		if (block == null)
+		{
+			return;
+		}
 		List<string> effects = new List<string>();
 		foreach (GameObject go in EngineHost.AllGameObjects())
 		{
@@ -267,7 +271,8 @@ public class HostConsole
 			// Objects spawned during play stand on their own, on the grid they were given.
 			MeshFilter mesh = go.GetComponent<MeshFilter>();
 			BlockObject spawned = go.transform.parent == null ? go.GetComponent<BlockObject>() : null;
-			if (block == null || !go.active || mesh == null || go.renderer == null || (spawned == null ? !go.transform.IsChildOf(block.transform) || go.transform.parent == null : spawned.GameGrid != block.GameGrid))
+			bool onBlock = spawned != null ? spawned.GameGrid == block.GameGrid : go.transform.parent != null && go.transform.IsChildOf(block.transform);
+			if (!go.active || mesh == null || go.renderer == null || !onBlock)
 			{
 				continue;
 			}
@@ -291,7 +296,7 @@ public class HostConsole
 		{
 			mOut.WriteLine("effects: " + string.Join(", ", effects.ToArray()));
 		}
-		if (block == null || block.GameGrid == null)
+		if (block.GameGrid == null)
 		{
 			return;
 		}

@@ -327,6 +327,7 @@ public static class ObjectBlocks
 			Step(2f, TransitionControlType.AnimationStop), Step(2.5f, TransitionControlType.ObjectDisable)
 		};
 		wayIn.DuringTransitionControls = new CameraTransitionControl[] { flock };
+		pigeons.SetActiveRecursively(false);
 
 		GameObject windmill = LevelKit.Prop("Windmill", blockObject, new Vector3(4f, 0f, 0f), "Windmill");
 		RotateObject turn = Scenes.Add<RotateObject>(windmill);
