@@ -90,7 +90,7 @@ public static class BossLevel
 	/// <summary>
 	/// The invader a block script sends when its boss falls: it waits, inactive, until then.
 	/// </summary>
-	private static InvadingObject Invader(CampaignBlock block, string name, string clipName)
+	public static InvadingObject Invader(CampaignBlock block, string name, string clipName)
 	{
 		GameObject invaderObject = Scenes.Obj(name, block.gameObject, new Vector3(-4f, 0f, -3f));
 		Scenes.Model(invaderObject, name + "Mesh", name);
@@ -225,9 +225,8 @@ public static class BossLevel
 			"CLCS.P",
 			"PCL.CL",
 			"LSCPSC");
-		blueprint.InitialTiles[14].TileType = "GorillaZombieTile02";
-		blueprint.InitialTiles[22].TileType = "WizardZombieTile";
-		blueprint.InitialTiles[27].TileType = "WizardZombieTile";
+		LevelKit.Cells(blueprint, "GorillaZombieTile02", 14);
+		LevelKit.Cells(blueprint, "WizardZombieTile", 22, 27);
 		CampaignBlock block = LevelKit.NextBlock(groups, "WizardBlock", blueprint);
 		Scenes.Add<AddItemScript>(block.gameObject).AddItems = new string[] { "Sniper00", "SupplyDrop00", "Flare00" };
 	}

@@ -288,4 +288,21 @@ public class GridTests : SceneTest
 			PlayerPrefs.SetInt(GlobalData.UseDragKey, 0);
 		}
 	}
+
+	/// <summary>
+	/// BalanceBlock, a later block with an empty bottom row: half a second into it, its survivors
+	/// start falling into the empty cells, one a drop, until the empty cells make the top row.
+	/// </summary>
+	[Fact]
+	public void SurvivorsFallIntoTheEmptyCellsOfALaterBlock()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		SkipTo("BalanceBlock");
+		Run("seconds 5");
+		for (int i = 0; i < 6; i++)
+		{
+			Assert.Equal("InvisibleWildcard", Grid.GridTiles[i].TileType);
+			Assert.NotEqual("InvisibleWildcard", Grid.GridTiles[30 + i].TileType);
+		}
+	}
 }
