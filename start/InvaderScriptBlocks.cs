@@ -38,7 +38,7 @@ public static class InvaderScriptBlocks
 	{
 		LinkedBlockInvaderActivateScript link = GateBlock(groups);
 		link.ActivateObjects = new InvadingObject[] { ReinforcementBlock(groups) };
-		FountainBlock(groups);
+		FountainGateBlock(groups);
 		SurroundChoosePathScript paths = PathBlock(groups);
 		SniperBlock(groups);
 		// Taking the first road swaps the sniper block's transition for one by the north road.
@@ -136,9 +136,9 @@ public static class InvaderScriptBlocks
 	/// the east zombie, in the gate's sight, stops. Held two seconds, cell 14 closes the gate to
 	/// off-map zombies and the block is won when no zombie is left.
 	/// </summary>
-	private static void FountainBlock(List<CameraTransitionGroup> groups)
+	private static void FountainGateBlock(List<CameraTransitionGroup> groups)
 	{
-		CampaignBlock block = CaptureBlock(groups, "FountainBlock", new int[] { 14 },
+		CampaignBlock block = CaptureBlock(groups, "FountainGateBlock", new int[] { 14 },
 			"CSPLSC",
 			"CSPLSC",
 			"LP.ZCL",

@@ -138,18 +138,21 @@ public class BossAndSurvivalTests : SceneTest
 	}
 
 	/// <summary>
-	/// Campaign_02_05's generator block asks for its corner cells 0 and 5 held by civilians and by
-	/// cops, once each in an order it draws, also when the block is restarted before the first is
-	/// done: held by cops, then by civilians (the order seed 1 draws then), the generator comes on.
+	/// Campaign_02_05's generator block, which follows the sniper block, asks for its corner cells
+	/// 0 and 5 held by civilians and by cops, once each in an order it draws, also when the block is
+	/// restarted before the first is done: held by civilians, then by cops (the order seed 2 draws
+	/// from the sniper block on), the generator comes on.
 	/// </summary>
 	[Fact]
 	public void GeneratorAsksForEachColourOnceAfterARestart()
 	{
 		Play("Campaign_02_05", "seconds 3");
-		SkipTo("GeneratorBlock");
+		SkipTo("SniperBlock");
+		UnityEngine.Random.seed = 2;
+		Run("button SkipButton", "seconds 2");
 		GeneratorSimonScript generator = GridManager.Singleton.CurrentBlock.GetComponent<GeneratorSimonScript>();
 		Run("seconds 1", "button PauseButton", "seconds 1", "button PauseMenu_RestartBlock", "seconds 3");
-		foreach (string type in new string[] { "CopTile", "CivTile" })
+		foreach (string type in new string[] { "CivTile", "CopTile" })
 		{
 			foreach (int side in new int[] { 1, 6, 4, 11 })
 			{
@@ -169,6 +172,18 @@ public class BossAndSurvivalTests : SceneTest
 		Assert.Equal(LevelKit.BlockSpacing, block.transform.position.x);
 		Assert.Equal(1, PlayerStatus.Singleton.GetUseableItemCount("Lightning00"));
 		Assert.Equal(1, PlayerStatus.Singleton.GetUseableItemCount("Cure00"));
+	}
+
+	/// <summary>
+	/// Seed 2 picks Skirmish02 first among all the skirmish blocks; it is laid out for the second
+	/// stop only, so the first stop gets Skirmish01.
+	/// </summary>
+	[Fact]
+	public void SkirmishBlockComesOnlyToTheCameraStopItAllows()
+	{
+		UnityEngine.Random.seed = 2;
+		Play("TownHallSurvival", "seconds 3");
+		Assert.Equal("Skirmish01", GridManager.Singleton.CurrentBlock.name);
 	}
 
 	[Fact]

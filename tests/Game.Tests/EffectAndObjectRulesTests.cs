@@ -56,7 +56,7 @@ public class EffectAndObjectRulesTests : SceneTest
 	{
 		UnityEngine.Random.seed = 1;
 		Play("Campaign_02_05", "seconds 3");
-		SkipTo("FountainBlock");
+		SkipTo("FountainGateBlock");
 		Run("seconds 1");
 		float centre = GridManager.Singleton.CurrentBlock.transform.position.x;
 		Tile[] attackers = Grid.OffmapAttackers.ToArray();
