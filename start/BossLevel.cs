@@ -31,7 +31,7 @@ public static class BossLevel
 		bodyTile.Blueprint.TileStartsLocked = true;
 		tiles.Add(body);
 		tiles.Add(GorillaTile("BossZombieTile01", 1000f, true));
-		tiles.Add(GorillaTile("GorillaZombieTile02", 200f, false));
+		tiles.Add(GorillaTile("GorillaZombieTile03", 200f, false));
 		tiles.Add(TRexTile());
 		tiles.Add(WizardGorillaTile());
 		tiles.Add(WizardZombieTile());
@@ -133,7 +133,7 @@ public static class BossLevel
 			"PCLSCL",
 			"LSCPSC"), -1);
 		C0205B05_Script spawnScript = Scenes.Add<C0205B05_Script>(spawn.gameObject);
-		spawnScript.BossSpawnTileType = "GorillaZombieTile02";
+		spawnScript.BossSpawnTileType = "GorillaZombieTile03";
 		spawnScript.BossSpawnIndex = 20;
 		spawnScript.BossWildcardTileType = "InvisibleZombieTileInvulnerable";
 		spawnScript.BossWildcardIndexes = new int[] { 14, 15, 21 };
@@ -150,7 +150,7 @@ public static class BossLevel
 	{
 		if (anchor >= 0)
 		{
-			LevelKit.Cells(blueprint, "GorillaZombieTile02", anchor);
+			LevelKit.Cells(blueprint, "GorillaZombieTile03", anchor);
 		}
 		CampaignBlock block = LevelKit.NextBlock(groups, name, blueprint);
 		Scenes.Add<AddItemScript>(block.gameObject).AddItems = new string[] { "Sniper00", "Sniper00" };

@@ -208,7 +208,7 @@ public static class InvaderScriptBlocks
 		road.ParticleAttachObject = LevelKit.Sign(block, "RoadHeld14", "RoadHeld14", false);
 		multi.CaptureDataSet = new CaptureData[] { cops, road };
 		multi.CaptureLinkObjects = new CaptureLinkObject[] { LevelKit.CaptureLink(block, 0) };
-		multi.DisableWithCaptureObjects = new GameObject[] { LevelKit.Sign(block, "Roadblock", "Roadblock", false) };
+		multi.DisableWithCaptureObjects = new GameObject[] { LevelKit.Sign(block, "RoadClosed", "RoadClosed", false) };
 		multi.EnableWithCaptureObjects = new GameObject[] { LevelKit.Sign(block, "RoadOpen", "RoadOpen", false) };
 		multi.AllCaptureDelay = 1f;
 		return paths;
