@@ -62,7 +62,7 @@ public class DeathEvent : TileEvent
         // attacker with GridIndex -1, is killed by reference after the event ends.
         if( TileObject.GridIndex >= 0 )
         {
-            GridManager.Singleton.CurrentGrid.KillTile( TileObject.GridIndex );
+            TileObject.GameGrid.KillTile( TileObject.GridIndex );
         }
 
         DoCallback();
@@ -72,7 +72,7 @@ public class DeathEvent : TileEvent
 
         if( TileObject.GridIndex < 0 )
         {
-            GridManager.Singleton.CurrentGrid.KillTile( TileObject );
+            TileObject.GameGrid.KillTile( TileObject );
         }
 
    }

@@ -106,6 +106,33 @@ public class TileEventTests : SceneTest
 	}
 
 	/// <summary>
+	/// Campaign_02_05's GorillaSpawnBlock is won when its gorilla falls; its exit invader then
+	/// crashes through cells 6, 7, 12 and 13 of that board while the camera moves on. Those tiles
+	/// die on their own board: the next board's cells stay as they are.
+	/// </summary>
+	[Fact]
+	public void TilesDyingOnABoardLeftBehindLeaveTheNextBoardAlone()
+	{
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_02_05", "seconds 3");
+		SkipTo("GorillaSpawnBlock");
+		Run("seconds 2");
+		Grid.DamageTile(20, 200f, "Sniper");
+		StepUntil(() => GridManager.Singleton.CurrentBlock.name != "GorillaSpawnBlock", 3f);
+		int[] cells = new int[] { 6, 7, 12, 13 };
+		Tile[] next = new Tile[cells.Length];
+		for (int i = 0; i < cells.Length; i++)
+		{
+			next[i] = Grid.GridTiles[cells[i]];
+		}
+		Run("seconds 2");
+		for (int i = 0; i < cells.Length; i++)
+		{
+			Assert.Same(next[i], Grid.GridTiles[cells[i]]);
+		}
+	}
+
+	/// <summary>
 	/// show lists the cues playing: the level's music from its start, and the zombie's groan as
 	/// its attack begins.
 	/// </summary>
