@@ -53,6 +53,9 @@ public class DeathEvent : TileEvent
     {
         if( TileObject.ActiveEvent != this ) return;
 
+        // The tile's own board, taken before the callback may hand the tile back to the pool.
+        GameGrid grid = TileObject.GameGrid;
+
         if( TileObject.GameGrid != null )
         {
             TileObject.GameGrid.DropFreezes--;
@@ -62,7 +65,7 @@ public class DeathEvent : TileEvent
         // attacker with GridIndex -1, is killed by reference after the event ends.
         if( TileObject.GridIndex >= 0 )
         {
-            TileObject.GameGrid.KillTile( TileObject.GridIndex );
+            grid.KillTile( TileObject.GridIndex );
         }
 
         DoCallback();
@@ -72,7 +75,7 @@ public class DeathEvent : TileEvent
 
         if( TileObject.GridIndex < 0 )
         {
-            TileObject.GameGrid.KillTile( TileObject );
+            grid.KillTile( TileObject );
         }
 
    }

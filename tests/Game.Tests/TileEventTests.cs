@@ -133,6 +133,21 @@ public class TileEventTests : SceneTest
 	}
 
 	/// <summary>
+	/// Campaign_02_05's SniperBlock: freeing cell 14 (swapping cells 6 and 9) brings the snipers
+	/// out, whose shot cures the zombie of cell 33. Its death calls the block's script back, which
+	/// puts a civilian in its place before the death has ended.
+	/// </summary>
+	[Fact]
+	public void ZombieCuredByASniperGetsUpAsACivilian()
+	{
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_02_05", "seconds 3");
+		SkipTo("SniperBlock");
+		Run("seconds 1", "tile 6", "down", "up", "tile 9", "down", "up", "seconds 2");
+		Assert.Equal("CivTile", Grid.GridTiles[33].TileType);
+	}
+
+	/// <summary>
 	/// show lists the cues playing: the level's music from its start, and the zombie's groan as
 	/// its attack begins.
 	/// </summary>
