@@ -231,7 +231,8 @@ public class GameGrid
 	/// <summary>
 	/// Builds the board (InitialTiles, then the StartingTiles counts in random cells, the rest by
 	/// weight), wakes the block objects, sets the off-map timers, runs the grid actions due at
-	/// start and sets up victory and defeat. Positions come from the block's transform, not pos.
+	/// start, empties the cells of the block's tile destroy scripts and sets up victory and defeat.
+	/// Positions come from the block's transform, not pos.
 	/// </summary>
 	public void LoadCityBlock(GameObject block, BlockBlueprint bp, Vector3 pos)
 	{
@@ -254,6 +255,8 @@ public class GameGrid
 		}
 
 		RunGridActions(int.MinValue, 0);
+		foreach (TileDestroyScript destroy in block.GetComponents<TileDestroyScript>())
+			destroy.DoDestroyIndexes(this);
 		FindSurrounds();
 
 		VictoryDefeatStatus.Singleton.SetupVictoryConditions(this, bp);
@@ -920,6 +923,9 @@ public class GameGrid
 			ev.IncreaseSurroundCount(t.TileType);
 			LevelStats.Singleton.TilesSurrounded(t.TileType, 1);
 			reward |= t.Blueprint.RewardOnSurround;
+			TileSurroundReward tileReward = t.GetComponent<TileSurroundReward>();
+			if (tileReward != null)
+				PlayerStatus.Singleton.AddItem(tileReward.ItemReward);
 			t.ReportSurrounded(surroundType);
 
 			if (t.Blueprint.DamageWhenSurrounded && data != null)

@@ -10,7 +10,7 @@ public static class CampaignLevel
 {
 	public static void Build()
 	{
-		LevelKit.Common(LevelKit.BasicTiles());
+		LevelKit.Common(MechanicBlocks.Tiles(LevelKit.BasicTiles()));
 
 		// C civilian, P cop, S scientist, L soldier, Z zombie; swapping cells 14 and 15 puts four
 		// cops around the zombie of cell 8.
@@ -42,6 +42,7 @@ public static class CampaignLevel
 		List<CameraTransitionGroup> groups = new List<CameraTransitionGroup>();
 		groups.Add(LevelKit.Group("BlockTransition01", null, firstStop));
 		groups.Add(LevelKit.Group("BlockTransition02", firstStop, secondStop));
+		MechanicBlocks.Campaign0101(groups);
 		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ChapterComplete, "Campaign_02_05", groups.ToArray());
 	}
 }

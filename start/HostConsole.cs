@@ -190,6 +190,7 @@ public class HostConsole
 				}
 				mOut.WriteLine((row * grid.NumberOfColumns).ToString().PadLeft(3) + " | " + cells.TrimEnd());
 			}
+			ShowEffects(grid);
 		}
 
 		if (GlobalStats.BlockStats != null && GlobalStats.BlockStats[GlobalStats.CurrentBlockIndex] != null)
@@ -222,6 +223,60 @@ public class HostConsole
 			}
 		}
 		mOut.WriteLine("menus: " + (menus.Count == 0 ? "none" : string.Join(", ", menus.ToArray())));
+	}
+
+	/// <summary>
+	/// What plays on the board: the tiles' events by cell, the particle effects (at the cell of the
+	/// tile they stand on), and the sounds playing from their own objects with their volume and
+	/// pitch. A line is left out when nothing of its kind plays.
+	/// </summary>
+	private void ShowEffects(GameGrid grid)
+	{
+		string events = string.Empty;
+		foreach (Tile tile in grid.GridTiles)
+		{
+			if (tile != null && tile.ActiveEvent != null)
+			{
+				events += " " + tile.GridIndex + " " + tile.ActiveEvent.TileEventName;
+			}
+		}
+		string effects = string.Empty;
+		string sounds = string.Empty;
+		foreach (GameObject go in EngineHost.AllGameObjects())
+		{
+			if (go.active && go.GetComponent<ParticleEffect>() != null)
+			{
+				effects += " " + go.name.Replace("(Clone)", "") + At(go.transform.parent);
+			}
+			AudioSource source = go.GetComponent<AudioSource>();
+			if (go.active && source != null && source.isPlaying && go.GetComponent<AudioSourceCue>() == null)
+			{
+				sounds += string.Format(CultureInfo.InvariantCulture, " {0} volume {1:0.00} pitch {2:0.00}", go.name, source.volume, source.pitch);
+			}
+		}
+		foreach (string line in new string[] { "events:" + events, "effects:" + effects, "sounds:" + sounds })
+		{
+			if (line.Contains(" "))
+			{
+				mOut.WriteLine(line);
+			}
+		}
+	}
+
+	/// <summary>
+	/// "@cell" of the tile the transform belongs to, if it is one on the board.
+	/// </summary>
+	private static string At(Transform t)
+	{
+		for (; t != null; t = t.parent)
+		{
+			Tile tile = t.GetComponent<Tile>();
+			if (tile != null && tile.GridIndex >= 0)
+			{
+				return "@" + tile.GridIndex;
+			}
+		}
+		return string.Empty;
 	}
 
 	/// <summary>

@@ -37,7 +37,7 @@ public static class LevelKit
 	public static void Common(List<GameObject> tiles)
 	{
 		Camera itemCamera = Cameras();
-		Managers(tiles.ToArray(), new GameObject[] { InvasionArrow() });
+		Managers(tiles.ToArray(), new GameObject[] { InvasionArrow(), Crate("GrenadeCrate", "Grenade00") });
 		PlayerStatus player = Hud(itemCamera);
 		Menus();
 		BugReport(player.PauseButton.transform.parent.gameObject);
@@ -123,6 +123,8 @@ public static class LevelKit
 		Scenes.Add<GUIText>(blueprintObject);
 		BlueprintManager blueprints = Scenes.Add<BlueprintManager>(blueprintObject);
 		blueprints.ItemObjects = items;
+		blueprints.RewardObjects = new GameObject[] { Reward("GrenadeCrate") };
+		blueprints.CalloutObjects = Callouts();
 
 		ItemManager itemManager = Scenes.Add<ItemManager>(managers);
 		itemManager.PreloadItems = items;
@@ -138,7 +140,7 @@ public static class LevelKit
 
 		ParticleEffectManager particles = Scenes.Add<ParticleEffectManager>(managers);
 		particles.ParticleAttachObject = Scenes.Obj("ParticlePool", managers);
-		particles.PreloadParticles = new ParticlePreloadData[] { Particle("Explosion", 2), Particle("Struggle", 2) };
+		particles.PreloadParticles = MechanicParticles(Particle("Explosion", 2), Particle("Struggle", 2));
 
 		AudioSourceCueManager cues = Scenes.Add<AudioSourceCueManager>(Scenes.Obj("AudioSourceCueManager", null));
 		List<AudioClip> cueClips = new List<AudioClip>();
@@ -523,7 +525,15 @@ public static class LevelKit
 	/// </summary>
 	public static void Chest(CampaignBlock block, Vector3 localPosition, TreasureType rewardType, string rewardId)
 	{
-		GameObject chestObject = Scenes.Obj("TreasureChest", block.gameObject, localPosition);
+		PlacedTreasureBlockObject chest = Treasure(Scenes.Obj("TreasureChest", block.gameObject, localPosition), rewardType, rewardId);
+		block.ManualAddBlockObjects = Append(block.ManualAddBlockObjects, chest);
+	}
+
+	/// <summary>
+	/// What a chest and a reward crate share: the object that opens with its one reward.
+	/// </summary>
+	private static PlacedTreasureBlockObject Treasure(GameObject chestObject, TreasureType rewardType, string rewardId)
+	{
 		Scenes.Model(chestObject, "ChestMesh", "ChestClosed");
 		Scenes.Box(chestObject, new Vector3(0.9f, 1f, 0.9f));
 		Scenes.Anim(chestObject, Scenes.Clip("chest_open", 0.5f));
@@ -544,7 +554,7 @@ public static class LevelKit
 
 		TouchControl touch = Scenes.Add<TouchControl>(chestObject);
 		touch.BlockObject = chest;
-		block.ManualAddBlockObjects = Append(block.ManualAddBlockObjects, chest);
+		return chest;
 	}
 
 	/// <summary>
@@ -655,7 +665,7 @@ public static class LevelKit
 	/// A survivor: it is hurt by hits, attacks toward a zombie it helps surround, and turns into
 	/// the infector's tile when a zombie infects it.
 	/// </summary>
-	private static GameObject SurvivorTile(string type)
+	public static GameObject SurvivorTile(string type)
 	{
 		GameObject tileObject = TileBase(type, false, true);
 		Death(tileObject, "survivor");
@@ -845,6 +855,7 @@ public static class LevelKit
 		replace.TileReplaceType = "CivTile";
 		replace.AllowedReplaceTiles = new string[] { "ZombieTile" };
 
+		Tranquilizer(items);
 		return items.ToArray();
 	}
 
@@ -868,6 +879,98 @@ public static class LevelKit
 		ItemDamageElement damage = Scenes.Add<ItemDamageElement>(item.gameObject);
 		damage.DamageAmount = amount;
 		damage.DamageType = damageType;
+	}
+	#endregion
+
+	#region Mechanics
+	/// <summary>
+	/// The effects of the board's mechanics after the given ones: the hover highlight, the armour
+	/// plates, the capture mark, the exploder's fuse and a flash for each callout.
+	/// </summary>
+	private static ParticlePreloadData[] MechanicParticles(params ParticlePreloadData[] basic)
+	{
+		List<ParticlePreloadData> all = new List<ParticlePreloadData>(basic);
+		foreach (string name in new string[] { "Highlight", "ArmorPlate", "ArmorShield", "Captured", "Fuse", "CalloutSurround", "CalloutTrap", "CalloutCombo", "CalloutCascade", "CalloutArmor" })
+		{
+			all.Add(Particle(name, 1));
+		}
+		return all.ToArray();
+	}
+
+	/// <summary>
+	/// A callout for each kind of score event (GetCalloutKey picks the matching one of highest sort
+	/// level): any surround, a trap, a combo of groups, a cascade, and the armoured zombie taken.
+	/// Each flashes its own effect where the surround was.
+	/// </summary>
+	private static GameObject[] Callouts()
+	{
+		return new GameObject[]
+		{
+			Callout("Surround", 1, "ALL", 1, 99), Callout("Trap", 2, "Trap", 0, 0), Callout("Combo", 3, "Combo", 2, 99),
+			Callout("Cascade", 4, "Cascade", 0, 0), Callout("Armor", 5, "ArmorZombieTile", 1, 99)
+		};
+	}
+
+	private static GameObject Callout(string type, int sortLevel, string goal, int min, int max)
+	{
+		GameObject calloutObject = EngineHost.CreatePrefab("Callout" + type);
+		CalloutBlueprint callout = Scenes.Add<CalloutBlueprint>(calloutObject);
+		callout.CalloutType = type;
+		callout.EffectName = calloutObject.name;
+		callout.EffectDuration = 1f;
+		callout.SortLevel = sortLevel;
+		CalloutTask task = Scenes.Data(new CalloutTask());
+		task.DestroyTile = goal;
+		task.MinKilled = min;
+		task.MaxKilled = max;
+		callout.KillGoals.Add(task);
+		return calloutObject;
+	}
+
+	/// <summary>
+	/// The reward a surround of a rewarding tile always gives (while an item slot is free): the
+	/// named crate in front of the board.
+	/// </summary>
+	private static GameObject Reward(string crateName)
+	{
+		GameObject rewardObject = EngineHost.CreatePrefab(crateName + "Reward");
+		RewardBlueprint reward = Scenes.Add<RewardBlueprint>(rewardObject);
+		reward.RewardName = rewardObject.name;
+		reward.BlockObjectSpawnName = crateName;
+		reward.RewardPriority = 1;
+		SpawnConditionSet always = Scenes.Data(new SpawnConditionSet());
+		always.RewardPercent = 1f;
+		reward.ConditionSets = new SpawnConditionSet[] { always };
+		return rewardObject;
+	}
+
+	/// <summary>
+	/// A reward crate: a chest holding one item, which the board puts in front of the grid.
+	/// </summary>
+	private static GameObject Crate(string name, string itemId)
+	{
+		GameObject crateObject = EngineHost.CreatePrefab(name);
+		Treasure(crateObject, TreasureType.ItemReward, itemId).NumBuildAtLoad = 1;
+		return crateObject;
+	}
+
+	/// <summary>
+	/// A tranquilizer dart dropped on a cell: a tile it fells is replaced by a civilian, after its
+	/// Sedated event when it has one.
+	/// </summary>
+	private static void Tranquilizer(List<GameObject> items)
+	{
+		DropItem dart = Item<DropItem>(items, "Tranq00", "Tranquilizer", "Single");
+		dart.DropOffset = new Vector3(0f, 5f, 0f);
+		dart.Duration = 0.3f;
+		dart.StartScale = Vector3.one;
+		dart.EndScale = Vector3.one;
+		ItemDamageReplaceElement sedate = Scenes.Add<ItemDamageReplaceElement>(dart.gameObject);
+		sedate.Damage = 100f;
+		sedate.DamageType = "Tranq";
+		sedate.TileReplaceType = "CivTile";
+		sedate.PlayReplaceEvent = true;
+		sedate.TileReplaceEventName = "Sedated";
 	}
 	#endregion
 }

@@ -3,6 +3,7 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// Plays clips silently: a played clip counts as playing for its length (scaled by pitch) unless it loops.
+	/// With playOnAwake, its clip starts on the first frame its object runs, unless it was played before.
 	/// </summary>
 	public class AudioSource : Behaviour
 	{
@@ -10,7 +11,9 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
+		public bool playOnAwake = true;
 
+		bool mAwoken;
 		bool mPlaying;
 		float mTime;
 
@@ -44,6 +47,11 @@ namespace UnityEngine
 
 		internal override void EngineUpdate(float deltaTime)
 		{
+			if (!mAwoken && playOnAwake && !mPlaying)
+			{
+				Play();
+			}
+			mAwoken = true;
 			if (!mPlaying || loop)
 			{
 				return;

@@ -116,6 +116,38 @@ public class GridTests : SceneTest
 	}
 
 	/// <summary>
+	/// A zombie holding a surround reward gives its item to the player who surrounds it.
+	/// </summary>
+	[Fact]
+	public void SurroundGivesTheItemTheTileHolds()
+	{
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_01_01", "seconds 3");
+		Scenes.Add<TileSurroundReward>(Grid.GridTiles[8].gameObject).ItemReward = "Tranq00";
+		Run(mSwap);
+		Assert.Equal(1, PlayerStatus.Singleton.GetUseableItemCount("Tranq00"));
+	}
+
+	/// <summary>
+	/// The block's tile destroy script empties its cells as the block loads: cell 30's soldier is
+	/// gone and the column above falls in.
+	/// </summary>
+	[Fact]
+	public void DestroyScriptEmptiesItsCellsAsTheBlockLoads()
+	{
+		UnityEngine.Random.seed = 1;
+		EngineHost.LoadScene("Campaign_01_01");
+		GameObject block = GridManager.Singleton.BlockTransitions[0].Transitions[0].gameObject;
+		Scenes.Add<TileDestroyScript>(block).Indexes = new int[] { 30 };
+		Run("seconds 3");
+		for (int row = 1; row < 6; row++)
+		{
+			Assert.Equal(LevelKit.TileType(mFirstBlock[row - 1][0]), Grid.GridTiles[row * 6].TileType);
+		}
+		AssertSettled();
+	}
+
+	/// <summary>
 	/// A grenade on cell 27 kills the column's three lowest tiles: the three above fall in order to
 	/// the bottom and three new ones fill the top.
 	/// </summary>
