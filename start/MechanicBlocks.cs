@@ -117,20 +117,13 @@ public static class MechanicBlocks
 
 	/// <summary>
 	/// An armoured zombie: its plates halve what surrounds and items do to it. A new set of plates
-	/// is drawn when it comes on the board and after each hit it lives through, its glow with it;
-	/// its plates crack when a hit takes it to half health.
+	/// is drawn after each hit it lives through, its glow with it; its plates crack when a hit takes
+	/// it to half health.
 	/// </summary>
 	private static GameObject ArmorZombie()
 	{
 		GameObject tileObject = Zombie("ArmorZombieTile");
-		ArmorParticleData plated = Plates("ArmorPlate", 0.5f, "SurvivorSurround", "Sniper", "Grenade", "Molotov", "Lightning", "AirStrike", "Crush");
-		ArmorParticleData shielded = Plates("ArmorShield", 0.5f, "SurvivorSurround", "Sniper");
-		Scenes.Add<TileArmor>(tileObject).ArmorDataSet = plated.ArmorData;
-		ArmorParticleData[] sets = new ArmorParticleData[] { plated, shielded };
-		Scenes.Add<TileArmorResetRandomizer>(tileObject).ArmorParticleDataSet = sets;
-		TileArmorResetRandomizer reset = tileObject.GetComponent<TileArmorResetRandomizer>();
-		reset.ParticleManaged = true;
-		Scenes.Add<TileArmorDamageRandomizer>(tileObject).ArmorParticleDataSet = sets;
+		Scenes.Add<TileArmorDamageRandomizer>(tileObject).ArmorParticleDataSet = Armor(tileObject);
 
 		HealthTriggerEvent crack = LevelKit.Event<HealthTriggerEvent>(tileObject, "ArmorCrack", Scenes.Clip("zombie_armor_crack", 0.5f));
 		crack.PercentChance = 1f;
@@ -142,6 +135,18 @@ public static class MechanicBlocks
 		sounds.DeathCues = new AudioClip[] { Scenes.Sound("ArmorFall", 1f) };
 		tileObject.GetComponent<Tile>().mTileAudio = sounds;
 		return tileObject;
+	}
+
+	/// <summary>
+	/// The tile's armour, and the sets of plates to draw from: plates that halve surrounds and every
+	/// item, or a shield that halves surrounds and the sniper only.
+	/// </summary>
+	private static ArmorParticleData[] Armor(GameObject tileObject)
+	{
+		ArmorParticleData plated = Plates("ArmorPlate", 0.5f, "SurvivorSurround", "Sniper", "Grenade", "Molotov", "Lightning", "AirStrike", "Crush");
+		ArmorParticleData shielded = Plates("ArmorShield", 0.5f, "SurvivorSurround", "Sniper");
+		Scenes.Add<TileArmor>(tileObject).ArmorDataSet = plated.ArmorData;
+		return new ArmorParticleData[] { plated, shielded };
 	}
 
 	private static ArmorParticleData Plates(string particle, float damageMult, params string[] damageTypes)
@@ -186,12 +191,13 @@ public static class MechanicBlocks
 	}
 
 	/// <summary>
-	/// A zombie that crushes whatever comes to stand on the cell above it (its stomp zone, a
-	/// child trigger): a zombie rises there.
+	/// An armoured zombie, its plates drawn each time it comes on the board, that crushes whatever
+	/// comes to stand on the cell above it (its stomp zone, a child trigger): a zombie rises there.
 	/// </summary>
 	private static GameObject StomperZombie()
 	{
 		GameObject tileObject = Zombie("StomperZombieTile");
+		Scenes.Add<TileArmorResetRandomizer>(tileObject).ArmorParticleDataSet = Armor(tileObject);
 		TileInvaderAttach stomp = Scenes.Add<TileInvaderAttach>(tileObject);
 		stomp.StartActivated = true;
 		stomp.IgnoreTileTypes = new string[] { "StomperZombieTile", "ZombieTile", "InvisibleWildcard" };
@@ -207,13 +213,14 @@ public static class MechanicBlocks
 	}
 
 	/// <summary>
-	/// The zombie captain: surrounds don't hurt it, and it plays its capture while every side of it
-	/// is held by survivors.
+	/// The zombie captain: it holds its cell (a capture target is its cell), surrounds don't hurt
+	/// it, and it plays its capture while every side of it is held by survivors.
 	/// </summary>
 	private static GameObject CaptainZombie()
 	{
 		GameObject tileObject = Zombie("CaptainZombieTile");
 		tileObject.GetComponent<Tile>().Blueprint.DamageWhenSurrounded = false;
+		tileObject.GetComponent<Tile>().Blueprint.TileStartsLocked = true;
 		TileCapture capture = Scenes.Add<TileCapture>(tileObject);
 		capture.mCaptureEvent = LevelKit.Event<CaptureEvent>(tileObject, "Captured", Scenes.Clip("zombie_captured", 1f));
 		capture.CaptureParticle = "Captured";
@@ -257,7 +264,7 @@ public static class MechanicBlocks
 	/// <summary>
 	/// The exploder, an off-map attacker only: its model (a child, with the clips) lights a fuse at
 	/// its hand when it swings, and at the swing's frame 15 it infects its cell and those above and
-	/// below.
+	/// below. It has no blocked swing: its own infection would block it, and it is spent by then.
 	/// </summary>
 	private static GameObject ExplodaZombie()
 	{
@@ -288,7 +295,6 @@ public static class MechanicBlocks
 		exploda.DefaultMoveClip = Scenes.Clip("exploda_walk", 1f, WrapMode.Loop);
 		exploda.DefaultAggressionSuccessClip = Scenes.Clip("exploda_swing", 1f);
 		exploda.DefaultAggressionSuccessFrame = 15;
-		exploda.DefaultAggressionBlockedAttackLoopClip = Scenes.Clip("exploda_swing_blocked", 1f);
 		exploda.DamageType = "Zombie";
 		exploda.TileReplaceType = "ZombieTile";
 		exploda.AnimTransform = clips;
@@ -379,7 +385,7 @@ public static class MechanicBlocks
 	}
 
 	/// <summary>
-	/// M: the master (cell 14), whose victims are its thralls; T: a bitten civilian (15) who turns
+	/// M: the master (cell 14), whose victims are its thralls; T: a bitten civilian (4) who turns
 	/// after three player actions; K: the stomper (33), crushing what stands at 27. The crate carried
 	/// from the armour block is opened here: a note says so.
 	/// </summary>
@@ -387,9 +393,9 @@ public static class MechanicBlocks
 	{
 		string[] rows = new string[]
 		{
-			"CSPLSC",
+			"CSPLTC",
 			"LPSPCL",
-			"SCMTLS",
+			"SCMSLS",
 			"CLCSCP",
 			"PCLSCL",
 			"LSCKPC"
@@ -497,16 +503,18 @@ public static class MechanicBlocks
 
 	/// <summary>
 	/// Won by clearing the board only once the alarm beside it has been switched: until then the
-	/// block has no victory condition of its own.
+	/// block has no victory condition of its own. Swapping cells 14 and 15 surrounds the zombies of
+	/// cells 8 and 21 at once; the column falling after them puts a civilian at 9, the last side
+	/// around the zombie of cell 10.
 	/// </summary>
 	private static void SwitchBlock(List<CameraTransitionGroup> groups)
 	{
 		string[] rows = new string[]
 		{
-			"CSPLSC",
-			"LPZPCL",
-			"SCSPLS",
-			"CLCSCP",
+			"CSPCCC",
+			"LPZPZC",
+			"SCSPCS",
+			"CLSZSP",
 			"PCLSCL",
 			"LSCCPC"
 		};
