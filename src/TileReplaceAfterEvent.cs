@@ -10,6 +10,17 @@ public class TileReplaceAfterEvent : TileEvent
 	public string TileReplaceDamageType;
 	public string TileReplaceId;
 	
+	protected override void DoEventBody()
+	{
+		base.DoEventBody();
+		
+		// As a stun does, it keeps the tile from attacking, whose attack would cut it short.
+		if ( TileObject.TileInfection != null )
+		{
+			TileObject.TileInfection.InfectionPaused = true;
+		}
+	}
+	
 	protected override void EndEventBody()
 	{
 		base.EndEventBody();

@@ -138,8 +138,9 @@ public class HostConsole
 
 	#region Screen view
 	/// <summary>
-	/// Prints what the screen would show: the scene, the grid as rows of tile types, score and
-	/// moves, the item bar, the menus shown, the texts of active TextMeshes and the GUI labels.
+	/// Prints what the screen would show: the scene, the grid as rows of tile types and what plays
+	/// on it, score and moves, the item bar, the menus shown, the texts of active TextMeshes and the
+	/// GUI labels.
 	/// </summary>
 	private void Show()
 	{

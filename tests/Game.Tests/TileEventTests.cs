@@ -88,6 +88,27 @@ public class TileEventTests : SceneTest
 	}
 
 	/// <summary>
+	/// The tranquilizer's sedation plays out and a civilian takes the zombie's place, though the
+	/// zombie's attack comes due while it plays.
+	/// </summary>
+	[Fact]
+	public void SedationEndsInACivilianThoughAnAttackComesDue()
+	{
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_01_01", "seconds 3");
+		Tile zombie = Grid.GridTiles[8];
+		TileEvent sedated = LevelKit.Event<TileReplaceAfterEvent>(zombie.gameObject, "Sedated", Scenes.Clip("zombie_sedated", 1f));
+		PlayerStatus.Singleton.ClearItems();
+		PlayerStatus.Singleton.AddItem("Tranq00");
+		Run("key Alpha1", "tile 8", "down", "up");
+		StepUntil(() => zombie.ActiveEvent == sedated, 1f);
+
+		zombie.TileInfection.SetInfectionTime(0.2f);
+		Run("seconds 2");
+		Assert.Equal("CivTile", Grid.GridTiles[8].TileType);
+	}
+
+	/// <summary>
 	/// A cue plays for its clip's length (1 s here), then goes back to the pool, inactive. Asked
 	/// for with onlyOne while it plays, the same cue comes back.
 	/// </summary>
