@@ -45,14 +45,17 @@ public static class LevelKit
 	}
 
 	/// <summary>
-	/// The grid manager, which runs the level through its block transitions.
+	/// The grid manager, which runs the level through its block transitions; winning the level
+	/// earns its achievement, and its scores go to the leaderboard named after the level.
 	/// </summary>
-	public static GridManager Grid(GameModeType mode, LevelCompleteMenuType menuType, string nextLevel, CameraTransitionGroup[] transitions)
+	public static GridManager Grid(GameModeType mode, LevelCompleteMenuType menuType, string nextLevel, string victoryAchievement, CameraTransitionGroup[] transitions)
 	{
 		GridManager grid = Scenes.Add<GridManager>(Scenes.Obj("GridManager", null));
 		grid.GameModeType = mode;
 		grid.LevelCompleteMenuType = menuType;
 		grid.NextLevelName = nextLevel;
+		grid.VictoryAchievement = victoryAchievement;
+		grid.LeaderboardName = Application.loadedLevelName;
 		grid.StartDelay = 1f;
 		grid.BlockTransitions = transitions;
 
@@ -140,7 +143,7 @@ public static class LevelKit
 
 		ParticleEffectManager particles = Scenes.Add<ParticleEffectManager>(managers);
 		particles.ParticleAttachObject = Scenes.Obj("ParticlePool", managers);
-		particles.PreloadParticles = MechanicParticles(Particle("Explosion", 2), Particle("Struggle", 2));
+		particles.PreloadParticles = MechanicParticles(Particle("Explosion", 2), Particle("Struggle", 2), Particle("InfectionCountdown", 4));
 
 		AudioSourceCueManager cues = Scenes.Add<AudioSourceCueManager>(Scenes.Obj("AudioSourceCueManager", null));
 		List<AudioClip> cueClips = new List<AudioClip>();
@@ -158,7 +161,9 @@ public static class LevelKit
 		achievements.AchievementInfo = new AchievementData[]
 		{
 			Achievement("firstKill", "First Kill", AchievementType.TotalKills, 1f),
-			Achievement("completeCampaign", "Campaign Complete", AchievementType.Custom, 1f)
+			Achievement("completeChapter01", "Chapter One Complete", AchievementType.Custom, 1f),
+			Achievement("completeCampaign", "Campaign Complete", AchievementType.Custom, 1f),
+			Achievement("surviveTownHall", "Town Hall Survivor", AchievementType.Custom, 1f)
 		};
 		OpenFeintController service = Scenes.Add<OpenFeintController>(managers);
 		OpenFeintAchievementData pairing = Scenes.Data(new OpenFeintAchievementData());
@@ -231,12 +236,14 @@ public static class LevelKit
 	/// </summary>
 	private static PlayerStatus Hud(Camera itemCamera)
 	{
-		// The interface stands out of the cameras' sight: nothing lays it out here, so its
-		// colliders must not catch the rays cast at the board.
+		// The interface stands out of the cameras' sight, so its colliders don't catch the rays
+		// cast at the board; only the item bar is placed where the item camera sees it.
 		GameObject hud = Scenes.Obj("HUD", null, OutOfSight);
 		PlayerStatus player = Scenes.Add<PlayerStatus>(Scenes.Obj("PlayerStatus", null));
 		player.MaxItems = 8;
 		player.ItemCamera = itemCamera;
+		// 19.2 pixels a unit: the bar of eight 1-unit buttons fits beside the screen's edge.
+		itemCamera.orthographicSize = 20f;
 		player.Vignette = Scenes.Obj("Vignette", hud);
 		Scenes.Model(player.Vignette, "ScreenQuad", "Vignette");
 
@@ -245,7 +252,7 @@ public static class LevelKit
 		// The debug skip: it completes the block on screen, as winning it does.
 		Button("SkipButton", hud, player, "SkipButtonPress");
 		player.ItemMenu = Scenes.Add<UIScrollList>(Scenes.Obj("ItemMenu", hud));
-		Scenes.Add<EZScreenPlacement>(player.ItemMenu.gameObject);
+		Scenes.Add<EZScreenPlacement>(player.ItemMenu.gameObject).renderCamera = itemCamera;
 		player.EmptyItemButton = ListButton("EmptyItemButton");
 
 		player.WinMusicCue = "WinMusic";
@@ -262,7 +269,7 @@ public static class LevelKit
 	}
 
 	/// <summary>
-	/// A prefab of an item bar button; its copies stand where it stands.
+	/// A prefab of an item bar button; the bar lays its copies out.
 	/// </summary>
 	private static UIListButton ListButton(string name)
 	{
@@ -733,7 +740,8 @@ public static class LevelKit
 
 	/// <summary>
 	/// The infection of a zombie tile: it attacks a neighbour every minTime to maxTime seconds,
-	/// when both are positive, and the survivor it infects becomes a ZombieTile.
+	/// when both are positive, and the survivor it infects becomes a ZombieTile. As an attack
+	/// begins, its countdown effect shows on the zombie, which groans, and the victim calls for help.
 	/// </summary>
 	public static void Infection(GameObject tileObject, float minTime, float maxTime)
 	{
@@ -747,6 +755,7 @@ public static class LevelKit
 		infection.SouthStruggle = Scenes.Clip("zombie_struggle_s", 1f, WrapMode.Loop);
 		infection.WestStruggle = Scenes.Clip("zombie_struggle_w", 1f, WrapMode.Loop);
 		infection.EastStruggle = Scenes.Clip("zombie_struggle_e", 1f, WrapMode.Loop);
+		infection.CountdownParticleEffectName = "InfectionCountdown";
 		infection.CountdownBeginAudioCue = "ZombieGroan";
 	}
 
@@ -879,6 +888,30 @@ public static class LevelKit
 		ItemDamageElement damage = Scenes.Add<ItemDamageElement>(item.gameObject);
 		damage.DamageAmount = amount;
 		damage.DamageType = damageType;
+	}
+	#endregion
+
+	#region Level scripts
+	/// <summary>
+	/// Sets the blueprint's cells of those grid indexes (row by row from 0) to the tile type.
+	/// </summary>
+	public static void Cells(BlockBlueprint blueprint, string type, params int[] indexes)
+	{
+		foreach (int index in indexes)
+		{
+			blueprint.InitialTiles[index].TileType = type;
+		}
+	}
+
+	/// <summary>
+	/// A sign by the board, a text the screen shows while the sign is active.
+	/// </summary>
+	public static GameObject Sign(CampaignBlock block, string name, string text, bool active)
+	{
+		GameObject sign = Scenes.Obj(name, block.gameObject, new Vector3(0f, 1f, 4f));
+		Scenes.Add<TextMesh>(sign).text = text;
+		sign.active = active;
+		return sign;
 	}
 	#endregion
 

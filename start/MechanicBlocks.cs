@@ -18,7 +18,7 @@ public static class MechanicBlocks
 	private static readonly string[] mEnemyTypes = new string[]
 	{
 		"ArmorZombieTile", "AttackZombieTile", "MasterZombieTile", "ThrallZombieTile", "StomperZombieTile",
-		"CaptainZombieTile", "SlowZombieTile", "RunnerZombieTile"
+		"CaptainZombieTile", "ShamblerZombieTile", "RunnerZombieTile"
 	};
 
 	/// <summary>
@@ -45,7 +45,7 @@ public static class MechanicBlocks
 		Lifetime(tiles[tiles.Count - 1], -1, "CivTile", true);
 		tiles.Add(StomperZombie());
 		tiles.Add(CaptainZombie());
-		tiles.Add(SlowZombie());
+		tiles.Add(ShamblerZombie());
 		tiles.Add(RunnerZombie());
 		tiles.Add(ExplodaZombie());
 
@@ -230,14 +230,14 @@ public static class MechanicBlocks
 	/// <summary>
 	/// A zombie that infects a neighbour every two player actions, whatever the time.
 	/// </summary>
-	private static GameObject SlowZombie()
+	private static GameObject ShamblerZombie()
 	{
-		GameObject tileObject = Zombie("SlowZombieTile");
+		GameObject tileObject = Zombie("ShamblerZombieTile");
 		LevelKit.Infection(tileObject, -1f, -1f);
 		TileInfection infection = tileObject.GetComponent<TileInfection>();
 		infection.InfectionMoveCountMin = 2;
 		infection.InfectionMoveCountMax = 2;
-		infection.InfectionReplaceTileType = "SlowZombieTile";
+		infection.InfectionReplaceTileType = "ShamblerZombieTile";
 		LevelKit.Event<InfectOtherEvent>(tileObject, "Attack", Scenes.Clip("zombie_attack", 0.5f)).InfectDirection = InfectDirection.All;
 		return tileObject;
 	}
@@ -308,7 +308,8 @@ public static class MechanicBlocks
 
 	#region Blocks
 	/// <summary>
-	/// The blocks, after the level's last, and the level's heartbeat and zombie ambience.
+	/// The blocks, after the level's last, and the level's heartbeat and zombie ambience. The last
+	/// block is laid out as Block01 is: a level loaded again after it was won resumes there.
 	/// </summary>
 	public static void Campaign0101(List<CameraTransitionGroup> groups)
 	{
@@ -316,10 +317,10 @@ public static class MechanicBlocks
 		LifetimeBlock(groups);
 		CaptureBlock(groups);
 		OffmapBlock(groups);
-		PlacedBlocks(groups);
 		SwitchBlock(groups);
 		DefendBlock(groups);
 		OutOfItemsBlock(groups);
+		PlacedBlocks(groups);
 
 		HeartbeatStatus heartbeat = Scenes.Add<HeartbeatStatus>(LevelSound("Heartbeat"));
 		heartbeat.MinPitch = 1f;
@@ -403,9 +404,7 @@ public static class MechanicBlocks
 		CampaignBlock block = Block(groups, "LifetimeBlock", rows);
 		Put(block, rows, "M", "MasterZombieTile", "T", "BittenCivTile", "K", "StomperZombieTile");
 
-		GameObject note = Scenes.Obj("SupplyNote", block.gameObject, new Vector3(0f, 0f, -7f));
-		Scenes.Add<TextMesh>(note).text = "Supplies found";
-		note.SetActiveRecursively(false);
+		GameObject note = LevelKit.Sign(block, "SupplyNote", "Supplies found", false);
 		Scenes.Add<CrateOpenCallbackScript>(block.gameObject).EnableAfter = new GameObject[] { note };
 	}
 
@@ -549,7 +548,7 @@ public static class MechanicBlocks
 			"LSCCPC"
 		};
 		CampaignBlock block = Block(groups, "DefendBlock", rows);
-		Put(block, rows, "V", "VIPTile", "W", "SlowZombieTile");
+		Put(block, rows, "V", "VIPTile", "W", "ShamblerZombieTile");
 		block.Blueprint.DefeatCondition = DefeatConditionEnum.DefendTarget;
 		block.Blueprint.DefendTileTypes.Add("VIPTile");
 	}
