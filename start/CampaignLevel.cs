@@ -6,7 +6,8 @@ using UnityEngine;
 /// block script that hands out the starting items; an off-map zombie comes for the second, which
 /// has a chest of its own. Both are won when no zombie is left and lost at 25% zombies. Block03's
 /// scripts record its first surround and hold off its loss until its invader has passed; the
-/// blocks of ScriptBlocks carry the other level scripts.
+/// blocks of ScriptBlocks carry the other level scripts, those of MechanicBlocks the board's
+/// mechanics.
 /// </summary>
 public static class CampaignLevel
 {

@@ -2,13 +2,13 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Campaign_01_01's blocks of the board's mechanics, after its own two, and the tiles they need:
+/// Campaign_01_01's blocks of the board's mechanics, after its other blocks, and the tiles they need:
 /// an armoured zombie and one that bites its neighbours among fidgeting civilians; a master whose
 /// victims stay tied to it, a bitten civilian who turns, a stomper and the tranquilizer's sedation;
-/// the captain to capture alive; runners and an exploder from off the map; cops to put in place
-/// (twice, once with a zombie to clear); a block won only once its alarm is switched; a civilian
-/// to defend from zombies that infect after player actions; and a block lost when the items run
-/// out. The level's heartbeat and zombie ambience follow how close the board is to being lost.
+/// the captain to capture alive; a runner and an exploder from off the map; a block won only once
+/// its alarm is switched; a civilian to defend from zombies that infect after player actions; a
+/// block lost when the items run out; cops to put in place (twice, once with a zombie to clear).
+/// The level's heartbeat and zombie ambience follow how close the board is to being lost.
 /// </summary>
 public static class MechanicBlocks
 {
