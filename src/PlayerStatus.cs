@@ -129,6 +129,17 @@ public class PlayerStatus : MonoBehaviour
         // ClearItems needs the lists created in Awake and the menu and cancel button assigned, so
         // it runs in Start.
         ClearItems();
+
+        // A restart that reloaded the level gives back the items held when the block began, and
+        // keeps them as the block's snapshot.
+        if (GlobalData.RestartBlockStrings != null)
+        {
+            mPlayerItemSnapShots.AddRange(GlobalData.RestartBlockStrings);
+            foreach (string itemType in GlobalData.RestartBlockStrings)
+            {
+                AddItem(itemType);
+            }
+        }
         mClickDelayTime = GlobalData.DoubleClickSpeed;
 
         Vector3 vignetteScale = Vignette.transform.localScale;
@@ -263,6 +274,7 @@ public class PlayerStatus : MonoBehaviour
         if (GridManager.Singleton.CurrentBlock == null ||
             GridManager.Singleton.CurrentBlock.RestartRequiresLevelLoad)
         {
+            GlobalData.RestartBlockStrings = mPlayerItemSnapShots.ToArray();
             GridManager.Singleton.UnpauseGame();
             Application.LoadLevel(Application.loadedLevelName);
         }

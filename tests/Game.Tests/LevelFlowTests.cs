@@ -145,6 +145,24 @@ public class LevelFlowTests : SceneTest
 	}
 
 	/// <summary>
+	/// TankerBlock's restart reloads the level: it resumes at the block with the items held when
+	/// the block began.
+	/// </summary>
+	[Fact]
+	public void RestartThatReloadsTheLevelGivesBackTheItemsHeldAtTheBlocksStart()
+	{
+		Play("Campaign_02_05", "seconds 3");
+		SkipTo("TankerBlock");
+		Assert.Equal(1, PlayerStatus.Singleton.GetUseableItemCount("Grenade00"));
+		Run("button Grenade00Button", "tile 8", "down", "up", "seconds 2");
+		Assert.Equal(0, PlayerStatus.Singleton.GetUseableItemCount("Grenade00"));
+
+		Run("button PauseButton", "seconds 1", "button PauseMenu_RestartBlock", "seconds 3");
+		Assert.Equal("TankerBlock", GridManager.Singleton.CurrentBlock.name);
+		Assert.Equal(1, PlayerStatus.Singleton.GetUseableItemCount("Grenade00"));
+	}
+
+	/// <summary>
 	/// A restarted block starts its stats from zero, under its own name.
 	/// </summary>
 	[Fact]
