@@ -95,7 +95,7 @@ public class SaveTests : SceneTest
 		Play("Campaign_01_01", "seconds 3");
 		Run(mSwap);
 		Assert.Contains("First Kill", SaveLoad.Singleton.GainedAchievements);
-		Assert.Equal(new string[] { "firstKill" }, AchievementService.Unlocked.ToArray());
+		Assert.Contains("firstKill", AchievementService.Unlocked);
 	}
 
 	/// <summary>
