@@ -247,12 +247,88 @@ public class HostConsole
 			}
 		}
 		mOut.WriteLine("menus: " + (menus.Count == 0 ? "none" : string.Join(", ", menus.ToArray())));
+		ShowObjects(gridManager.CurrentBlock);
 	}
 
 	/// <summary>
-	/// What plays on the board: the tiles' events by cell, the particle effects (at the cell of the
-	/// tile they stand on), and the sounds playing from their own objects with their volume and
-	/// pitch. A line is left out when nothing of its kind plays.
+	/// What is drawn of the block on screen besides its tiles: each shown object of the block or
+	/// spawned on its grid with its material and mesh (whether its clip plays, how far it is
+	/// turned, the cell it stands on), then the particle effects playing and what they are on, if
+	/// anything, the hurt tiles with their health and event, and the off-map attackers with their
+	/// health.
+	/// </summary>
+	private void ShowObjects(CampaignBlock block)
+	{
+		if (block == null)
+		{
+			return;
+		}
+		List<string> effects = new List<string>();
+		foreach (GameObject go in EngineHost.AllGameObjects())
+		{
+			ParticleEffect effect = go.GetComponent<ParticleEffect>();
+			if (go.active && effect != null)
+			{
+				effects.Add(go.name.Replace("(Clone)", "") + (go.transform.parent != null ? " on " + go.transform.parent.name.Replace("(Clone)", "") : ""));
+			}
+			// Objects spawned during play stand on their own, on the grid they were given.
+			MeshFilter mesh = go.GetComponent<MeshFilter>();
+			BlockObject spawned = go.transform.parent == null ? go.GetComponent<BlockObject>() : null;
+			bool onBlock = spawned != null ? spawned.GameGrid == block.GameGrid : go.transform.parent != null && go.transform.IsChildOf(block.transform);
+			if (!go.active || mesh == null || go.renderer == null || !onBlock)
+			{
+				continue;
+			}
+			string line = "object " + go.name.Replace("(Clone)", "") + ": " + go.renderer.sharedMaterial.name + ", " + mesh.mesh.name;
+			if (spawned != null && block.GameGrid != null)
+			{
+				int cell = block.GetClosestIndexToPosition(go.transform.position);
+				line += (block.GetPositionFromIndex(cell) - go.transform.position).magnitude < 0.75f ? ", on cell " + cell : "";
+			}
+			if (go.animation != null && go.animation.isPlaying)
+			{
+				line += ", playing";
+			}
+			if (go.transform.localEulerAngles != Vector3.zero)
+			{
+				line += ", turned " + go.transform.localEulerAngles.y.ToString("0", CultureInfo.InvariantCulture);
+			}
+			mOut.WriteLine(line);
+		}
+		if (effects.Count > 0)
+		{
+			mOut.WriteLine("effects: " + string.Join(", ", effects.ToArray()));
+		}
+		if (block.GameGrid == null)
+		{
+			return;
+		}
+		List<string> hurt = new List<string>();
+		foreach (Tile tile in block.GameGrid.GridTiles)
+		{
+			if (tile != null && tile.CurrentHealth < tile.Blueprint.StartingHealth)
+			{
+				hurt.Add(tile.GridIndex + " " + tile.TileType + " " + tile.CurrentHealth + (tile.ActiveEvent != null ? " " + tile.ActiveEvent.TileEventName : ""));
+			}
+		}
+		if (hurt.Count > 0)
+		{
+			mOut.WriteLine("hurt: " + string.Join(", ", hurt.ToArray()));
+		}
+		if (block.GameGrid.OffmapAttackers.Count > 0)
+		{
+			List<string> attackers = new List<string>();
+			foreach (Tile attacker in block.GameGrid.OffmapAttackers)
+			{
+				attackers.Add(attacker.TileType + " " + attacker.CurrentHealth);
+			}
+			mOut.WriteLine("off-map: " + string.Join(", ", attackers.ToArray()));
+		}
+	}
+
+	/// <summary>
+	/// What plays on the board: the tiles' events by cell, and the sounds playing from their own
+	/// objects with their volume and pitch. A line is left out when nothing of its kind plays.
 	/// </summary>
 	private void ShowEffects(GameGrid grid)
 	{
@@ -264,43 +340,22 @@ public class HostConsole
 				events += " " + tile.GridIndex + " " + tile.ActiveEvent.TileEventName;
 			}
 		}
-		string effects = string.Empty;
 		string sounds = string.Empty;
 		foreach (GameObject go in EngineHost.AllGameObjects())
 		{
-			if (go.active && go.GetComponent<ParticleEffect>() != null)
-			{
-				effects += " " + go.name.Replace("(Clone)", "") + At(go.transform.parent);
-			}
 			AudioSource source = go.GetComponent<AudioSource>();
 			if (go.active && source != null && source.isPlaying && go.GetComponent<AudioSourceCue>() == null)
 			{
 				sounds += string.Format(CultureInfo.InvariantCulture, " {0} volume {1:0.00} pitch {2:0.00}", go.name, source.volume, source.pitch);
 			}
 		}
-		foreach (string line in new string[] { "events:" + events, "effects:" + effects, "sounds:" + sounds })
+		foreach (string line in new string[] { "events:" + events, "sounds:" + sounds })
 		{
 			if (line.Contains(" "))
 			{
 				mOut.WriteLine(line);
 			}
 		}
-	}
-
-	/// <summary>
-	/// "@cell" of the tile the transform belongs to, if it is one on the board.
-	/// </summary>
-	private static string At(Transform t)
-	{
-		for (; t != null; t = t.parent)
-		{
-			Tile tile = t.GetComponent<Tile>();
-			if (tile != null && tile.GridIndex >= 0)
-			{
-				return "@" + tile.GridIndex;
-			}
-		}
-		return string.Empty;
 	}
 
 	/// <summary>

@@ -891,6 +891,146 @@ public static class LevelKit
 	}
 	#endregion
 
+	#region Objects
+	/// <summary>
+	/// A prop: an object with a model, under parent at its local position.
+	/// </summary>
+	public static GameObject Prop(string name, GameObject parent, Vector3 localPosition, string material)
+	{
+		GameObject prop = Scenes.Obj(name, parent, localPosition);
+		Scenes.Model(prop, name + "Mesh", material);
+		return prop;
+	}
+
+	/// <summary>
+	/// A prop that carries a text, as a sign does.
+	/// </summary>
+	public static GameObject Sign(string name, GameObject parent, Vector3 localPosition, string text)
+	{
+		GameObject sign = Prop(name, parent, localPosition, "Sign");
+		Scenes.Add<TextMesh>(sign).text = text;
+		return sign;
+	}
+
+	/// <summary>
+	/// A step of the object's cinematic control: at delay seconds into the named timeline it does
+	/// the action (the clip, method or cue named by data).
+	/// </summary>
+	public static CinematicControl Cinematic(GameObject go, string timeline, float delay, CinematicControlType type, string data)
+	{
+		CinematicControl control = go.GetComponent<CinematicControl>();
+		if (control == null)
+		{
+			control = Scenes.Add<CinematicControl>(go);
+		}
+		CinematicControlData step = Scenes.Data(new CinematicControlData());
+		step.TimelineName = timeline;
+		step.ControlDelay = delay;
+		step.ControlType = type;
+		step.DataString = data;
+		List<CinematicControlData> steps = new List<CinematicControlData>(control.ControlData);
+		steps.Add(step);
+		control.ControlData = steps.ToArray();
+		return control;
+	}
+
+	/// <summary>
+	/// The timeline on the object, named after it, that runs the controls.
+	/// </summary>
+	public static CinematicTimelineObject Timeline(GameObject go, params CinematicControl[] controls)
+	{
+		CinematicTimelineObject timeline = Scenes.Add<CinematicTimelineObject>(go);
+		timeline.Controls = controls;
+		return timeline;
+	}
+
+	/// <summary>
+	/// The invader's sweep over the board: a trigger below it, hidden until the invader's clip
+	/// reaches the frame, that hands the tiles it meets to the invader.
+	/// </summary>
+	public static GameObject Sweep(InvadingObject invader, Vector3 localPosition, Vector3 size, int frame)
+	{
+		GameObject sweep = Scenes.Obj(invader.name + "Sweep", invader.gameObject, localPosition);
+		Scenes.Box(sweep, size).isTrigger = true;
+		Scenes.Add<InvadingObjectChildCollider>(sweep).Invader = invader;
+		sweep.SetActiveRecursively(false);
+		InvaderLinkObject link = Scenes.Data(new InvaderLinkObject());
+		link.AnimationFrameNumber = frame;
+		link.LinkedEnableObjects = new GameObject[] { sweep };
+		List<InvaderLinkObject> links = new List<InvaderLinkObject>(invader.InvaderLinkObjects);
+		links.Add(link);
+		invader.InvaderLinkObjects = links.ToArray();
+		return sweep;
+	}
+
+	/// <summary>
+	/// A block object prefab the block object manager pools, for what asks for it by name.
+	/// </summary>
+	public static void PoolBlockObject(GameObject prefab)
+	{
+		BlockObjectManager manager = Object.FindObjectOfType(typeof(BlockObjectManager)) as BlockObjectManager;
+		List<GameObject> prefabs = new List<GameObject>(manager.PreloadBlockObjects);
+		prefabs.Add(prefab);
+		manager.PreloadBlockObjects = prefabs.ToArray();
+	}
+
+	/// <summary>
+	/// A grid action of that name, which turns a cell into a tile of the type, registered with the
+	/// blueprint manager.
+	/// </summary>
+	public static GridActionObject GridAction(string name, string tileType)
+	{
+		GameObject actionObject = EngineHost.CreatePrefab(name);
+		GridActionObject action = Scenes.Add<GridActionObject>(actionObject);
+		action.TileType = tileType;
+		BlueprintManager manager = Object.FindObjectOfType(typeof(BlueprintManager)) as BlueprintManager;
+		List<GameObject> actions = new List<GameObject>(manager.GridActionObjects);
+		actions.Add(actionObject);
+		manager.GridActionObjects = actions.ToArray();
+		return action;
+	}
+
+	/// <summary>
+	/// An item of the level besides the common ones: its prefab pooled by the item manager and its
+	/// blueprint known to the blueprint manager.
+	/// </summary>
+	public static T PoolItem<T>(string type, string itemName, string cursor) where T : Item
+	{
+		List<GameObject> items = new List<GameObject>();
+		T item = Item<T>(items, type, itemName, cursor);
+		ItemManager itemManager = Object.FindObjectOfType(typeof(ItemManager)) as ItemManager;
+		items.InsertRange(0, itemManager.PreloadItems);
+		itemManager.PreloadItems = items.ToArray();
+		BlueprintManager blueprints = Object.FindObjectOfType(typeof(BlueprintManager)) as BlueprintManager;
+		blueprints.ItemObjects = itemManager.PreloadItems;
+		return item;
+	}
+
+	/// <summary>
+	/// A one-cell cursor that stands on the cell a touch offset points to (TouchControlOffset).
+	/// </summary>
+	public static void PoolOffsetCursor(string name)
+	{
+		CursorData data = Cursor(name, null);
+		data.CursorObject.GetComponent<Cursor>().FindOffsetTile = true;
+		CursorManager manager = Object.FindObjectOfType(typeof(CursorManager)) as CursorManager;
+		List<CursorData> cursors = new List<CursorData>(manager.Cursors);
+		cursors.Add(data);
+		manager.Cursors = cursors.ToArray();
+	}
+
+	/// <summary>
+	/// A particle effect the effect manager pools.
+	/// </summary>
+	public static void PoolParticle(string name, int count)
+	{
+		ParticleEffectManager manager = Object.FindObjectOfType(typeof(ParticleEffectManager)) as ParticleEffectManager;
+		List<ParticlePreloadData> particles = new List<ParticlePreloadData>(manager.PreloadParticles);
+		particles.Add(Particle(name, count));
+		manager.PreloadParticles = particles.ToArray();
+	}
+	#endregion
+
 	#region Level scripts
 	/// <summary>
 	/// Sets the blueprint's cells of those grid indexes (row by row from 0) to the tile type.
