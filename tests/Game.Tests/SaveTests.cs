@@ -41,12 +41,14 @@ public class SaveTests : SceneTest
 	}
 
 	/// <summary>
-	/// Plays Campaign_01_01 to its victory, which unlocks the given achievement. The game draws at
-	/// random (infections, new tiles): with seed 1 the script clears both blocks.
+	/// Plays Campaign_01_01 from its first block, as the main menu starts it, to its victory, which
+	/// unlocks the given achievement. The game draws at random (infections, new tiles): with seed 1
+	/// the script clears the first two blocks, and the others are skipped.
 	/// </summary>
 	private void WinLevel(string victoryAchievement)
 	{
 		UnityEngine.Random.seed = 1;
+		GlobalData.ResetRestartVariables();
 		Play("Campaign_01_01");
 		GridManager.Singleton.VictoryAchievement = victoryAchievement;
 		Run(mWinLevel);
