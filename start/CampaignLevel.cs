@@ -6,13 +6,14 @@ using UnityEngine;
 /// block script that hands out the starting items; an off-map zombie comes for the second, which
 /// has a chest of its own. Both are won when no zombie is left and lost at 25% zombies. Block03's
 /// scripts record its first surround and hold off its loss until its invader has passed; the
-/// blocks of ScriptBlocks carry the other level scripts.
+/// blocks of ScriptBlocks carry the other level scripts, those of MechanicBlocks the board's
+/// mechanics.
 /// </summary>
 public static class CampaignLevel
 {
 	public static void Build()
 	{
-		LevelKit.Common(LevelKit.BasicTiles());
+		LevelKit.Common(MechanicBlocks.Tiles(LevelKit.BasicTiles()));
 
 		// C civilian, P cop, S scientist, L soldier, Z zombie; swapping cells 14 and 15 puts four
 		// cops around the zombie of cell 8.
@@ -66,6 +67,7 @@ public static class CampaignLevel
 		holdOut.AchievementId = "invaderPassed";
 
 		ScriptBlocks.Campaign0101(groups);
+		MechanicBlocks.Campaign0101(groups);
 		LevelKit.Grid(GameModeType.Campaign, LevelCompleteMenuType.ChapterComplete, "Campaign_02_05", "completeChapter01", groups.ToArray());
 	}
 }

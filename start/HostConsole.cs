@@ -138,9 +138,10 @@ public class HostConsole
 
 	#region Screen view
 	/// <summary>
-	/// Prints what the screen would show: the scene, the grid as rows of tile types, score and
-	/// moves, the item bar (each button with its screen point), the drag line and tile cursors
-	/// shown, the menus shown, the cues playing, the texts of active TextMeshes and the GUI labels.
+	/// Prints what the screen would show: the scene, the grid as rows of tile types and what plays
+	/// on it, score and moves, the item bar (each button with its screen point), the drag line and
+	/// tile cursors shown, the menus shown, the cues playing, the texts of active TextMeshes and the
+	/// GUI labels.
 	/// </summary>
 	private void Show()
 	{
@@ -198,6 +199,7 @@ public class HostConsole
 				}
 				mOut.WriteLine((row * grid.NumberOfColumns).ToString().PadLeft(3) + " | " + cells.TrimEnd());
 			}
+			ShowEffects(grid);
 		}
 
 		if (GlobalStats.BlockStats != null && GlobalStats.BlockStats[GlobalStats.CurrentBlockIndex] != null)
@@ -251,8 +253,9 @@ public class HostConsole
 	/// <summary>
 	/// What is drawn of the block on screen besides its tiles: each shown object of the block or
 	/// spawned on its grid with its material and mesh (whether its clip plays, how far it is
-	/// turned, the cell it stands on), then the particle effects playing and what they are on, the
-	/// hurt tiles with their health and event, and the off-map attackers with their health.
+	/// turned, the cell it stands on), then the particle effects playing and what they are on, if
+	/// anything, the hurt tiles with their health and event, and the off-map attackers with their
+	/// health.
 	/// </summary>
 	private void ShowObjects(CampaignBlock block)
 	{
@@ -264,9 +267,9 @@ public class HostConsole
 		foreach (GameObject go in EngineHost.AllGameObjects())
 		{
 			ParticleEffect effect = go.GetComponent<ParticleEffect>();
-			if (go.active && effect != null && go.transform.parent != null)
+			if (go.active && effect != null)
 			{
-				effects.Add(go.name.Replace("(Clone)", "") + " on " + go.transform.parent.name.Replace("(Clone)", ""));
+				effects.Add(go.name.Replace("(Clone)", "") + (go.transform.parent != null ? " on " + go.transform.parent.name.Replace("(Clone)", "") : ""));
 			}
 			// Objects spawned during play stand on their own, on the grid they were given.
 			MeshFilter mesh = go.GetComponent<MeshFilter>();
@@ -320,6 +323,38 @@ public class HostConsole
 				attackers.Add(attacker.TileType + " " + attacker.CurrentHealth);
 			}
 			mOut.WriteLine("off-map: " + string.Join(", ", attackers.ToArray()));
+		}
+	}
+
+	/// <summary>
+	/// What plays on the board: the tiles' events by cell, and the sounds playing from their own
+	/// objects with their volume and pitch. A line is left out when nothing of its kind plays.
+	/// </summary>
+	private void ShowEffects(GameGrid grid)
+	{
+		string events = string.Empty;
+		foreach (Tile tile in grid.GridTiles)
+		{
+			if (tile != null && tile.ActiveEvent != null)
+			{
+				events += " " + tile.GridIndex + " " + tile.ActiveEvent.TileEventName;
+			}
+		}
+		string sounds = string.Empty;
+		foreach (GameObject go in EngineHost.AllGameObjects())
+		{
+			AudioSource source = go.GetComponent<AudioSource>();
+			if (go.active && source != null && source.isPlaying && go.GetComponent<AudioSourceCue>() == null)
+			{
+				sounds += string.Format(CultureInfo.InvariantCulture, " {0} volume {1:0.00} pitch {2:0.00}", go.name, source.volume, source.pitch);
+			}
+		}
+		foreach (string line in new string[] { "events:" + events, "sounds:" + sounds })
+		{
+			if (line.Contains(" "))
+			{
+				mOut.WriteLine(line);
+			}
 		}
 	}
 
