@@ -727,15 +727,24 @@ public static class LevelKit
 	{
 		GameObject tileObject = ZombieBase("OffmapZombieTile");
 		Death(tileObject, "zombie");
+		TileOffmapAggression aggression = OffmapAggression(tileObject);
+		aggression.DamageType = "Zombie";
+		aggression.TileReplaceType = "ZombieTile";
+		return tileObject;
+	}
+
+	/// <summary>
+	/// The aggression of a zombie that comes from off the map, with its idle, walk and attack clips.
+	/// </summary>
+	public static TileOffmapAggression OffmapAggression(GameObject tileObject)
+	{
 		TileOffmapAggression aggression = Scenes.Add<TileOffmapAggression>(tileObject);
 		aggression.DefaultIdleClip = Scenes.Clip("offmap_idle", 2f, WrapMode.Loop);
 		aggression.DefaultBlockedIdle = Scenes.Clip("offmap_blocked", 2f, WrapMode.Loop);
 		aggression.DefaultMoveClip = Scenes.Clip("offmap_walk", 1f, WrapMode.Loop);
 		aggression.DefaultAggressionSuccessClip = Scenes.Clip("offmap_attack", 0.5f);
 		aggression.DefaultAggressionBlockedAttackLoopClip = Scenes.Clip("offmap_attack_blocked", 0.5f);
-		aggression.DamageType = "Zombie";
-		aggression.TileReplaceType = "ZombieTile";
-		return tileObject;
+		return aggression;
 	}
 
 	/// <summary>

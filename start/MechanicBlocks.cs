@@ -249,12 +249,7 @@ public static class MechanicBlocks
 	private static GameObject RunnerZombie()
 	{
 		GameObject tileObject = Zombie("RunnerZombieTile");
-		TileOffmapAggression aggression = Scenes.Add<TileOffmapAggression>(tileObject);
-		aggression.DefaultIdleClip = Scenes.Clip("offmap_idle", 2f, WrapMode.Loop);
-		aggression.DefaultBlockedIdle = Scenes.Clip("offmap_blocked", 2f, WrapMode.Loop);
-		aggression.DefaultMoveClip = Scenes.Clip("offmap_walk", 1f, WrapMode.Loop);
-		aggression.DefaultAggressionSuccessClip = Scenes.Clip("offmap_attack", 0.5f);
-		aggression.DefaultAggressionBlockedAttackLoopClip = Scenes.Clip("offmap_attack_blocked", 0.5f);
+		LevelKit.OffmapAggression(tileObject);
 		mRunnerLeave = LevelKit.Event<EnterToOffmapAttackEvent>(tileObject, "LeaveBoard", Scenes.Clip("zombie_leave", 0.5f));
 		mRunnerLeave.DamageType = "Zombie";
 		mRunnerLeave.TileReplaceType = "ZombieTile";
