@@ -1176,7 +1176,7 @@ public static class LevelKit
 	/// <summary>
 	/// A reward crate: a chest holding one item, which the board puts in front of the grid.
 	/// </summary>
-	private static GameObject Crate(string name, string itemId)
+	public static GameObject Crate(string name, string itemId)
 	{
 		GameObject crateObject = EngineHost.CreatePrefab(name);
 		Treasure(crateObject, TreasureType.ItemReward, itemId).NumBuildAtLoad = 1;

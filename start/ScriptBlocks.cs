@@ -124,8 +124,8 @@ public static class ScriptBlocks
 			"LPZSCL",
 			"SCLPSC"));
 		LevelKit.Cells(block.Blueprint, "InvisibleWildcard", 0, 5);
-		GridAction("CivilianArrives", "CivTile");
-		GridAction("ZombieRises", "ZombieTile");
+		LevelKit.GridAction("CivilianArrives", "CivTile");
+		LevelKit.GridAction("ZombieRises", "ZombieTile");
 
 		BlockLocationUseActionScript arrivals = Scenes.Add<BlockLocationUseActionScript>(block.gameObject);
 		arrivals.GridIndexes = new int[] { 0, 5 };
@@ -256,43 +256,15 @@ public static class ScriptBlocks
 	}
 
 	/// <summary>
-	/// A grid action of that name, which puts a tile of the type in a cell.
-	/// </summary>
-	private static void GridAction(string name, string tileType)
-	{
-		GameObject actionObject = EngineHost.CreatePrefab(name);
-		Scenes.Add<GridActionObject>(actionObject).TileType = tileType;
-		BlueprintManager manager = Object.FindObjectOfType(typeof(BlueprintManager)) as BlueprintManager;
-		manager.GridActionObjects = With(manager.GridActionObjects, actionObject);
-	}
-
-	/// <summary>
-	/// A reward crate by the board, with a text the screen shows while it is there; a double touch
-	/// or a swipe opens it and gives the item.
+	/// Two reward crates of that name by the board, each with a text the screen shows while it is
+	/// there; a double touch or a swipe opens one and gives the item.
 	/// </summary>
 	private static void Crate(string name, string itemId)
 	{
-		GameObject crateObject = EngineHost.CreatePrefab(name);
-		Scenes.Model(crateObject, "CrateMesh", "Crate");
-		Scenes.Box(crateObject, new Vector3(0.9f, 1f, 0.9f));
+		GameObject crateObject = LevelKit.Crate(name, itemId);
+		crateObject.GetComponent<PlacedTreasureBlockObject>().NumBuildAtLoad = 2;
 		Scenes.Add<TextMesh>(crateObject).text = "Supply crate";
-		Scenes.Anim(crateObject, Scenes.Clip("crate_open", 0.5f));
-		PlacedTreasureBlockObject crate = Scenes.Add<PlacedTreasureBlockObject>(crateObject);
-		crate.NumBuildAtLoad = 2;
-
-		BlockObjectEvent open = Scenes.Add<BlockObjectEvent>(crateObject);
-		open.EventName = "CrateOpen";
-		open.EventAnimations = new AnimationClip[] { Scenes.Clip("crate_open", 0.5f) };
-		TreasureReward reward = Scenes.Data(new TreasureReward());
-		reward.BlockEventName = "CrateOpen";
-		reward.TreasureType = TreasureType.ItemReward;
-		reward.TreasureId = itemId;
-		reward.TreasureWeight = 1f;
-		crate.Rewards = new TreasureReward[] { reward };
-		Scenes.Add<TouchControl>(crateObject).BlockObject = crate;
-
-		BlockObjectManager manager = Object.FindObjectOfType(typeof(BlockObjectManager)) as BlockObjectManager;
-		manager.PreloadBlockObjects = With(manager.PreloadBlockObjects, crateObject);
+		LevelKit.PoolBlockObject(crateObject);
 	}
 
 	/// <summary>
@@ -314,14 +286,9 @@ public static class ScriptBlocks
 		LevelKit.Cornered(tileObject, "zombie");
 
 		TileManager manager = Object.FindObjectOfType(typeof(TileManager)) as TileManager;
-		manager.PreloadTiles = With(manager.PreloadTiles, tileObject);
-	}
-
-	private static GameObject[] With(GameObject[] list, GameObject item)
-	{
-		List<GameObject> all = new List<GameObject>(list);
-		all.Add(item);
-		return all.ToArray();
+		List<GameObject> tiles = new List<GameObject>(manager.PreloadTiles);
+		tiles.Add(tileObject);
+		manager.PreloadTiles = tiles.ToArray();
 	}
 	#endregion
 }
