@@ -82,7 +82,7 @@ public class TileCapture : MonoBehaviour
         }
     }
 
-    public void ResetComponent()
+    public void ResetTileComponent()
     {
         ResetParticle();
     }

@@ -49,6 +49,8 @@ public static class InvaderScriptBlocks
 		TransitionSwapData swap = Scenes.Data(new TransitionSwapData());
 		swap.OriginalGroup = straight;
 		swap.SwapGroup = LevelKit.Group("NorthRoadTransition", pathStop, road, straight.Transitions[0]);
+		CameraTransitionEvent roadEvent = Scenes.Add<CameraTransitionEvent>(swap.SwapGroup.gameObject);
+		roadEvent.DuringTransitionObjects = new GameObject[] { LevelKit.Sign("NorthRoadSign", road.gameObject, Vector3.zero, "North road") };
 		paths.PathData[0].SwapData = new TransitionSwapData[] { swap };
 		GeneratorBlock(groups);
 	}
@@ -179,8 +181,9 @@ public static class InvaderScriptBlocks
 
 	/// <summary>
 	/// Two roads: capturing cell 14 (swap cells 6 and 9 against the zombie of cell 15) takes the
-	/// north road to the next block, capturing cell 26 (against the zombie of cell 27) the
-	/// straight one; then the block is won when no zombie is left. Cell 0, held by cops, with
+	/// north road to the next block, capturing cell 26 (swap cells 24 and 30 against the zombie
+	/// of cell 25) the straight one. The zombies stand in other columns, so neither kill frees
+	/// the other road. Then the block is won when no zombie is left. Cell 0, held by cops, with
 	/// cell 14 held, also wins it.
 	/// </summary>
 	private static SurroundChoosePathScript PathBlock(List<CameraTransitionGroup> groups)
@@ -190,8 +193,8 @@ public static class InvaderScriptBlocks
 			"CSPLSC",
 			"LP.ZCL",
 			"SCPCLS",
-			"CL.ZCP",
-			"PCLSPL");
+			"LZ.CCP",
+			"CCLSPL");
 		SurroundChoosePathScript paths = Scenes.Add<SurroundChoosePathScript>(block.gameObject);
 		paths.StartVictoryType = VictoryConditionEnum.Scripted;
 		paths.SwapVictoryType = VictoryConditionEnum.EnemyCleared;
@@ -218,7 +221,7 @@ public static class InvaderScriptBlocks
 	{
 		SurroundPathData path = Scenes.Data(new SurroundPathData());
 		path.CaptureIndexes = new int[] { capture };
-		GameObject signObject = Scenes.Obj(sign, block.gameObject);
+		GameObject signObject = LevelKit.Prop(sign, block.gameObject, Vector3.zero, "Sign");
 		Scenes.Anim(signObject, Scenes.Clip(sign + "_light", 1f));
 		path.AnimationPlayObjects = new GameObject[] { signObject };
 		path.ActivateCue = "NewBlockStinger";
