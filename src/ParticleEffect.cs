@@ -85,10 +85,11 @@ public class ParticleEffect : MonoBehaviour
 			p.emit = false;
 			p.enabled = false;
 		}
-		// Deactivating the hierarchy stops Update, so the spent timer is not checked again while
-		// the effect sits in the pool.
+		// Deactivating the hierarchy stops Update, and the timer is turned off, so an Update that
+		// released the effect for its tile does not release it again for its timer.
 		gameObject.SetActiveRecursively(false);
 		RemainingDuration = -1f;
+		mUseDuration = false;
 	}
     public void Activate(Tile t)
 	{

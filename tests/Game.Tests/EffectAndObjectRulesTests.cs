@@ -18,6 +18,24 @@ public class EffectAndObjectRulesTests : SceneTest
 		Assert.False(effect.gameObject.active);
 	}
 
+	/// <summary>
+	/// An effect on the zombie of cell 8, held at the block as at a bone, with a duration: the swap
+	/// surrounds the zombie, and the effect goes back to the pool once.
+	/// </summary>
+	[Fact]
+	public void TimedEffectOnATileThatGoesIsPooledOnce()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		// Both pooled explosions are taken, so the pool then holds only what comes back.
+		ParticleEffectManager.Singleton.GetEffect("Explosion");
+		ParticleEffect effect = ParticleEffectManager.Singleton.GetEffect("Explosion");
+		effect.Activate(Grid.GridTiles[8], GridManager.Singleton.CurrentBlock.transform, Vector3.zero);
+		effect.SetDuration(5f);
+		Run(mSwap);
+		Assert.False(effect.gameObject.active);
+		Assert.NotSame(ParticleEffectManager.Singleton.GetEffect("Explosion"), ParticleEffectManager.Singleton.GetEffect("Explosion"));
+	}
+
 	[Fact]
 	public void InvaderSweepEndsOnceAfterTheLevelIsReloaded()
 	{
