@@ -82,6 +82,9 @@ public class CameraDolly : MonoBehaviour
 			// Speed is distance over time. From (0,0,0) to (0,0,10) with a 2 s move gives 5 units
 			// per second.
 			mMoveVec = (mCameraEndPosition - gameObject.transform.position) / mCameraMoveTime;
+			// An earlier move's turn is dropped, so a move of position alone does not turn; a
+			// rotation target set after this gives the move its own turn.
+			mRotVec = Vector3.zero;
 			// Position and rotation targets share this one timer, so setting either restarts the
 			// move for both.
 			mRemainingTime = mCameraMoveTime;

@@ -19,6 +19,20 @@ public class CameraAndMenuRulesTests : SceneTest
 		Assert.Equal(90f, CameraDolly.Singleton.transform.eulerAngles.y, 3);
 	}
 
+	/// <summary>
+	/// Once the camera has turned to Block02, a move of its position alone keeps its rotation.
+	/// </summary>
+	[Fact]
+	public void MoveWithoutATurnAfterTheTurnedBlockKeepsTheRotation()
+	{
+		EngineHost.LoadScene("Campaign_01_01");
+		GridManager.Singleton.BlockTransitions[1].Transitions[0].transform.eulerAngles = new Vector3(0f, 90f, 0f);
+		Run("seconds 3", "button SkipButton", "seconds 6");
+		CameraDolly.Singleton.CameraEndPosition = CameraDolly.Singleton.transform.position + Vector3.forward;
+		Run("seconds 0.5");
+		Assert.Equal(90f, CameraDolly.Singleton.transform.eulerAngles.y, 3);
+	}
+
 	[Fact]
 	public void ObjectEnableStepShowsItsObject()
 	{
