@@ -7,7 +7,8 @@ public class RotateObject : MonoBehaviour
 	public Vector3 RotationAxis;
 	
 	void Update(){
-		// Degrees per second about RotationAxis, independent of frame rate.
-		transform.RotateAround(RotationAxis, RotationSpeed * Time.deltaTime);
+		// Degrees per second about RotationAxis, independent of frame rate; this form of
+		// RotateAround takes radians.
+		transform.RotateAround(RotationAxis, RotationSpeed * Mathf.Deg2Rad * Time.deltaTime);
 	}
 }

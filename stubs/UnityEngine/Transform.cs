@@ -205,11 +205,12 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Turns by angle degrees about a world axis through the transform's position (the 3.x form).
+		/// Turns by angle radians about a world axis through the transform's position (the 3.x form,
+		/// which takes radians where the other turns take degrees).
 		/// </summary>
 		public void RotateAround(Vector3 axis, float angle)
 		{
-			rotation = AngleAxis(angle, axis) * rotation;
+			rotation = AngleAxis(angle * Mathf.Rad2Deg, axis) * rotation;
 		}
 
 		/// <summary>

@@ -86,6 +86,21 @@ public class EffectAndObjectRulesTests : SceneTest
 		}
 	}
 
+	/// <summary>
+	/// Campaign_02_05's fountain block: its windmill turns 90 degrees a second once the camera is there.
+	/// </summary>
+	[Fact]
+	public void WindmillTurnsAtItsDegreesPerSecond()
+	{
+		Play("Campaign_02_05", "seconds 3");
+		SkipTo("FountainBlock");
+		Run("seconds 4");
+		Transform windmill = GridManager.Singleton.CurrentBlock.transform.Find("Windmill");
+		float start = windmill.eulerAngles.y;
+		Run("seconds 1");
+		Assert.Equal(90f, Mathf.Repeat(windmill.eulerAngles.y - start, 360f), 0);
+	}
+
 	private class SweepCounter : MonoBehaviour
 	{
 		public int Count;
