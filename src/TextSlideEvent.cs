@@ -10,11 +10,16 @@ public class TextSlideEvent : MonoBehaviour
 	public AnimationClip AnimClip;
 	
 	/// <summary>
-	/// Events are added to the shared clip on every Start, so each new instance adds another pair.
+	/// The pair of events is added to the shared clip once, by the first instance to start, and
+	/// is kept when the scene is loaded again.
 	/// </summary>
 	void Start()
 	{
 		if (AnimClip == null) return;
+		
+		string eventKey = AnimClip.name + "_TextSlideEvent";
+		if (TileEventAnimationManager.Singleton.AnimationAdded(eventKey)) return;
+		TileEventAnimationManager.Singleton.AddAnimation(eventKey);
 		
 		AnimationEvent slamEvent = new AnimationEvent();
 		slamEvent.messageOptions = SendMessageOptions.DontRequireReceiver;

@@ -101,6 +101,32 @@ public class EffectAndObjectRulesTests : SceneTest
 		Assert.Equal(90f, Mathf.Repeat(windmill.eulerAngles.y - start, 360f), 0);
 	}
 
+	/// <summary>
+	/// Campaign_02_05 played to its fountain block, then from the main menu again: the title card's
+	/// clip sounds its start once.
+	/// </summary>
+	[Fact]
+	public void TitleSlamsOnceWhenTheLevelIsPlayedAgain()
+	{
+		Play("Campaign_02_05", "seconds 3");
+		SkipTo("FountainBlock");
+		Run("button PauseButton", "seconds 1", "button PauseMenu_MainMenu", "seconds 2", "button Campaign_02_05", "seconds 3");
+		SkipTo("TankerBlock");
+		SlamCounter counter = GridManager.Singleton.BlockTransitions[4].Transitions[0].transform.Find("TitleCard").gameObject.AddComponent<SlamCounter>();
+		Run("button SkipButton", "seconds 1");
+		Assert.Equal(1, counter.Count);
+	}
+
+	private class SlamCounter : MonoBehaviour
+	{
+		public int Count;
+
+		private void SlamStart()
+		{
+			Count++;
+		}
+	}
+
 	private class SweepCounter : MonoBehaviour
 	{
 		public int Count;
