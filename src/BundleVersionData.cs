@@ -40,7 +40,7 @@ public class BundleVersionData : MonoBehaviour
 		{ "MainMenuBundle.unity3d", 100 },
 		{ "TownHallBundle.unity3d", 100 },
 		
-		{ "ParkMaterials", 100 },
+		{ "ParkMaterials.unity3d", 100 },
 		
 		// Campaign levels
 		{ "Campaign_01_01.unity3d", 100 },

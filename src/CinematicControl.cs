@@ -123,7 +123,7 @@ public class CinematicControl : MonoBehaviour
 								animation[data.DataString].time = 0;
 								StartCoroutine(StopAnimAfterFrame(data.DataString));
 							}
-							else
+							else if(animation.clip)
 							{
 								animation.Play(animation.clip.name);
 								animation[animation.clip.name].time = 0;

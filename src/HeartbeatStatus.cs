@@ -54,8 +54,10 @@ public class HeartbeatStatus : MonoBehaviour
 			{
 				mCurrentPitch -= MaxPitchChange;
 			}
-			audio.pitch = mCurrentPitch;
 		}
+		// Pitch and volume are given each frame, so the source starts at the minimums and gets its
+		// volume back after a silence.
+		audio.pitch = mCurrentPitch;
 		
 		// Volume
 		if (targetVolume != mCurrentVolume)
@@ -72,7 +74,7 @@ public class HeartbeatStatus : MonoBehaviour
 			{
 				mCurrentVolume -= MaxVolumeChange;
 			}
-			audio.volume = mCurrentVolume;
 		}
+		audio.volume = mCurrentVolume;
 	}
 }
