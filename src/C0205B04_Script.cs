@@ -66,9 +66,8 @@ public class C0205B04_Script : BlockScript
     		mBossFound = true;
     	}
     	
-    	// Reads mBossTile with no null check, so a tile must be at BossSpawnIndex from the first
-    	// update.
-    	if(mBossTile.CurrentHealth > 0.0f)
+    	// Nothing happens until a tile is found at BossSpawnIndex.
+    	if(mBossTile == null || mBossTile.CurrentHealth > 0.0f)
     	{
     		return;
     	}

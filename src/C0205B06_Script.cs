@@ -63,8 +63,8 @@ public class C0205B06_Script : BlockScript
     		mBossFound = true;
     	}
     	
-    	// mBossTile is read unchecked, so a tile must exist at BossSpawnIndex from the start.
-    	if(mBossTile.CurrentHealth > 0.0f)
+    	// Nothing happens until a tile is found at BossSpawnIndex.
+    	if(mBossTile == null || mBossTile.CurrentHealth > 0.0f)
     	{
     		return;
     	}

@@ -40,9 +40,8 @@ public class Campaign_0205_Block02Script : BlockScript
     	Invader.Activated = true;
     	Invader.ForcePlay();
     	
-    	// Works on the grid current at this point, which can differ from mGameGrid once the wait
-    	// is over.
-    	GameGrid grid = GridManager.Singleton.CurrentGrid;
+    	// The block's own grid, even when another block is current once the wait is over.
+    	GameGrid grid = mGameGrid;
 		grid.ReplaceTile("InvisibleWildcard", BossSpawnIndex, null, string.Empty, string.Empty);
 		
 		foreach(int i in BossWildcardIndexes)
@@ -66,8 +65,8 @@ public class Campaign_0205_Block02Script : BlockScript
     		mBossFound = true;
     	}
     	
-    	// Has no null check, so a tile must be at BossSpawnIndex from the first update.
-    	if(mBossTile.CurrentHealth > 0.0f)
+    	// Nothing happens until a tile is found at BossSpawnIndex.
+    	if(mBossTile == null || mBossTile.CurrentHealth > 0.0f)
     	{
     		return;
     	}

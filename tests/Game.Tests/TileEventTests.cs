@@ -154,6 +154,30 @@ public class TileEventTests : SceneTest
 	}
 
 	/// <summary>
+	/// Campaign_02_05's GorillaCornerBlock: the gorilla falls and the block is skipped while its
+	/// hit plays. The block's script then clears the gorilla's cells 24, 25, 30 and 31 of its own
+	/// board, not of the next one.
+	/// </summary>
+	[Fact]
+	public void GorillaLeavingTheCornerLeavesTheNextBoardAlone()
+	{
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_02_05", "seconds 3");
+		SkipTo("GorillaCornerBlock");
+		Run("seconds 2");
+		Grid.DamageTile(30, 200f, "Sniper");
+		Run("frames 1", "button SkipButton");
+		Assert.Equal("GorillaSpawnBlock", GridManager.Singleton.CurrentBlock.name);
+		int[] cells = new int[] { 24, 25, 30, 31 };
+		Tile[] next = Array.ConvertAll(cells, cell => Grid.GridTiles[cell]);
+		Run("seconds 2");
+		for (int i = 0; i < cells.Length; i++)
+		{
+			Assert.Same(next[i], Grid.GridTiles[cells[i]]);
+		}
+	}
+
+	/// <summary>
 	/// Campaign_02_05's SniperBlock: freeing cell 14 (swapping cells 6 and 9) brings the snipers
 	/// out, whose shot cures the zombie of cell 33. Its death calls the block's script back, which
 	/// puts a civilian in its place before the death has ended.
