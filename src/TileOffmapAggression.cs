@@ -510,8 +510,8 @@ public class TileOffmapAggression : MonoBehaviour {
     {
 		if( OffmapAttackBlockedByZombie() )
 		{
-			// This assumes BlockedIdle is set whenever a zombie can block.
-			if( Tile.CurrentAnimation != BlockedIdle.name )
+			// Without a BlockedIdle the current clip plays on.
+			if( BlockedIdle != null && Tile.CurrentAnimation != BlockedIdle.name )
 			{
 				Tile.PlayAnimation( BlockedIdle );
 			}
@@ -586,7 +586,7 @@ public class TileOffmapAggression : MonoBehaviour {
 	{
 		if( OffmapAttackBlockedByZombie() )
 		{
-			if( Tile.CurrentAnimation != BlockedIdle.name )
+			if( BlockedIdle != null && Tile.CurrentAnimation != BlockedIdle.name )
 			{
 				Tile.PlayAnimation( BlockedIdle );
 			}
@@ -598,7 +598,7 @@ public class TileOffmapAggression : MonoBehaviour {
 	/// This is also passed as the callback for the attack clip, so it runs again when the clip
 	/// ends. On that pass mPlayingAttackAnim blocks a replay of the success clip, so the else
 	/// branch infects and kills. A blocked loop clip keeps re-entering this method until the target
-	/// is unblocked.
+	/// is unblocked; then the success clip plays if it has not yet.
 	/// </summary>
 	private void OffmapAttackAnimFinish()
 	{
@@ -621,7 +621,9 @@ public class TileOffmapAggression : MonoBehaviour {
 			// turn toward attack location
 			gameObject.transform.LookAt( Tile.GameGrid.GetPositionFromIndex(mOffmapAttackIndex) );
 			
-			mPlayingAttackAnim = true;
+			// Only the success clip counts as the attack played; the blocked loop does not.
+			if( !blocked )
+				mPlayingAttackAnim = true;
 			
         }
         else

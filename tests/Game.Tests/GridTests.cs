@@ -208,6 +208,39 @@ public class GridTests : SceneTest
 	}
 
 	/// <summary>
+	/// Block02's off-map zombie, with no blocked idle clip, waits while a zombie stands in cell 12,
+	/// on its walk and in its swing; once a civilian is back there it infects it.
+	/// </summary>
+	[Fact]
+	public void OffmapZombieWithoutABlockedClipWaitsWhileItsCellIsAZombie()
+	{
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_01_01", "seconds 3");
+		Run(mSwap);
+		Run("key Alpha1", "tile 27", "down", "up", "seconds 4");
+		Tile attacker = Grid.OffmapAttackers[0];
+		attacker.TileOffmapAggression.BlockedIdle = null;
+		for (int i = 0; i < 4 && attacker.CurrentAnimation == "offmap_idle"; i++)
+		{
+			Run("tile 0", "down", "up", "tile 1", "down", "up", "seconds 0.5");
+		}
+		foreach (string clip in new string[] { "offmap_walk", "offmap_attack" })
+		{
+			for (int frame = 0; frame < 300 && attacker.CurrentAnimation != clip; frame++)
+			{
+				Run("frames 1");
+			}
+			Grid.ReplaceTile("ZombieTile", 12, null, string.Empty, string.Empty);
+			Run("seconds 1");
+			Assert.Contains(attacker, Grid.OffmapAttackers);
+			Grid.ReplaceTile("CivTile", 12, null, string.Empty, string.Empty);
+		}
+		Run("seconds 3");
+		Assert.Equal("ZombieTile", Grid.GridTiles[12].TileType);
+		Assert.Empty(Grid.OffmapAttackers);
+	}
+
+	/// <summary>
 	/// A capture-target block is won once every civilian is held by one side: not while the zombie
 	/// of cell 27 stands beside the civilian of cell 33, but once a sniper has shot it.
 	/// </summary>
