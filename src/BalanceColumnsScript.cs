@@ -129,7 +129,7 @@ public class BalanceColumnsScript : BlockScript
 			
 			// The loop stops once the next pair would no longer move a tile to a higher row
 			// number, or the lists run out.
-			if (mRow <= tileRow)
+			if (mRow >= tileRow)
 				break;
 			
 			if (mMoveableIndexes [0] >= mEmptyIndexes [mEmptyIndexes.Count - 1])

@@ -212,6 +212,8 @@ public class SniperBlockScript : BlockScript
 	
 	IEnumerator CaptureCompleteCoroutine()
 	{
+		// Set before the delay, so a stop during it (which clears the flag) holds.
+		mSnipersActive = true;
 		yield return new WaitForSeconds(InitialFireDelay);
 		
 		// Candidate zombie tile indexes, refreshed after each shot.
@@ -222,7 +224,6 @@ public class SniperBlockScript : BlockScript
 		tileTypes.Add("SuperZombieTile");
 		tileTypes.Add("WizardZombieTile");
 		
-		mSnipersActive = true;
 		GridManager.Singleton.CurrentGrid.FindTiles(ref indexes, tileTypes);
 		// Runs until BlockStopBody clears mSnipersActive; a run with no targets still waits
 		// between polls.

@@ -194,10 +194,11 @@ public class VictoryDefeatStatus : MonoBehaviour
 
 	bool TilesPlacedVictoryTest ()
 	{
-		// Every victory index must hold one of the blueprint's victory tile types. The index must
-		// point at a non-null tile.
+		// Every victory index must hold one of the blueprint's victory tile types; an empty one
+		// holds none.
 		foreach (int index in GridManager.Singleton.CurrentGrid.Blueprint.VictoryIndexes) {
-			if (!GridManager.Singleton.CurrentGrid.Blueprint.VictoryTiles.Contains (GridManager.Singleton.CurrentGrid.GridTiles [index].TileType)) {
+			if (GridManager.Singleton.CurrentGrid.GridTiles [index] == null
+				|| !GridManager.Singleton.CurrentGrid.Blueprint.VictoryTiles.Contains (GridManager.Singleton.CurrentGrid.GridTiles [index].TileType)) {
 				return false;
 			}
 		}

@@ -91,8 +91,8 @@ public static class ScriptBlocks
 	}
 
 	/// <summary>
-	/// The bottom row is empty: half a second into the block, and after each drop, a survivor
-	/// falls into the lowest empty cell, until the empty cells are on top. AirDropSurroundsScript
+	/// The bottom row is empty: half a second into the block, and after each drop, survivors fall
+	/// into the empty cells below them, until the empty cells are on top. AirDropSurroundsScript
 	/// adds nothing to BlockScript.
 	/// </summary>
 	private static void BalanceBlock(List<CameraTransitionGroup> groups)

@@ -259,6 +259,23 @@ public class GridTests : SceneTest
 	}
 
 	/// <summary>
+	/// TilesPlacedBlock asks for cops at cells 2 and 3: while cell 2 is held empty the block is
+	/// not won.
+	/// </summary>
+	[Fact]
+	public void TilesPlacedIsNotWonWhileATargetCellIsEmpty()
+	{
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_01_01", "seconds 3");
+		SkipTo("TilesPlacedBlock");
+		Grid.AddReserveIndex(2);
+		Grid.KillTile(2);
+		Run("seconds 1");
+		Assert.Null(Grid.GridTiles[2]);
+		Assert.Equal("TilesPlacedBlock", GridManager.Singleton.CurrentBlock.name);
+	}
+
+	/// <summary>
 	/// Attacks under way when the level is lost land on a board that stands still.
 	/// </summary>
 	[Fact]
@@ -355,15 +372,15 @@ public class GridTests : SceneTest
 	}
 
 	/// <summary>
-	/// BalanceBlock, a later block with an empty bottom row: half a second into it, its survivors
-	/// start falling into the empty cells, one a drop, until the empty cells make the top row.
+	/// BalanceBlock, a later block with an empty bottom row: half a second into it, survivors fall
+	/// into all the empty cells in one go, and the empty cells make the top row.
 	/// </summary>
 	[Fact]
 	public void SurvivorsFallIntoTheEmptyCellsOfALaterBlock()
 	{
 		Play("Campaign_01_01", "seconds 3");
 		SkipTo("BalanceBlock");
-		Run("seconds 5");
+		Run("seconds 1");
 		for (int i = 0; i < 6; i++)
 		{
 			Assert.Equal("InvisibleWildcard", Grid.GridTiles[i].TileType);

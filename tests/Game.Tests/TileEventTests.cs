@@ -193,6 +193,27 @@ public class TileEventTests : SceneTest
 	}
 
 	/// <summary>
+	/// SniperBlock skipped as its snipers come out, before their first shot: they shoot no zombie
+	/// of the next block.
+	/// </summary>
+	[Fact]
+	public void SnipersOfASkippedBlockShootNoMore()
+	{
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_02_05", "seconds 3");
+		SkipTo("SniperBlock");
+		GameObject snipersOut = GridManager.Singleton.CurrentBlock.GetComponent<SniperBlockScript>().EnableWithCapbureObjects[0];
+		Run("seconds 1", "tile 6", "down", "up", "tile 9", "down", "up");
+		StepUntil(() => snipersOut.active, 2f);
+		Run("button SkipButton", "seconds 2");
+		Grid.ReplaceTile("ZombieTile", 20, null, string.Empty, string.Empty);
+		Tile zombie = Grid.GridTiles[20];
+		Run("seconds 2");
+		Assert.Same(zombie, Grid.GridTiles[20]);
+		Assert.Equal(100f, zombie.CurrentHealth);
+	}
+
+	/// <summary>
 	/// show lists the cues playing: the level's music from its start, and the zombie's groan as
 	/// its attack begins.
 	/// </summary>
