@@ -119,7 +119,11 @@ public class BlueprintManager : MonoBehaviour
 
     void OnGUI()
     {
-        guiText.transform.position = new Vector3(0.1f, 0.9f, 0.9f);
+        // A manager the accessor made on a new object has no text to place.
+        if (guiText != null)
+        {
+            guiText.transform.position = new Vector3(0.1f, 0.9f, 0.9f);
+        }
     }
     
 	private string guiString;

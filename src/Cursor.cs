@@ -208,6 +208,16 @@ public class Cursor : MonoBehaviour
 		
 		gameObject.SetActiveRecursively( true );
 		
+		// A block object shows the first cursor object alone.
+		foreach( GameObject item in InvalidCursorObjects )
+		{
+			item.active = false;
+		}
+		for ( int i = 1; i < CursorObjects.Length; ++i )
+		{
+			CursorObjects[i].active = false;
+		}
+		
 		// The first transform whose CursorType name appears in this cursor's name wins. Otherwise
 		// the default offset is used.
 		foreach( CursorTypeTransform trans in b.CursorTypeTransforms )

@@ -275,7 +275,8 @@ public class CursorManager : MonoBehaviour
 		}
 		
 		// The cursor is attached to t only long enough to read its indexes. It is then put back on
-		// its previous tile, or disabled if it had none.
+		// its previous tile or, when it is the active cursor on a block object, on that object;
+		// otherwise it is disabled.
 		Tile currentTile = mCursorDictionary[cursorType].MainAttachTile;
 		mCursorDictionary[cursorType].AttachToTile(t);
 		// A copy, since re-attaching the cursor below clears its own list.
@@ -285,6 +286,8 @@ public class CursorManager : MonoBehaviour
 		if (currentTile == null)
 		{
 			mCursorDictionary[cursorType].DisableCursor();
+			if (mActiveCursor == cursorType && mCurrentBlockObject != null)
+				mCursorDictionary[cursorType].AttachToBlockObject(mCurrentBlockObject);
 			return retVal;
 		}
 		

@@ -29,8 +29,9 @@ public class HealthTriggerEvent : TileEvent
 			return false;
 		}
 		
-		// The damage must also not take health below HealthTriggerMax. For example, with Max 50,
-		// health 50 and damage 5 gives 45, so it returns false.
+		// AdjustHealth passes the change it has just applied (negative for damage), so this is the
+		// health before the hit, which must be at least HealthTriggerMax. For example, with Max 50,
+		// a hit from 100 to 50 gives 50 - (-50) = 100 and goes on; one from 45 to 40 gives 45.
 		if( targetHealth - damage < HealthTriggerMax )
 		{
 			return false;

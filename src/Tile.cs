@@ -325,7 +325,8 @@ public class Tile : MonoBehaviour
 			ActiveEvent = null;
 		}
 		
-		if ( mActiveEvent != null )
+		// With no event left the tile leaves the event state and re-reads its neighbours.
+		if ( mActiveEvent == null )
 		{
 			TileState = TileState.None;
 		}		
@@ -773,7 +774,7 @@ public class Tile : MonoBehaviour
 		
 		// The clip is added to the Animation under its own name when it is missing, so any clip
 		// given here can be played.
-		if ( mAnimation[ clip.name ] == null )
+		if ( mAnimation != null && mAnimation[ clip.name ] == null )
 		{
 			mAnimation.AddClip( clip, clip.name );
 		}
