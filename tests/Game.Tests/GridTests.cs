@@ -34,6 +34,18 @@ public class GridTests : SceneTest
 	}
 
 	/// <summary>
+	/// Campaign_01_01 with seed 1 up to Block02 and its off-map zombie: the swap and a grenade on
+	/// cell 27 clear the first block.
+	/// </summary>
+	private void PlayToBlock02()
+	{
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_01_01", "seconds 3");
+		Run(mSwap);
+		Run("key Alpha1", "tile 27", "down", "up", "seconds 4");
+	}
+
+	/// <summary>
 	/// Every cell holds its own tile, which knows its cell and stands on it.
 	/// </summary>
 	private void AssertSettled()
@@ -190,10 +202,7 @@ public class GridTests : SceneTest
 	[Fact]
 	public void OffmapZombieInfectsItsCellAndIsDueAgain()
 	{
-		UnityEngine.Random.seed = 1;
-		Play("Campaign_01_01", "seconds 3");
-		Run(mSwap);
-		Run("key Alpha1", "tile 27", "down", "up", "seconds 4");
+		PlayToBlock02();
 		Assert.Equal("Block02", GridManager.Singleton.CurrentBlock.name);
 		Assert.Equal("OffmapZombieTile", Grid.OffmapAttackers[0].TileType);
 
@@ -214,10 +223,7 @@ public class GridTests : SceneTest
 	[Fact]
 	public void OffmapZombieWithoutABlockedClipWaitsWhileItsCellIsAZombie()
 	{
-		UnityEngine.Random.seed = 1;
-		Play("Campaign_01_01", "seconds 3");
-		Run(mSwap);
-		Run("key Alpha1", "tile 27", "down", "up", "seconds 4");
+		PlayToBlock02();
 		Tile attacker = Grid.OffmapAttackers[0];
 		attacker.TileOffmapAggression.BlockedIdle = null;
 		for (int i = 0; i < 4 && attacker.CurrentAnimation == "offmap_idle"; i++)

@@ -21,6 +21,32 @@ public class TileEventTests : SceneTest
 	}
 
 	/// <summary>
+	/// Campaign_02_05 with seed 1, two seconds into the named block of the gorilla's return: a
+	/// 200 sniper hit fells the gorilla of the cell.
+	/// </summary>
+	private void FellGorilla(string blockName, int cell)
+	{
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_02_05", "seconds 3");
+		SkipTo(blockName);
+		Run("seconds 2");
+		Grid.DamageTile(cell, 200f, "Sniper");
+	}
+
+	/// <summary>
+	/// The tiles in the cells of the board on screen are still there two seconds on.
+	/// </summary>
+	private void AssertCellsKeepTheirTiles(params int[] cells)
+	{
+		Tile[] tiles = Array.ConvertAll(cells, cell => Grid.GridTiles[cell]);
+		Run("seconds 2");
+		for (int i = 0; i < cells.Length; i++)
+		{
+			Assert.Same(tiles[i], Grid.GridTiles[cells[i]]);
+		}
+	}
+
+	/// <summary>
 	/// The zombie's attack plays its clip, infects at its end, calls back once and ends; its victim
 	/// plays its conversion, is replaced by a zombie that plays its rise, then idles.
 	/// </summary>
@@ -134,23 +160,9 @@ public class TileEventTests : SceneTest
 	[Fact]
 	public void TilesDyingOnABoardLeftBehindLeaveTheNextBoardAlone()
 	{
-		UnityEngine.Random.seed = 1;
-		Play("Campaign_02_05", "seconds 3");
-		SkipTo("GorillaSpawnBlock");
-		Run("seconds 2");
-		Grid.DamageTile(20, 200f, "Sniper");
+		FellGorilla("GorillaSpawnBlock", 20);
 		StepUntil(() => GridManager.Singleton.CurrentBlock.name != "GorillaSpawnBlock", 3f);
-		int[] cells = new int[] { 6, 7, 12, 13 };
-		Tile[] next = new Tile[cells.Length];
-		for (int i = 0; i < cells.Length; i++)
-		{
-			next[i] = Grid.GridTiles[cells[i]];
-		}
-		Run("seconds 2");
-		for (int i = 0; i < cells.Length; i++)
-		{
-			Assert.Same(next[i], Grid.GridTiles[cells[i]]);
-		}
+		AssertCellsKeepTheirTiles(6, 7, 12, 13);
 	}
 
 	/// <summary>
@@ -161,20 +173,10 @@ public class TileEventTests : SceneTest
 	[Fact]
 	public void GorillaLeavingTheCornerLeavesTheNextBoardAlone()
 	{
-		UnityEngine.Random.seed = 1;
-		Play("Campaign_02_05", "seconds 3");
-		SkipTo("GorillaCornerBlock");
-		Run("seconds 2");
-		Grid.DamageTile(30, 200f, "Sniper");
+		FellGorilla("GorillaCornerBlock", 30);
 		Run("frames 1", "button SkipButton");
 		Assert.Equal("GorillaSpawnBlock", GridManager.Singleton.CurrentBlock.name);
-		int[] cells = new int[] { 24, 25, 30, 31 };
-		Tile[] next = Array.ConvertAll(cells, cell => Grid.GridTiles[cell]);
-		Run("seconds 2");
-		for (int i = 0; i < cells.Length; i++)
-		{
-			Assert.Same(next[i], Grid.GridTiles[cells[i]]);
-		}
+		AssertCellsKeepTheirTiles(24, 25, 30, 31);
 	}
 
 	/// <summary>
