@@ -34,6 +34,18 @@ public class GridTests : SceneTest
 	}
 
 	/// <summary>
+	/// Campaign_01_01 with seed 1 up to Block02 and its off-map zombie: the swap and a grenade on
+	/// cell 27 clear the first block.
+	/// </summary>
+	private void PlayToBlock02()
+	{
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_01_01", "seconds 3");
+		Run(mSwap);
+		Run("key Alpha1", "tile 27", "down", "up", "seconds 4");
+	}
+
+	/// <summary>
 	/// Every cell holds its own tile, which knows its cell and stands on it.
 	/// </summary>
 	private void AssertSettled()
@@ -190,10 +202,7 @@ public class GridTests : SceneTest
 	[Fact]
 	public void OffmapZombieInfectsItsCellAndIsDueAgain()
 	{
-		UnityEngine.Random.seed = 1;
-		Play("Campaign_01_01", "seconds 3");
-		Run(mSwap);
-		Run("key Alpha1", "tile 27", "down", "up", "seconds 4");
+		PlayToBlock02();
 		Assert.Equal("Block02", GridManager.Singleton.CurrentBlock.name);
 		Assert.Equal("OffmapZombieTile", Grid.OffmapAttackers[0].TileType);
 
@@ -205,6 +214,36 @@ public class GridTests : SceneTest
 		Assert.Equal("ZombieTile", Grid.GridTiles[12].TileType);
 		Assert.Empty(Grid.OffmapAttackers);
 		Assert.Equal(1, Grid.NumOffmapAttackers);
+	}
+
+	/// <summary>
+	/// Block02's off-map zombie, with no blocked idle clip, waits while a zombie stands in cell 12,
+	/// on its walk and in its swing; once a civilian is back there it infects it.
+	/// </summary>
+	[Fact]
+	public void OffmapZombieWithoutABlockedClipWaitsWhileItsCellIsAZombie()
+	{
+		PlayToBlock02();
+		Tile attacker = Grid.OffmapAttackers[0];
+		attacker.TileOffmapAggression.BlockedIdle = null;
+		for (int i = 0; i < 4 && attacker.CurrentAnimation == "offmap_idle"; i++)
+		{
+			Run("tile 0", "down", "up", "tile 1", "down", "up", "seconds 0.5");
+		}
+		foreach (string clip in new string[] { "offmap_walk", "offmap_attack" })
+		{
+			for (int frame = 0; frame < 300 && attacker.CurrentAnimation != clip; frame++)
+			{
+				Run("frames 1");
+			}
+			Grid.ReplaceTile("ZombieTile", 12, null, string.Empty, string.Empty);
+			Run("seconds 1");
+			Assert.Contains(attacker, Grid.OffmapAttackers);
+			Grid.ReplaceTile("CivTile", 12, null, string.Empty, string.Empty);
+		}
+		Run("seconds 3");
+		Assert.Equal("ZombieTile", Grid.GridTiles[12].TileType);
+		Assert.Empty(Grid.OffmapAttackers);
 	}
 
 	/// <summary>
@@ -223,6 +262,23 @@ public class GridTests : SceneTest
 
 		Run("key Alpha2", "tile 27", "down", "up", "seconds 2");
 		Assert.Equal("Block02", GridManager.Singleton.CurrentBlock.name);
+	}
+
+	/// <summary>
+	/// TilesPlacedBlock asks for cops at cells 2 and 3: while cell 2 is held empty the block is
+	/// not won.
+	/// </summary>
+	[Fact]
+	public void TilesPlacedIsNotWonWhileATargetCellIsEmpty()
+	{
+		UnityEngine.Random.seed = 1;
+		Play("Campaign_01_01", "seconds 3");
+		SkipTo("TilesPlacedBlock");
+		Grid.AddReserveIndex(2);
+		Grid.KillTile(2);
+		Run("seconds 1");
+		Assert.Null(Grid.GridTiles[2]);
+		Assert.Equal("TilesPlacedBlock", GridManager.Singleton.CurrentBlock.name);
 	}
 
 	/// <summary>
@@ -322,15 +378,15 @@ public class GridTests : SceneTest
 	}
 
 	/// <summary>
-	/// BalanceBlock, a later block with an empty bottom row: half a second into it, its survivors
-	/// start falling into the empty cells, one a drop, until the empty cells make the top row.
+	/// BalanceBlock, a later block with an empty bottom row: half a second into it, survivors fall
+	/// into all the empty cells in one go, and the empty cells make the top row.
 	/// </summary>
 	[Fact]
 	public void SurvivorsFallIntoTheEmptyCellsOfALaterBlock()
 	{
 		Play("Campaign_01_01", "seconds 3");
 		SkipTo("BalanceBlock");
-		Run("seconds 5");
+		Run("seconds 1");
 		for (int i = 0; i < 6; i++)
 		{
 			Assert.Equal("InvisibleWildcard", Grid.GridTiles[i].TileType);
