@@ -55,8 +55,9 @@ public class GorillaWizardComponent : TileCallbackObject
 		if (TileObject.CurrentHealth <= 0f)
 			return;
 		
+		// A shield already raised by a hit during the cast is kept.
 		TileArmor tileArmor = GetComponent<TileArmor>();
-		if (tileArmor)
+		if (tileArmor && mParticleEffect == null)
 		{
 			mParticleEffect = ParticleEffectManager.Singleton.GetEffect(tileArmor.CurrentArmorData.ParticleName, TileObject);
 		}
@@ -74,7 +75,16 @@ public class GorillaWizardComponent : TileCallbackObject
 		if (mParticleEffect != null)
 		{
 			ParticleEffectManager.Singleton.SetEffectUnused(mParticleEffect);
+			mParticleEffect = null;
 		}
+	}
+	
+	/// <summary>
+	/// The tile going unused hands its child effects, the shield among them, back to the pool.
+	/// </summary>
+	void TileSetUnused()
+	{
+		mParticleEffect = null;
 	}
 	
 	public override void OnDamagedCallback(Tile attacker, float amount, string damageType)
@@ -84,6 +94,7 @@ public class GorillaWizardComponent : TileCallbackObject
 		// Uses the drop time of the first entry listing this damage type. A time of 0 means the
 		// effect is reapplied at once, without dropping.
 		float dropTime = 0f;
+		bool found = false;
 		foreach(WizardDamageTime wizTime in ParticleDropTimes)
 		{
 			foreach(string type in wizTime.DamageTypes)
@@ -91,11 +102,12 @@ public class GorillaWizardComponent : TileCallbackObject
 				if (type == damageType)
 				{
 					dropTime = wizTime.DropShieldTime;
+					found = true;
 					break;
 				}
 			}
 			
-			if (dropTime != 0f)
+			if (found)
 				break;
 		}
 		
@@ -124,16 +136,17 @@ public class GorillaWizardComponent : TileCallbackObject
 			yield break;
 		}
 		
-		yield return new WaitForSeconds(time);
-		
 		if (mParticleEffect != null)
 		{
 			ParticleEffectManager.Singleton.SetEffectUnused(mParticleEffect);
+			mParticleEffect = null;
 		}
 		
+		yield return new WaitForSeconds(time);
+		
 		// Health is checked again after the wait, so a wizard killed meanwhile does not regain its
-		// effect.
-		if (TileObject.CurrentHealth <= 0f)
+		// effect, nor does one whose shield came back meanwhile get a second.
+		if (TileObject.CurrentHealth <= 0f || mParticleEffect != null)
 			yield break;
 		
 		TileArmor tileArmor2 = GetComponent<TileArmor>();
@@ -147,6 +160,7 @@ public class GorillaWizardComponent : TileCallbackObject
 			if (mParticleEffect != null)
 			{
 				ParticleEffectManager.Singleton.SetEffectUnused(mParticleEffect);
+				mParticleEffect = null;
 			}
 			
 			yield break;
@@ -157,6 +171,7 @@ public class GorillaWizardComponent : TileCallbackObject
 		if (mParticleEffect != null)
 		{
 			ParticleEffectManager.Singleton.SetEffectUnused(mParticleEffect);
+			mParticleEffect = null;
 		}	
 	}
 }

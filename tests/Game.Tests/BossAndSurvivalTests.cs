@@ -138,6 +138,49 @@ public class BossAndSurvivalTests : SceneTest
 	}
 
 	/// <summary>
+	/// The wizard block's gorilla, in cell 14, casts its shield within five seconds of coming; a
+	/// grenade's hit drops it for a second.
+	/// </summary>
+	[Fact]
+	public void WizardGorillaShieldDropsForASecondUnderAGrenade()
+	{
+		Play("Campaign_02_05", "seconds 3");
+		SkipTo("WizardBlock");
+		Run("seconds 5");
+		GameObject gorilla = Grid.GridTiles[14].gameObject;
+		Run("key Alpha1", "tile 14", "down", "up", "seconds 0.7");
+		Assert.Empty(gorilla.GetComponentsInChildren<ParticleEffect>());
+		Run("seconds 1");
+		Assert.Single(gorilla.GetComponentsInChildren<ParticleEffect>());
+	}
+
+	/// <summary>
+	/// A sniper's hit on the gorilla before its first cast raises its shield at once, which the
+	/// cast keeps.
+	/// </summary>
+	[Fact]
+	public void WizardGorillaHitBeforeItsCastWearsOneShield()
+	{
+		Play("Campaign_02_05", "seconds 3");
+		SkipTo("WizardBlock");
+		Run("key Alpha2", "tile 14", "down", "up", "seconds 5");
+		Assert.Single(Grid.GridTiles[14].GetComponentsInChildren<ParticleEffect>());
+	}
+
+	/// <summary>
+	/// The gorilla's shield goes back to the pool once as the block restarts: the pool hands out
+	/// none that a wizard still wears.
+	/// </summary>
+	[Fact]
+	public void WizardShieldGoesBackToThePoolOnceOnARestart()
+	{
+		Play("Campaign_02_05", "seconds 3");
+		SkipTo("WizardBlock");
+		Run("seconds 5", "button PauseButton", "seconds 1", "button PauseMenu_RestartBlock", "seconds 5");
+		Assert.False(ParticleEffectManager.Singleton.GetEffect("WizardShield").gameObject.active);
+	}
+
+	/// <summary>
 	/// Campaign_02_05's generator block, which follows the sniper block, asks for its corner cells
 	/// 0 and 5 held by civilians and by cops, once each in an order it draws, also when the block is
 	/// restarted before the first is done: held by civilians, then by cops (the order seed 2 draws
