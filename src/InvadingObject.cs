@@ -29,8 +29,8 @@ public class InvadingObject : BlockObject
 	public float ParticlePlayDuration;
 	private bool mParticlePlaying;
 	private ParticleEffect mActiveParticle;
-	public Vector3 BlastOffset;
-	public float BlastForce;
+	public Vector3 BlastOffset = new Vector3(-0.5f, 0f, 0f);
+	public float BlastForce = 400f;
 	public string[] IgnoreTileTypes;
 	private int mCurrentLink;
 	public bool StartActivated = true;
@@ -438,10 +438,14 @@ public class InvadingObject : BlockObject
 	
 	/// <summary>
 	/// Replays the sweep at once, skipping the delay, and clears EnterComplete without running its
-	/// setter.
+	/// setter. A sweep that had ended counts as active again, as its next end lowers the count.
 	/// </summary>
 	public void ForcePlay()
 	{
+		if(mEnterComplete && mGameGrid != null)
+		{
+			mGameGrid.CampaignBlock.NumActiveInvaders++;
+		}
 		mEnterComplete = false;
 		
 		if(InvadingClipOverride != null)
@@ -508,10 +512,9 @@ public class InvadingObject : BlockObject
 		{
 			body.isKinematic = false;
 			body.useGravity = true;
-			Vector3 blastPosition = collider.gameObject.transform.position;
-			// Moving the blast point half a unit to the left pushes the tile toward positive x.
-			blastPosition.x -= 0.5f;
-			body.AddExplosionForce(400f, blastPosition, 15f);
+			// The default offset, half a unit to the left, pushes the tile toward positive x.
+			Vector3 blastPosition = collider.gameObject.transform.position + BlastOffset;
+			body.AddExplosionForce(BlastForce, blastPosition, 15f);
 		}
 		
 		// Clearing the trigger stops this tile from firing the hit again. The large negative

@@ -3,7 +3,8 @@ using Xunit;
 
 /// <summary>
 /// Rules of the pooled effects and the block objects: attached effects time out, an invader's clip
-/// events are added once, and an invader keeps the particle it shows from the start.
+/// events are added once, an invader sent again counts as active, and an invader keeps the particle
+/// it shows from the start.
 /// </summary>
 public class EffectAndObjectRulesTests : SceneTest
 {
@@ -30,6 +31,23 @@ public class EffectAndObjectRulesTests : SceneTest
 		script.Invader.ForcePlay();
 		Run("seconds 3");
 		Assert.Equal(1, counter.Count);
+	}
+
+	/// <summary>
+	/// NarratorBlock's invader has passed when it is sent again as the block scripts send theirs:
+	/// it counts among the block's active invaders until it has passed once more.
+	/// </summary>
+	[Fact]
+	public void InvaderSentAgainCountsAsActiveWhileItSweeps()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		SkipTo("NarratorBlock");
+		Run("seconds 6");
+		CampaignBlock block = GridManager.Singleton.CurrentBlock;
+		InvadingObject invader = block.GetComponentInChildren<InvadingObject>();
+		invader.Activated = true;
+		invader.ForcePlay();
+		Assert.Equal(1, block.NumActiveInvaders);
 	}
 
 	[Fact]
