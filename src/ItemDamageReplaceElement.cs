@@ -20,8 +20,8 @@ public class ItemDamageReplaceElement : ItemElement
 	public override void ApplyElement(BlockObject obj)
 	{
 		base.ApplyElement(obj);
-		// Unlike the damage elements this adds Damage to block health without negating it.
-		obj.AdjustHealth(Damage);
+		// Block objects take damage as a negative health adjustment.
+		obj.AdjustHealth(-1.0f * Damage);
 	}
 	
 	//TILE
@@ -84,10 +84,10 @@ public class ItemDamageReplaceElement : ItemElement
 		base.ApplyElement(indexes);
 		foreach (int index in indexes)
 		{
-			// Indexes are not range checked; a negative index throws.
-			if (Item.GameGrid.GridTiles[index] != null)
+			// Indexes off the board give no tile and are skipped.
+			if (Item.GameGrid.GetTileAtIndex(index) != null)
 			{
-				ApplyElement(Item.GameGrid.GridTiles[index]);
+				ApplyElement(Item.GameGrid.GetTileAtIndex(index));
 			}
 		}
 	}

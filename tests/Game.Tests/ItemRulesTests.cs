@@ -1,9 +1,10 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Items used as the game uses them: instant items from the chests and the pillar slam, items a
-/// tile's lifetime fires at its cell.
+/// Items used as the game uses them: instant items from the chests and the pillar slam, a dart
+/// whose cells run off the board, items a tile's lifetime fires at its cell.
 /// </summary>
 public class ItemRulesTests : SceneTest
 {
@@ -48,6 +49,19 @@ public class ItemRulesTests : SceneTest
 		PlayerStatus.Singleton.UseInstantItem(3, "FallingExploda", false);
 		Run("seconds 0.5");
 		Assert.Equal(1, Stats.SurvivorsLost);
+	}
+
+	/// <summary>
+	/// A dart whose cells hold one off the board fells the zombie of cell 8 all the same.
+	/// </summary>
+	[Fact]
+	public void DartSkipsACellOffTheBoard()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		Item dart = ItemManager.Singleton.GetItem("Tranq00");
+		dart.UseItem(Grid.GridTiles[8], new List<int>(new int[] { -1, 8 }), false);
+		Run("seconds 1");
+		Assert.Equal("CivTile", Grid.GridTiles[8].TileType);
 	}
 
 	[Fact]
