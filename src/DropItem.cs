@@ -101,6 +101,7 @@ public class DropItem : Item
 			mTargetTile != null)
 		{
 			if(	mTargetTile.GridIndex < 0 ||
+				mTargetIndexes == null ||
 				mTargetIndexes.Contains(mTargetTile.GridIndex) == false)
 			{
 				SendMessage("ApplyElement", mTargetTile, SendMessageOptions.DontRequireReceiver);

@@ -17,7 +17,8 @@ public class ItemDamageRespawnReplaceElement : ItemElement
 	public override void ApplyElement(BlockObject obj)
 	{
 		base.ApplyElement(obj);
-		obj.AdjustHealth(Damage);
+		// Block objects take damage as a negative health adjustment.
+		obj.AdjustHealth(-1.0f * Damage);
 	}
 	
 	//TILE

@@ -73,9 +73,10 @@ public string TileReplaceType;
 		base.ApplyElement(indexes);
 		foreach (int index in indexes)
 		{
-			if (Item.GameGrid.GridTiles[index] != null)
+			// Indexes off the board give no tile and are skipped.
+			if (Item.GameGrid.GetTileAtIndex(index) != null)
 			{
-				ApplyElement(Item.GameGrid.GridTiles[index]);
+				ApplyElement(Item.GameGrid.GetTileAtIndex(index));
 			}
 		}
 	}

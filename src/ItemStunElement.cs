@@ -19,8 +19,9 @@ public class ItemStunElement : ItemElement
 		
 		foreach (int index in indexes)
 		{
-			Tile t = Item.GameGrid.GridTiles[index];
-			StunEvent te = t.GetEventByName(StunType) as StunEvent;
+			// A cell left empty by a kill while the drop is held, or one off the board, has no tile.
+			Tile t = Item.GameGrid.GetTileAtIndex(index);
+			StunEvent te = t == null ? null : t.GetEventByName(StunType) as StunEvent;
 			if (te == null)
 			{
 				continue;

@@ -118,6 +118,7 @@ public class ProjectileItem : Item
 				if(mTargetTile != null)
 				{
 					if(mTargetTile.GridIndex < 0 || 
+						mTargetIndexes == null ||
 						!mTargetIndexes.Contains(mTargetTile.GridIndex))
 					{
 						SendMessage("ApplyElement", mTargetTile, SendMessageOptions.DontRequireReceiver);
@@ -197,7 +198,7 @@ public class ProjectileItem : Item
 		
 		// use the position of the camera, and an offset set in the inspector
 		StartPosition = Camera.main.transform.position + Camera.main.transform.TransformDirection(CameraOffset);
-		TargetPosition = blockObject.transform.position + GameGrid.CampaignBlock.transform.TransformPoint(TargetOffset);
+		TargetPosition = blockObject.transform.position + GameGrid.CampaignBlock.transform.TransformDirection(TargetOffset);
 		Debug.Log("Target pos = " + TargetPosition);
 	
 		// set the projectile's rotation to match the gorilla's rotation	

@@ -4,7 +4,8 @@ using Xunit;
 
 /// <summary>
 /// Items used as the game uses them: instant items from the chests and the pillar slam, a dart
-/// whose cells run off the board, items a tile's lifetime fires at its cell.
+/// whose cells run off the board, a strike past an empty cell, items aimed at a chest or given no
+/// cells, items a tile's lifetime fires at its cell.
 /// </summary>
 public class ItemRulesTests : SceneTest
 {
@@ -62,6 +63,67 @@ public class ItemRulesTests : SceneTest
 		dart.UseItem(Grid.GridTiles[8], new List<int>(new int[] { -1, 8 }), false);
 		Run("seconds 1");
 		Assert.Equal("CivTile", Grid.GridTiles[8].TileType);
+	}
+
+	/// <summary>
+	/// The sniper's kill in cell 29 leaves it empty while the lightning aimed at cell 28 holds the
+	/// drop: the strike passes the empty cell and stuns the zombie of cell 27 after it.
+	/// </summary>
+	[Fact]
+	public void LightningStunsPastACellLeftEmpty()
+	{
+		Play("Campaign_01_01", "seconds 3", "key Alpha2", "tile 29", "down", "up", "seconds 0.3");
+		Run("button Lightning00Button", "tile 28", "down", "up", "seconds 0.5");
+		Assert.IsType<StunEvent>(Grid.GridTiles[27].ActiveEvent);
+	}
+
+	/// <summary>
+	/// A grenade thrown at Block02's chest, a block away from the world's origin, bursts on it.
+	/// </summary>
+	[Fact]
+	public void GrenadeAtABlockObjectBurstsOnIt()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		SkipTo("Block02");
+		BlockObject chest = GridManager.Singleton.CurrentBlock.GetComponentInChildren<PlacedTreasureBlockObject>();
+		ItemManager.Singleton.GetItem("Grenade00").UseItem(chest);
+		Run("seconds 0.6");
+		List<Vector3> bursts = new List<Vector3>();
+		foreach (ParticleEffect effect in Object.FindObjectsOfType(typeof(ParticleEffect)))
+		{
+			if (effect.gameObject.active && effect.name == "Explosion")
+			{
+				bursts.Add(effect.transform.position);
+			}
+		}
+		Assert.Equal(new Vector3[] { chest.transform.position }, bursts);
+	}
+
+	/// <summary>
+	/// A molotov dropped on the first block's chest burns the chest's 100 health away.
+	/// </summary>
+	[Fact]
+	public void MolotovOnABlockObjectTakesItsHealth()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		BlockObject chest = GridManager.Singleton.CurrentBlock.GetComponentInChildren<PlacedTreasureBlockObject>();
+		ItemManager.Singleton.GetItem("Molotov00").UseItem(chest);
+		Run("seconds 1");
+		Assert.Equal(0f, chest.CurrentHealth);
+	}
+
+	/// <summary>
+	/// A molotov dropped on the zombie of cell 8 with no list of cells burns it into a civilian,
+	/// and the board is free to drop again.
+	/// </summary>
+	[Fact]
+	public void MolotovWithoutCellsBurnsItsTile()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		ItemManager.Singleton.GetItem("Molotov00").UseItem(Grid.GridTiles[8], null, false);
+		Run("seconds 2");
+		Assert.Equal("CivTile", Grid.GridTiles[8].TileType);
+		Assert.Equal(0, Grid.DropFreezes);
 	}
 
 	[Fact]
