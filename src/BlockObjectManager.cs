@@ -101,6 +101,8 @@ public class BlockObjectManager : MonoBehaviour
 	{
 		foreach(GameObject bo in PreloadBlockObjects)
 		{
+			if(bo == null) continue;
+
 			BlockObject bproto = bo.GetComponent<BlockObject>();
 			if(BlockObjectId == bproto.gameObject.name)
 			{
@@ -133,7 +135,7 @@ public class BlockObjectManager : MonoBehaviour
 		// An object whose name has no pool is not kept.
 		if(!mBlockObjectDictionary.ContainsKey(b.gameObject.name))
 		{
-			Destroy(b);
+			Destroy(b.gameObject);
 		}
 		else
 		{

@@ -28,16 +28,19 @@ public class InvadingObjectTrigger : BlockObject
     public Material SwapMaterial;
 
     private bool mActivated = false;
+    private Material mStartMaterial;
 
     /// <summary>
-    /// Re-enables every linked object and clears the one-shot latch so the trigger can fire again
-    /// after a grid reset.
+    /// Re-enables every linked object, puts back the material the swap replaced and clears the
+    /// one-shot latch so the trigger can fire again after a grid reset.
     /// </summary>
     public override void ResetObject(GameGrid grid)
     {
         base.ResetObject(grid);
         foreach (GameObject linked in LinkedObjects)
             linked.SetActiveRecursively(true);
+        if (mStartMaterial != null)
+            Renderer.sharedMaterial = mStartMaterial;
         mActivated = false;
     }
 
@@ -89,7 +92,10 @@ public class InvadingObjectTrigger : BlockObject
             if (Invader != null)
                 Invader.Activated = true;
             if (SwapMaterial != null && Renderer != null)
+            {
+                mStartMaterial = Renderer.sharedMaterial;
                 Renderer.sharedMaterial = SwapMaterial;
+            }
             // Invaders and LinkedObjects must not hold null entries; these loops do not skip them.
             foreach (InvadingObject subInvader in Invaders)
                 subInvader.Activated = true;

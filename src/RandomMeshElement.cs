@@ -29,13 +29,14 @@ public class RandomMeshElement : ItemElement
             }
 
             // With weights 1 and 3 the total is 4. A draw below 1 picks the first entry, and a
-            // draw from 1 up to 4 picks the second.
+            // draw from 1 up to 4 picks the second: the last entry takes every draw the others
+            // do not, the total itself included.
             float randomNum = Random.Range(0, totalWeighting);
             float totalSoFar = 0.0f;
 
             int meshIndex = 0;
 
-            for(meshIndex = 0; meshIndex < CloneObjects.Length; ++meshIndex)
+            for(meshIndex = 0; meshIndex < CloneObjects.Length - 1; ++meshIndex)
             {
                 totalSoFar += CloneObjects[meshIndex].SpawnWeighting;
                 if(randomNum < totalSoFar)

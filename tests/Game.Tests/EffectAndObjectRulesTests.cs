@@ -3,8 +3,8 @@ using Xunit;
 
 /// <summary>
 /// Rules of the pooled effects and the block objects: attached effects time out, an invader's clip
-/// events are added once, an invader sent again counts as active, and an invader keeps the particle
-/// it shows from the start.
+/// events are added once, an invader sent again counts as active, an invader keeps the particle
+/// it shows from the start, and a block object past its pool is built.
 /// </summary>
 public class EffectAndObjectRulesTests : SceneTest
 {
@@ -63,6 +63,20 @@ public class EffectAndObjectRulesTests : SceneTest
 		block.ManualAddBlockObjects = LevelKit.Append(block.ManualAddBlockObjects, invader);
 		Run("seconds 3", "button PauseButton", "seconds 1", "button PauseMenu_RestartBlock", "seconds 2");
 		Assert.Single(sweeper.GetComponentsInChildren<ParticleEffect>());
+	}
+
+	/// <summary>
+	/// The block object manager's prefabs with an empty slot first, which its Awake passes: a
+	/// second grenade crate, past the one pooled at load, is built all the same.
+	/// </summary>
+	[Fact]
+	public void BlockObjectPastItsPoolIsBuiltPastAnEmptySlot()
+	{
+		Play("Campaign_01_01", "seconds 3");
+		BlockObjectManager manager = BlockObjectManager.Singleton;
+		manager.PreloadBlockObjects = new GameObject[] { null, manager.PreloadBlockObjects[1] };
+		manager.GetBlockObject("GrenadeCrate", Grid);
+		Assert.Equal("GrenadeCrate", manager.GetBlockObject("GrenadeCrate", Grid).name);
 	}
 
 	/// <summary>
