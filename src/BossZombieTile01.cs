@@ -66,7 +66,7 @@ public class BossZombieTile01 : TileCallbackObject
 			bool skip = false;
 			for(int i = 0; i < count; ++i)
 			{
-				if (names[count] == groundPound.AttackName)
+				if (names[i] == groundPound.AttackName)
 				{
 					skip = true;
 					break;

@@ -37,9 +37,9 @@ public class TileInvaderAttach : BlockScript
 
     public bool StartActivated = false;
 
-    public Vector3 BlastOffset;
+    public Vector3 BlastOffset = new Vector3(-0.5f, 0f, 0f);
 
-    public float BlastForce = 0.0f;
+    public float BlastForce = 400f;
     public bool ApplyBlastForce = true;
 
     public string DamageType;
@@ -105,12 +105,10 @@ public class TileInvaderAttach : BlockScript
             rigidBody.isKinematic = false;
             rigidBody.useGravity = true;
 
-            //Offset the blast origin from the collider's position
-            Vector3 sourceOrigin = collider.gameObject.transform.position;
-            sourceOrigin.x -= .5f;
-            // The configured BlastForce and BlastOffset are not read here; the force 400 and
-            // radius 15 are fixed.
-            rigidBody.AddExplosionForce(400, sourceOrigin, 15);
+            //Offset the blast origin from the collider's position; the default offset, half a unit
+            //to the left, pushes the tile toward positive x
+            Vector3 sourceOrigin = collider.gameObject.transform.position + BlastOffset;
+            rigidBody.AddExplosionForce(BlastForce, sourceOrigin, 15);
         }
 
         //Clear the collider's trigger flag

@@ -88,6 +88,14 @@ public class WizardZombieTile : TileCallbackObject
         }
     }
 
+    /// <summary>
+    /// The tile going unused hands its child effects, the shield among them, back to the pool.
+    /// </summary>
+    void TileSetUnused()
+    {
+        mParticleEffect = null;
+    }
+
     public override void OnDamagedCallback(Tile attacker, float amount, string damageType)
     {
         base.OnDamagedCallback(attacker, amount, damageType);

@@ -181,6 +181,24 @@ public class BossAndSurvivalTests : SceneTest
 	}
 
 	/// <summary>
+	/// The wizard zombies' shields go back to the pool once as the block restarts, their tiles
+	/// reused: after three restarts the pool hands out none that a wizard still wears.
+	/// </summary>
+	[Fact]
+	public void WizardZombieShieldsGoBackToThePoolOnceOnRestarts()
+	{
+		Play("Campaign_02_05", "seconds 3");
+		SkipTo("WizardBlock");
+		for (int i = 0; i < 3; i++)
+		{
+			Run("seconds 5", "button PauseButton", "seconds 1", "button PauseMenu_RestartBlock");
+		}
+		Run("seconds 5");
+		Assert.False(ParticleEffectManager.Singleton.GetEffect("WizardShield").gameObject.active);
+		Assert.False(ParticleEffectManager.Singleton.GetEffect("WizardShield").gameObject.active);
+	}
+
+	/// <summary>
 	/// Campaign_02_05's generator block, which follows the sniper block, asks for its corner cells
 	/// 0 and 5 held by civilians and by cops, once each in an order it draws, also when the block is
 	/// restarted before the first is done: held by civilians, then by cops (the order seed 2 draws
