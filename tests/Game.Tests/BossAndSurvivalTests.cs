@@ -194,6 +194,7 @@ public class BossAndSurvivalTests : SceneTest
 			Run("seconds 5", "button PauseButton", "seconds 1", "button PauseMenu_RestartBlock");
 		}
 		Run("seconds 5");
+		// The next two shields the pool hands out: neither is one a wizard wears.
 		Assert.False(ParticleEffectManager.Singleton.GetEffect("WizardShield").gameObject.active);
 		Assert.False(ParticleEffectManager.Singleton.GetEffect("WizardShield").gameObject.active);
 	}
