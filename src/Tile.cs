@@ -586,10 +586,9 @@ public class Tile : MonoBehaviour
 		}
 		
 		// Turn off child cues
-		AudioSourceCue[] temp = GetComponentsInChildren<AudioSourceCue>();
-		foreach ( AudioSourceCue val in temp )
+		foreach ( AudioSourceCue cue in GetComponentsInChildren<AudioSourceCue>() )
 		{
-			AudioSourceCueManager.Singleton.DisableCue( val.gameObject );
+			AudioSourceCueManager.Singleton.DisableCue( cue.gameObject );
 		}
 		
 		// The object is deactivated last, so the grid, particle and audio managers get their
@@ -605,9 +604,9 @@ public class Tile : MonoBehaviour
 		
 		ResetTile( playEnterAnim );
 		
-		foreach ( TileCallbackObject val in CallbackObjects )
+		foreach ( TileCallbackObject callbackObject in CallbackObjects )
 		{
-			val.OnUsedCallback();
+			callbackObject.OnUsedCallback();
 		}
 	}
 	
@@ -643,9 +642,9 @@ public class Tile : MonoBehaviour
 			ActiveEvent.UpdatePlayerActions( numActions );
 		}
 		
-		foreach ( TileCallbackObject val in CallbackObjects )
+		foreach ( TileCallbackObject callbackObject in CallbackObjects )
 		{
-			val.OnPlayerActionCallback( numActions );
+			callbackObject.OnPlayerActionCallback( numActions );
 		}
 	}
 	
@@ -780,7 +779,7 @@ public class Tile : MonoBehaviour
 		}
 		
 		
-		string animNameText = clip.name;
+		string clipName = clip.name;
 		if ( ActiveEvent != null )
 		{
 			Debug.Log( "Skipping PlayAnimation Call - There is an ActiveEvent - " + ActiveEvent.name );
@@ -793,37 +792,37 @@ public class Tile : MonoBehaviour
 		}
 		
 		// Asking for the clip already playing keeps it running rather than restarting it.
-		if ( mCurrentAnimation == animNameText && mAnimation.isPlaying )
+		if ( mCurrentAnimation == clipName && mAnimation.isPlaying )
 		{
 			return true;
 		}
 		
-		if ( mAnimation[ animNameText ] == null )
+		if ( mAnimation[ clipName ] == null )
 		{
 			return false;
 		}
 		
-		mAnimation.Play( animNameText );
+		mAnimation.Play( clipName );
 		
 		if ( mAnimationPaused )
 		{
-			mAnimation[ animNameText ].speed = 0.0f;
+			mAnimation[ clipName ].speed = 0.0f;
 		}
 		else
 		{
-			mAnimation[ animNameText ].speed = 1.0f;
+			mAnimation[ clipName ].speed = 1.0f;
 		}
 		
 		// Entering an idle from a clip that is not an idle starts at a random time, which puts
 		// neighbouring tiles out of step.
-		if ( forceRandomFrame || ( animNameText.Contains( "idle" ) 
+		if ( forceRandomFrame || ( clipName.Contains( "idle" ) 
 		&& !mCurrentAnimation.Contains( "idle" ) ) )
 		{
-			mAnimation[ animNameText ].time = UnityEngine.Random.Range( 0, mAnimation[ animNameText ].length );
+			mAnimation[ clipName ].time = UnityEngine.Random.Range( 0, mAnimation[ clipName ].length );
 		}
 		
 		
-		mCurrentAnimation = animNameText;
+		mCurrentAnimation = clipName;
 		mAnimationCallback = callback;
 		
 		return true;
@@ -1026,7 +1025,7 @@ public class Tile : MonoBehaviour
 		}
 	}
 	
-	public void SlideToPosition( Vector3 pos, int index, TileMoveType mType )
+	public void SlideToPosition( Vector3 pos, int index, TileMoveType moveType )
 	{		
 		// Notify of playermove
 		if ( TileInfection != null 
@@ -1048,7 +1047,7 @@ public class Tile : MonoBehaviour
 		
 		float moveSpeed = MoveSpeed;
 
-		if( mType == TileMoveType.PlayerMove )
+		if( moveType == TileMoveType.PlayerMove )
 		{
 			sliding = true;	
 		}
@@ -1067,7 +1066,7 @@ public class Tile : MonoBehaviour
 		// s; a drop at DropSpeed 10 takes 0.5 s.
 		MoveTime = (desiredPosition - slideStartPosition).magnitude / moveSpeed;
 		
-		GridManager.Singleton.AddMovingTile( MoveTime, mType );
+		GridManager.Singleton.AddMovingTile( MoveTime, moveType );
 		RemainingMoveTime = MoveTime;
 	}
 	
@@ -1149,7 +1148,7 @@ public class Tile : MonoBehaviour
 		
 		// An infection event that is running counts as the death handling, so no death event is
 		// started on top of it.
-		if ( ActiveEvent != null && ActiveEvent is global::InfectedByEvent )
+		if ( ActiveEvent != null && ActiveEvent is InfectedByEvent )
 		{
 			mDeathEventStarted = true;
 		}
@@ -1166,9 +1165,9 @@ public class Tile : MonoBehaviour
 			{
 				if ( ev.DeathTypeStrings.Length > 0 )
 				{
-					foreach( string val in ev.DeathTypeStrings )
+					foreach( string deathType in ev.DeathTypeStrings )
 					{
-						if ( val == mLastDamageType )
+						if ( deathType == mLastDamageType )
 						{
 							ev.DoEvent();
 							mDeathEventStarted = true;
@@ -1222,17 +1221,17 @@ public class Tile : MonoBehaviour
 		mDeathEventStarted = true;
 	}
 	
-	public bool AdjustHealth( float val, string damageType )
+	public bool AdjustHealth( float amount, string damageType )
 	{
 		if ( mCanBeDamaged == false )
 		{
 			return false;
 		}
 
-		float actualDamage = val;
+		float actualDamage = amount;
 		if ( TileArmor != null )
 		{
-			actualDamage = TileArmor.GetDamage( val, damageType );
+			actualDamage = TileArmor.GetDamage( amount, damageType );
 		}
 		
 		// Damage arrives as a negative value and healing as a positive one; armour may change the
@@ -1245,9 +1244,9 @@ public class Tile : MonoBehaviour
 			mOnDamagedCallback( this, actualDamage, damageType );
 		}
 		
-		foreach ( TileCallbackObject val2 in CallbackObjects )
+		foreach ( TileCallbackObject callbackObject in CallbackObjects )
 		{
-			val2.OnDamagedCallback( this, actualDamage, damageType );
+			callbackObject.OnDamagedCallback( this, actualDamage, damageType );
 		}
 		
 		// Every health trigger except the active event is tested with this amount, and each one
@@ -1284,9 +1283,9 @@ public class Tile : MonoBehaviour
 				mOnKilledCallback();
 			}
 			
-			foreach ( TileCallbackObject val2 in CallbackObjects )
+			foreach ( TileCallbackObject callbackObject in CallbackObjects )
 			{
-				val2.OnKilledCallback();
+				callbackObject.OnKilledCallback();
 			}
 			
 			return true;
@@ -1297,13 +1296,13 @@ public class Tile : MonoBehaviour
 			&& DamageEvents.Length > 0 )
 		{
 			bool foundMatch = false;
-			foreach ( DamageEvent val2 in DamageEvents )
+			foreach ( DamageEvent damageEvent in DamageEvents )
 			{
-				foreach( string s in val2.DamageTypes )
+				foreach( string s in damageEvent.DamageTypes )
 				{
 					if ( s == damageType )
 					{
-						val2.DoEvent();
+						damageEvent.DoEvent();
 						foundMatch = true;
 						break;
 					}
@@ -1635,9 +1634,9 @@ public class Tile : MonoBehaviour
 			mOnDestroyCallback();
 		}
 		
-		foreach ( TileCallbackObject val in CallbackObjects )
+		foreach ( TileCallbackObject callbackObject in CallbackObjects )
 		{
-			val.OnDestroyCallback();
+			callbackObject.OnDestroyCallback();
 		}
 	}
 	
