@@ -10,11 +10,11 @@ public class TileFidgets : MonoBehaviour
 {
     private Tile Tile = null;
     private FidgetEvent[] mFidgets;
-    private Boolean mFidgetsSearched = false;
+    private bool mFidgetsSearched = false;
 
-    public Single FidgetCountdownMin;
-    public Single FidgetCountdownMax;
-    private Single CurrentFidgetCountdown;
+    public float FidgetCountdownMin;
+    public float FidgetCountdownMax;
+    private float CurrentFidgetCountdown;
 
 
 	// Use this for initialization

@@ -56,17 +56,17 @@ public class TileInfection : MonoBehaviour
     // Count Down Based Tile Replacement
     public AnimationClip CountdownAnimation;
     public string CountdownParticleEffectName;
-    private Boolean mParticlePlaying = false;
+    private bool mParticlePlaying = false;
     private ParticleEffect mParticleInstance;
     public string CountdownBeginAudioCue;
 
     public InfectOtherEvent[] InfectOtherEvents;
 
     //Invader Variables
-    private Boolean mIsDefaultMaterial = true;
-    private Boolean mCanInvade = false;
-    private Boolean mInfectionPaused = false;
-    public Boolean CanInfectWhileCameraMoves = true;
+    private bool mIsDefaultMaterial = true;
+    private bool mCanInvade = false;
+    private bool mInfectionPaused = false;
+    public bool CanInfectWhileCameraMoves = true;
 
     //Invasion timing
     private float mInvadeTime = 0.0f;
@@ -82,7 +82,7 @@ public class TileInfection : MonoBehaviour
     private InfectDirection mInfectDirection = InfectDirection.None;
 
     //Infection pause state
-    public Boolean InfectionPaused
+    public bool InfectionPaused
     {
         get
         {
