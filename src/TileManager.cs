@@ -39,11 +39,11 @@ public class TileManager : MonoBehaviour {
 			var tile = prefab.GetComponent<Tile>();
 			// Capacity is twice the preload count, or 4 when nothing is preloaded, so returned
 			// tiles fit without regrowth.
-			int num = tile.Blueprint.NumBuildAtLoad * 2;
-			if ( num == 0) {
-				num = 4;
+			int capacity = tile.Blueprint.NumBuildAtLoad * 2;
+			if ( capacity == 0) {
+				capacity = 4;
 			}
-			var list = new List<Tile>(num);
+			var list = new List<Tile>(capacity);
 			string key = tile.name;
 
 			// Build a number of preloaded instances
@@ -97,8 +97,7 @@ public class TileManager : MonoBehaviour {
 			if ( prefab == null || tileId != prefab.name) {
 				continue;
 			}
-			var tile = BuildTile( prefab );
-			return tile;
+			return BuildTile( prefab );
 		}
 
 		return null;
@@ -137,6 +136,6 @@ public class TileManager : MonoBehaviour {
 			Debug.LogError ("Dictionary doesn't have key for tile type - " + t.TileType);
 		}
 		// Throws if the key is missing, after the error above is logged.
-		mTileDictionary[t.TileType].Add( t );;
+		mTileDictionary[t.TileType].Add( t );
 	}
 }
