@@ -124,12 +124,12 @@ public class BalanceColumnsScript : BlockScript
 			if (mMoveableIndexes.Count == 0 || mEmptyIndexes.Count == 0)
 				break;
 			
-			int mRow = mMoveableIndexes [0] / mGameGrid.NumberOfColumns;
+			int movableRow = mMoveableIndexes [0] / mGameGrid.NumberOfColumns;
 			int tileRow = mEmptyIndexes [mEmptyIndexes.Count - 1] / mGameGrid.NumberOfColumns;
 			
 			// The loop stops once the next pair would no longer move a tile to a higher row
 			// number, or the lists run out.
-			if (mRow >= tileRow)
+			if (movableRow >= tileRow)
 				break;
 			
 			if (mMoveableIndexes [0] >= mEmptyIndexes [mEmptyIndexes.Count - 1])

@@ -131,20 +131,20 @@ public class BlueprintManager : MonoBehaviour
     /// <summary>
     /// Returns null for an unknown name instead of throwing.
     /// </summary>
-    public ItemBlueprint GetItemBlueprint(string itemBp)
+    public ItemBlueprint GetItemBlueprint(string itemType)
     {
-        if(mItemBlueprints.ContainsKey(itemBp))
+        if(mItemBlueprints.ContainsKey(itemType))
         {
-            return mItemBlueprints[itemBp];
+            return mItemBlueprints[itemType];
         }
         return null;
     }
 
-    public CalloutBlueprint GetCalloutBlueprint(string cBp)
+    public CalloutBlueprint GetCalloutBlueprint(string calloutType)
     {
-        if(mCalloutBlueprints.ContainsKey(cBp))
+        if(mCalloutBlueprints.ContainsKey(calloutType))
         {
-            return mCalloutBlueprints[cBp];
+            return mCalloutBlueprints[calloutType];
         }
         return null;
     }

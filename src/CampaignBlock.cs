@@ -242,14 +242,14 @@ public class CampaignBlock : MonoBehaviour {
 			{
 				{
 					bool invisibleTile = false;
-					string tileText = string.Empty;
+					string tileType = string.Empty;
 					foreach ( InitialTilePosition tile in Blueprint.InitialTiles )
 					{
 						// InitialTiles rows and columns count from 1, while i and j here count
 						// from 0.
 						if ( tile.Column == j + 1 && tile.Row == i + 1 )
 						{
-							tileText = tile.TileType;
+							tileType = tile.TileType;
 							if ( tile.TileType == "InvisibleWildcard" || tile.TileType == "InvisibleNonWildcard" )
 							{
 								invisibleTile = true;
@@ -270,7 +270,7 @@ public class CampaignBlock : MonoBehaviour {
 					Gizmos.matrix = Matrix4x4.TRS (pos, transform.rotation, transform.lossyScale);
 					Gizmos.color = new Color(0,1,0,0.1f);
 					
-					if ( (tileText.Contains("Zombie") || tileText.Contains("TRex")) )
+					if ( (tileType.Contains("Zombie") || tileType.Contains("TRex")) )
 					{
 						Gizmos.color = new Color(1,0,0,0.1f);
 					}

@@ -19,7 +19,7 @@ public class HealthTriggerEvent : TileEvent
         base.StartBody();
 	}
 	
-    public bool TestEvent( float damage )
+    public bool TestEvent( float healthChange )
     {
         float targetHealth = TileObject.GetCurrentHealth();
 
@@ -32,7 +32,7 @@ public class HealthTriggerEvent : TileEvent
 		// AdjustHealth passes the change it has just applied (negative for damage), so this is the
 		// health before the hit, which must be at least HealthTriggerMax. For example, with Max 50,
 		// a hit from 100 to 50 gives 50 - (-50) = 100 and goes on; one from 45 to 40 gives 45.
-		if( targetHealth - damage < HealthTriggerMax )
+		if( targetHealth - healthChange < HealthTriggerMax )
 		{
 			return false;
 		}

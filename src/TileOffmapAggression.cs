@@ -293,15 +293,15 @@ public class TileOffmapAggression : MonoBehaviour {
 			
 			// The end point is the nearer of two spots at OffmapAttackDistance tiles left or right
 			// of the target. For example, a distance of 1 puts them one TileSize either side.
-			Vector3 altTile = Tile.GameGrid.GetPositionFromIndexWithOffset( mOffmapAttackIndex, 
+			Vector3 leftSpot = Tile.GameGrid.GetPositionFromIndexWithOffset( mOffmapAttackIndex, 
 																										  new Vector3(-1.0f * OffmapAttackDistance * GlobalData.TileSize, 0.0f, 0.0f) );
 			
-			Vector3 altTile2 = Tile.GameGrid.GetPositionFromIndexWithOffset( mOffmapAttackIndex, 
+			Vector3 rightSpot = Tile.GameGrid.GetPositionFromIndexWithOffset( mOffmapAttackIndex, 
 																										   new Vector3(OffmapAttackDistance * GlobalData.TileSize, 0.0f, 0.0f) );
-			if( (Tile.transform.position - altTile).sqrMagnitude < (Tile.transform.position - altTile2).sqrMagnitude )
-				mOffmapEndPoint = altTile;
+			if( (Tile.transform.position - leftSpot).sqrMagnitude < (Tile.transform.position - rightSpot).sqrMagnitude )
+				mOffmapEndPoint = leftSpot;
 			else
-				mOffmapEndPoint = altTile2;
+				mOffmapEndPoint = rightSpot;
 		}
 		else
 		{
