@@ -41,12 +41,11 @@ public class Campaign_0205_Block02Script : BlockScript
     	Invader.ForcePlay();
     	
     	// The block's own grid, even when another block is current once the wait is over.
-    	GameGrid grid = mGameGrid;
-		grid.ReplaceTile("InvisibleWildcard", BossSpawnIndex, null, string.Empty, string.Empty);
+		mGameGrid.ReplaceTile("InvisibleWildcard", BossSpawnIndex, null, string.Empty, string.Empty);
 		
 		foreach(int i in BossWildcardIndexes)
 		{
-			grid.ReplaceTile("InvisibleWildcard", i, null, string.Empty, string.Empty);
+			mGameGrid.ReplaceTile("InvisibleWildcard", i, null, string.Empty, string.Empty);
 		}
     }
     
