@@ -149,8 +149,8 @@ public class GorillaWizardComponent : TileCallbackObject
 		if (TileObject.CurrentHealth <= 0f || mParticleEffect != null)
 			yield break;
 		
-		TileArmor tileArmor2 = GetComponent<TileArmor>();
-		mParticleEffect = ParticleEffectManager.Singleton.GetEffect(tileArmor2.CurrentArmorData.ParticleName, TileObject);
+		TileArmor armor = GetComponent<TileArmor>();
+		mParticleEffect = ParticleEffectManager.Singleton.GetEffect(armor.CurrentArmorData.ParticleName, TileObject);
 	}
 	
 	IEnumerator OnKilledCoroutine(float time)

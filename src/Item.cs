@@ -162,15 +162,15 @@ public class Item : MonoBehaviour
 		if (Blueprint.InfectMethod == ReplacementMethod.Random)
 		{
 			ret = true;
-			List<int> empty = new List<int>(32);
+			List<int> candidates = new List<int>(32);
 			
 			if (Blueprint.TileInfectTypes.Count > 0)
 			{
-				GameGrid.FindTiles(ref empty, Blueprint.TileInfectTypes);
+				GameGrid.FindTiles(ref candidates, Blueprint.TileInfectTypes);
 			}
 			else if (Blueprint.TileInfectExclusions.Count > 0)
 			{
-				GameGrid.FindTilesExcluding(ref empty, Blueprint.TileInfectExclusions);
+				GameGrid.FindTilesExcluding(ref candidates, Blueprint.TileInfectExclusions);
 			}
 		}
 		

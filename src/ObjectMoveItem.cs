@@ -223,22 +223,22 @@ public class ObjectMoveItem : Item
 				return;
 			}
 
-			Tile first = collider.transform.parent.gameObject.GetComponent<Tile>();
-			if (first == null)
+			Tile parentTile = collider.transform.parent.gameObject.GetComponent<Tile>();
+			if (parentTile == null)
 			{
-				GameObject second = collider.transform.parent.gameObject;
-				if (second.transform.parent != null)
+				GameObject parentObject = collider.transform.parent.gameObject;
+				if (parentObject.transform.parent != null)
 				{
-					first = second.transform.parent.gameObject.GetComponent<Tile>();
+					parentTile = parentObject.transform.parent.gameObject.GetComponent<Tile>();
 				}
 			}
 			
-			if (first == null || first.GetCurrentHealth() <= 0)
+			if (parentTile == null || parentTile.GetCurrentHealth() <= 0)
 			{
 				return;
 			}
 			
-			t = first;
+			t = parentTile;
 		}
 		
 		

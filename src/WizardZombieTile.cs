@@ -100,7 +100,7 @@ public class WizardZombieTile : TileCallbackObject
     {
         base.OnDamagedCallback(attacker, amount, damageType);
 
-        bool killed = false;
+        bool dropStarted = false;
         // Below 30 health but still alive, a matching damage type drops the shield after its own
         // delay; the first match wins.
         if(TileObject.CurrentHealth > 0 && TileObject.CurrentHealth < 30)
@@ -112,11 +112,11 @@ public class WizardZombieTile : TileCallbackObject
                     if(type == damageType)
                     {
                         StartCoroutine(OnKilledCoroutine(wdt.DropShieldTime));
-                        killed = true;
+                        dropStarted = true;
                         break;
                     }
                 }
-                if(killed) break;
+                if(dropStarted) break;
             }
         }
 
