@@ -72,7 +72,7 @@ public class ItemDamageRespawnReplaceElement : ItemElement
                 continue;
             }
             // Bad indexes are logged and skipped instead of throwing.
-            if (((index < 0) || (index >= Item.GameGrid.GridTiles.Length)))
+            if (index < 0 || index >= Item.GameGrid.GridTiles.Length)
             {
                 Debug.LogError("How is this index set - " + index);
                 continue;

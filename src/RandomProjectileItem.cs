@@ -48,6 +48,6 @@ public class RandomProjectileItem : ProjectileItem
         }
 
         // There is no single target tile, so every found index is passed.
-        return UseItem((Tile) null, mLocalIndexes, usesCost);
+        return UseItem(null, mLocalIndexes, usesCost);
     }
 }
