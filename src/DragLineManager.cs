@@ -77,17 +77,16 @@ public class DragLineManager : MonoBehaviour
 		// Get the line timestamp so all old line renders will not be shown next frame
 		hitTime = Time.time;
 		
-		// Despite its name, true means the grid or indexes changed, and only then are colours and
-		// positions rebuilt.
-		bool sameLines = false;
+		// Colours and positions are rebuilt only when the grid or indexes changed.
+		bool linesChanged = false;
 		
 		if (mGameGrid == null || mGameGrid != grid)
-			sameLines = true;
+			linesChanged = true;
 		
 		if (start != mIndexStart || end != mIndexEnd)
-			sameLines = true;
+			linesChanged = true;
 		
-		if (sameLines)
+		if (linesChanged)
 		{
 			LineRendererObject.SetActiveRecursively(true);
 			mGameGrid = grid;
