@@ -308,7 +308,7 @@ public class LevelStats : MonoBehaviour
             }
         }
 
-        bool found2 = false;
+        bool scoreFound = false;
 		
         if( SaveLoad.Singleton.GameModeScores == null)
             SaveLoad.Singleton.GameModeScores = new GameModeScore[0];
@@ -318,7 +318,7 @@ public class LevelStats : MonoBehaviour
         {
             if ( SaveLoad.Singleton.GameModeScores[i].GameModeType == GridManager.Singleton.GameModeType && (SaveLoad.Singleton.GameModeScores[i].LevelName == Application.loadedLevelName))
             {
-                found2 = true;
+                scoreFound = true;
                 if(s.Score > SaveLoad.Singleton.GameModeScores[i].Score)
 	                {
 	                    SaveLoad.Singleton.GameModeScores[i] = new GameModeScore();
@@ -335,7 +335,7 @@ public class LevelStats : MonoBehaviour
         } 
 
         // The first play of a mode and level pair always writes a record, whatever the score.
-        if ( !found2 )
+        if ( !scoreFound )
         {
             System.Array.Resize( ref SaveLoad.Singleton.GameModeScores, 
                                  SaveLoad.Singleton.GameModeScores.Length+1);
@@ -371,9 +371,9 @@ public class LevelStats : MonoBehaviour
         if(SaveLoad.Singleton.CompletedLevels == null)
 		    SaveLoad.Singleton.CompletedLevels = new string[0];
 
-		foreach( string s2 in SaveLoad.Singleton.CompletedLevels)
+		foreach( string levelName in SaveLoad.Singleton.CompletedLevels)
 		{
-			if ( s2 == Application.loadedLevelName )
+			if ( levelName == Application.loadedLevelName )
 			{
 				contained = true;
 				break;
@@ -424,9 +424,7 @@ public class LevelStats : MonoBehaviour
 	
 	public BlockStats UploadCurrentScores(int blockNumber)
 	{
-		BlockStats ret = AddUpStats();
-		
-		return ret;
+		return AddUpStats();
 	}
 
     /// <summary>

@@ -175,7 +175,7 @@ public class PlayerStatus : MonoBehaviour
             }
         }
 
-        DeDefaultKeys();
+        DoDefaultKeys();
         DoItemCamera();
     }
 
@@ -1382,7 +1382,7 @@ public class PlayerStatus : MonoBehaviour
         }
     }
 
-    void DeDefaultKeys()
+    void DoDefaultKeys()
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
