@@ -15,7 +15,7 @@ public class CameraTransitionGroup : MonoBehaviour
 	{
 		mTransitionIndex = 0;
 		
-		CinematicTimelineObject cto = GetComponent<CinematicTimelineObject>() as CinematicTimelineObject;
+		CinematicTimelineObject cto = GetComponent<CinematicTimelineObject>();
 		if(cto != null)
 		{
 			cto.BeginTimeline();
@@ -43,8 +43,7 @@ public class CameraTransitionGroup : MonoBehaviour
 	/// </summary>
 	public void EndTransitionGroup()
 	{
-		CameraTransitionEvent cte = null;
-		cte = GetComponent<CameraTransitionEvent>();
+		CameraTransitionEvent cte = GetComponent<CameraTransitionEvent>();
 		if(cte)
 			cte.EndEvent();
 		

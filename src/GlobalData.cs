@@ -121,7 +121,6 @@ public class GlobalData
     /// </summary>
     public static int GetGorillaIndex(GameGrid grid, List<int> indexes)
     {
-        int gorillaIndex = -1;
         bool hasWildcard = false;
         // Indexes are read against GridManager.Singleton.CurrentGrid. Negative entries and empty
         // cells are skipped, so they never end the search early.
@@ -144,7 +143,7 @@ public class GlobalData
                 hasWildcard = true;
             }
         }
-        if (hasWildcard && gorillaIndex == -1)
+        if (hasWildcard)
         {
             // The first match in grid order wins, so a board with several big pieces always
             // resolves to the lowest-ordered one.

@@ -86,7 +86,7 @@ public class ParticleEffectManager : MonoBehaviour
 			if (numParticles == 0)
 				numParticles = 4;
 
-            List<ParticleEffect> particleList = new List<ParticleEffect>(Mathf.FloorToInt(numParticles));
+            List<ParticleEffect> particleList = new List<ParticleEffect>(numParticles);
 			
 			for(int i = 0; i < data.NumLoad; ++i)
 			{
@@ -220,8 +220,7 @@ public class ParticleEffectManager : MonoBehaviour
 		else
 		{
 			Debug.Log("Must build effect - " + effectName);
-			ParticleEffect newParticle = BuildEffect(effectName);
-			return newParticle;
+			return BuildEffect(effectName);
 		}
 	}
 	
