@@ -70,9 +70,7 @@ public class GlobalData
             // selection with no weights.
             if (mTileWeights == null || mTileWeights.Length == 0)
             {
-                // The fixed size of 4 must match mWeightTileTypes. Adding a type there without
-                // growing this array overflows the loop.
-                mTileWeights = new TileWeight[4];
+                mTileWeights = new TileWeight[mWeightTileTypes.Length];
                 for (int i = 0; i < mWeightTileTypes.Length; i++)
                 {
                     mTileWeights[i] = new TileWeight();
